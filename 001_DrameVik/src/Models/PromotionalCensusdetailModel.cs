@@ -1,0 +1,26 @@
+using DrameVik.Modules.Logger;
+using DrameVik.Modules.Tools;
+using DrameVik.Services;
+using DrameVik.Services.Interface;
+using DrameVik.Services.Models;
+using System;
+
+namespace DrameVik.Models
+{
+    /// <summary>
+    /// Same shape as PromotionalCensusdetail but a distinct type; converting means copying each
+    /// field.
+    /// </summary>
+    public class PromotionalCensusdetailModel
+    {
+        public Guid promotional_census_detail_id { get; set; }
+        public string promotional_census_id { get; set; }
+        public string contact_type { get; set; }
+        public string contact_type_description { get; set; }
+        public string status { get; set; }
+        public DateTime? last_updated { get; set; }
+        public DateTime? client_last_updated { get; set; }
+        public DateTime? deleted { get; set; }
+    }
+
+}

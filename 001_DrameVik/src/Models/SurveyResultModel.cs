@@ -1,0 +1,9 @@
+namespace DrameVik.Models
+{
+    /// <summary>
+    /// Has no members; instances carry no data.
+    /// </summary>
+    public class SurveyResultModel
+    {
+    }
+}

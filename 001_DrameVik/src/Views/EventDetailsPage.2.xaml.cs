@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace DrameVik.Views
+{
+    public partial class EventDetailsPage : ContentPage
+    {
+    }
+}
