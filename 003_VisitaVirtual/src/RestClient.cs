@@ -141,7 +141,7 @@ namespace VisitaVirtual {
 
 		private static object syncLock = new object();
 		private static RESTClient _instance = null;
-		private string _baseUrl = "https://functions.example";
+		private string _baseUrl = System.Environment.GetEnvironmentVariable("VISITAVIRTUAL_BASE_URL") ?? "https://functions.example";
 
 	}
 }

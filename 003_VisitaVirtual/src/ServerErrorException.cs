@@ -1,0 +1,8 @@
+using System;
+
+namespace VisitaVirtual {
+	public class ServerErrorException : Exception {
+		public ServerErrorException(string message) : base(message) {
+		}
+	}
+}
