@@ -4,21 +4,6 @@ using System.Runtime.CompilerServices;
 
 namespace DrameVik.Models
 {
-    /// <summary>
-    /// Values are explicit. None = 0 is what an unset field of this type holds, for example
-    /// EventModel.EventSearchStatus.
-    /// </summary>
-    public enum EventSearchStatus
-    {
-        None = 0,
-        Pend = 1,
-        Prog = 2,
-        Done = 3,
-	    NVis=4,
-        Clsd=5
-
-    }
-
     public class EventNoteModel : INotifyPropertyChanged
     {
         string _productName;

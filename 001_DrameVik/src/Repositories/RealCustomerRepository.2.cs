@@ -9,7 +9,7 @@ namespace DrameVik.Repositories
     /// <summary>
     /// Realm-backed customer search. All queries go through the inherited _realm instance.
     /// </summary>
-    public class RealCustomerRepository : RealmBaseRepository, ICustomerRepository
+    public partial class RealCustomerRepository : RealmBaseRepository, ICustomerRepository
     {
         /// <summary>
         /// Builds the customer list from territory rows joined to customers. filter must not be

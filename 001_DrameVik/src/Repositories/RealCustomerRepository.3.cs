@@ -7,7 +7,7 @@ using Xamarin.Forms;
 
 namespace DrameVik.Repositories
 {
-    public class RealCustomerRepository : RealmBaseRepository, ICustomerRepository
+    public partial class RealCustomerRepository : RealmBaseRepository, ICustomerRepository
     {
         public bool SaveCustomerPlanbyDay(CustomerPlanModel info, DateTime dt)
         {

@@ -13,7 +13,7 @@ namespace DrameVik.Repositories
     /// <summary>
     /// Builds customer profiles from the local Realm database.
     /// </summary>
-    public class RealCustomerRepository : RealmBaseRepository, ICustomerRepository
+    public partial class RealCustomerRepository : RealmBaseRepository, ICustomerRepository
     {
         /// <summary>
         /// Returns one customer's full profile for display. It returns an empty CustomerModel when

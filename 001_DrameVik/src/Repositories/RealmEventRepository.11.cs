@@ -10,7 +10,7 @@ namespace DrameVik.Repositories
     /// <summary>
     /// Realm storage for visits and the rows that hang off them.
     /// </summary>
-    public class RealmEventRepository : RealmBaseRepository, IEventRepository
+    public partial class RealmEventRepository : RealmBaseRepository, IEventRepository
     {
         /// <summary>
         /// Saves a visit and its child collections in one Realm write. Parameters after

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace DrameVik.Repositories
 {
-    public class RealmEventRepository : RealmBaseRepository, IEventRepository
+    public partial class RealmEventRepository : RealmBaseRepository, IEventRepository
     {
         
 

@@ -17,7 +17,7 @@ namespace DrameVik.Repositories
     /// Reads visit, catalog and promotional census data from the Realm instance in _realm; none of
     /// these methods write to it.
     /// </summary>
-    public class RealmEventRepository : RealmBaseRepository, IEventRepository
+    public partial class RealmEventRepository : RealmBaseRepository, IEventRepository
     {
         /// <summary>
         /// Holds the active census id picked by CensoList or Registro_Censo; each call overwrites

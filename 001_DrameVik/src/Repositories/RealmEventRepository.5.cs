@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace DrameVik.Repositories
 {
-    public class RealmEventRepository : RealmBaseRepository, IEventRepository
+    public partial class RealmEventRepository : RealmBaseRepository, IEventRepository
     {
         /// <summary>
         /// Writes a finished visit and everything recorded during it in one Realm write

@@ -8,7 +8,6 @@ namespace DrameVik.Repositories
 {
     public partial class RealmEventRepository : RealmBaseRepository, IEventRepository
     {
-        public string Id;
         public RealmEventRepository()
         {
         }

@@ -18,16 +18,10 @@ namespace DrameVik.Services
     /// Writes open their own instance from config, while most reads go through the realm field;
     /// both must point at the same store for a write to be seen by a later read.
     /// </summary>
-    public class DBService : BaseService
+    public partial class DBService : BaseService
     {
         
 
-        Realm realm;
-        RealmConfiguration config;
-        /*
-         * Realm usado en un puntual ZeroSync!!, no usar para otro propósito
-        */
-        Realm otherRealm; 
         #region Registro de gps
         /// <summary>
         /// Rows whose Id already exists are only flagged as sent. Any other row is stored as a new

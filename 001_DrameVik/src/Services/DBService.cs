@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace DrameVik.Services
 {
-    public class DBService : BaseService
+    public partial class DBService : BaseService
     {
         private Realm realm;
         RealmConfiguration config;

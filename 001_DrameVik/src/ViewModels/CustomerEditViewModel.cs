@@ -19,23 +19,15 @@ namespace DrameVik.ViewModels
         #region Propiedades
         private bool _IsDoctor;
 
-        public bool _DctrIsVisible;
-        public bool _InstIsVisible;
 
-        public bool _PharIsVisible;
 
-        public string _SpecialtyLabel;
 
-        private bool _GeneralIsVisible;
 
-        private bool _AddressPhoneIsVisible;
 
-        private bool _PlanParameterIsIvisble;
 
 
         #region Address
 
-        string _addressId;
         public string geolvl;
 
         #endregion
@@ -359,30 +351,17 @@ namespace DrameVik.ViewModels
         #region ==== Comandos
 
         #region next
-        Command _nextCommand;
 
         #endregion
         #region guardar datos
-        Command _saveCommand;
 
         #endregion
 
-        public bool validatenote;
         #endregion
 
         #region ****** Combox Propiedades ******
-        private UserCatalogInfo _genderItem;
-        private UserCatalogInfo _socialStyleItem; 
-        private UserCatalogInfo _marketingItem; 
-        private UserCatalogInfo _specialtyItem;
 
-        private UserCatalogInfo _subSpecialtyItem;
 
-        private UserCatalogInfo _selectedpharTypeItem;
-        private UserCatalogInfo _selectedpharSubTypeItem;
-        private UserCatalogInfo _selectedCompanyItem;
-        private UserCatalogInfo _strategyProm;
-        private UserCatalogInfo _frec;
 
 
         #region Address
@@ -390,7 +369,6 @@ namespace DrameVik.ViewModels
         #region Address propedades 
 
 
-        private string _addressLine1;
         private string _addressLine2;
         private string _addressLine3;
         private string _addressReference;

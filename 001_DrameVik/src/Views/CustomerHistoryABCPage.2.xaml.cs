@@ -9,10 +9,6 @@ namespace DrameVik.Views
 {
     public partial class CustomerHistoryABCPage : ContentPage
     {
-        public CustomerHistoryABCPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Sets a Text binding on the given label and returns it, so a bound label can be built

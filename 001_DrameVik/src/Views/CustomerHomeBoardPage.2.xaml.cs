@@ -20,7 +20,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DrameVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomerHomeBoardPage : ContentPage
     {
         private CustomerHomeBoardPage page;
@@ -31,12 +30,6 @@ namespace DrameVik.Views
         private SfSegmentedControl segmentedControl;
         private CachedImage imagep;
 
-        public CustomerHomeBoardPage()
-        {
-            InitializeComponent();
-
-
-        }
 
         private void InitializeComponent()
         {
@@ -508,18 +501,6 @@ namespace DrameVik.Views
         }
 
 
-        /// <summary>
-        /// Runs on every popup property change. When the popup closes by any route, popUishow is
-        /// reset so the view model's state matches. It throws if BindingContext is not a
-        /// CustomerHomeBoardPageViewModel.
-        /// </summary>
-        private void test(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName.Equals("IsOpen") && popupLayout.IsOpen == false)
-            {
-                ((CustomerHomeBoardPageViewModel)BindingContext).popUishow = false;
-            }
-        }
 
 
         /// <summary>

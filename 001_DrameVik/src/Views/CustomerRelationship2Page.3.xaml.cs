@@ -11,7 +11,6 @@ using Xamarin.Essentials;
 
 namespace DrameVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomerRelationship2Page : ContentPage
     {
         // Swipe panel with the delete icon

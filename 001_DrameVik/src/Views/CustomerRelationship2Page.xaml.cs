@@ -8,10 +8,6 @@ namespace DrameVik.Views
 {
     public partial class CustomerRelationship2Page : ContentPage
     {
-        public CustomerRelationship2Page()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

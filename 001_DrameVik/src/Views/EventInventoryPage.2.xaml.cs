@@ -13,13 +13,6 @@ namespace DrameVik.Views
 {
 	public partial class EventInventoryPage : ContentPage
 	{
-		public EventInventoryPage()
-		{
-			InitializeComponent();
-			// Must follow InitializeComponent, which creates dataGrid; before that the field is
-			// null.
-			ApplyBindings();
-		}
 
 		private void ApplyBindings()
 		{

@@ -31,11 +31,6 @@ namespace DrameVik.Views
         private SfButton TW1;
         private SfButton FB;
 
-        public EventList2Page()
-        {
-            InitializeComponent();
-            
-        }
 
         /// <summary>
         /// Looks up the page's own resources first, then the application's. A missing key in both

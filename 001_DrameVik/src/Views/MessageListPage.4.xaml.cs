@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DrameVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MessageListPage : ContentPage
     {
         private DataTemplate CreateRightSwipeTemplate()

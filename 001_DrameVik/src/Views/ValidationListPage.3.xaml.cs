@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DrameVik.Views
 {
-    [XamlFilePath("Views/ValidationListPage.xaml")]
     public partial class ValidationListPage : ContentPage
     {
         /// <summary>

@@ -23,10 +23,6 @@ namespace DrameVik.Views
         private KEntry txtSearch;
         private SfListView listview1;
 
-        public ValidationListPage()
-        {
-            InitializeComponent();
-        }
 
         private static T AppResource<T>(string key)
         {

@@ -19,10 +19,6 @@ namespace DrameVik.Views.Templates
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomerAddressEdit : ContentView
     {
-        public CustomerAddressEdit()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Row 0 is star-sized and holds the search box. Rows 1 to 13 are auto-sized, one per
@@ -288,75 +284,6 @@ namespace DrameVik.Views.Templates
             }
         }
 
-        #region Address
-        void Button_Clicked(object sender, EventArgs e)
-        {
-            var callU = new UtilitiesCustomer();
-            callU.SetAllowAddAddress();
-        }
-
-        void AddressHandle_Clicked(object sender, EventArgs e)
-        {
-            var callF = new EditCustomer();
-
-            // The edit form is closed only when the save reports success, so a failed save leaves
-            // the user's input in place.
-            if (callF.SaveSelectAddress())
-                callF.CancelSelectAddress();
-
-        }
-
-        void AddressCancelHandle_Clicked(object sender, System.EventArgs e)
-        {
-            var c = new UtilitiesCustomer();
-            c.CancelEditAddress();
-
-            // Clearing the selection after cancelling lets the same address be selected again.
-            if (lstAddress.SelectedItem != null)
-            {
-                lstAddress.SelectedItem = null;
-            }
-
-        }
-
-
-        #region Click ListView Addrees
-        void ListViewAddress_SelectionChanged(object sender, ItemSelectionChangedEventArgs e)
-        {
-            if (lstAddress.SelectedItem != null)
-            {
-                var callFx = new EditCustomer();
-                callFx.SelectAddress();
-
-                // Selection is cleared right after opening the address so the same row can be
-                // tapped again. The null check above makes the second SelectionChanged, caused by
-                // this reset, do nothing.
-                lstAddress.SelectedItem = null;
-            }
-        }
-
-        void ListViewAddress_SwipeStarted(object sender, SwipeStartedEventArgs e)
-        {
-            // Every swipe is cancelled as soon as it starts, so the list items cannot be dragged
-            // open by the user.
-            e.Cancel = true;
-        }
-        void ListViewAddress_SwipeEnded(object sender, SwipeEndedEventArgs e)
-        {
-            var viewModelx = Builders.BuildAddress();
-
-            viewModelx.CustomerAddressSelect = (CustomerAddress)e.ItemData;
-            viewModelx.AddressEliminar = "eliminar";
-
-            // The BindingContext must be a CustomerViewPage, or the cast yields null and
-            // FindResource throws. A missing command resource is just skipped.
-            var action = ((this.BindingContext as CustomerViewPage)
-                .FindResource("RemoveAddressCommandtr") as Command);
-
-            action?.Execute(viewModelx);
-        }
-        #endregion
-        #endregion
 
 
 
