@@ -559,6 +559,31 @@ namespace DrameVik
         public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_Compania = "CustComp";
         public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_Rfc = "CustRfc";
         public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_Url = "CustUrl";
+        // The same fields under the names CustomerDetailViewModel reads them by (their codes).
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustId = CRM_CUSTOMER_DETAIL_DATOSGENERALES_ID;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustStatus = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Status;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustStat = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Status;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustCat = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Cat;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustSp = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Especialidad;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustSubSp = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Subespecialidad;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustSocial = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Social;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustMark = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Marketing;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustBirth = CRM_CUSTOMER_DETAIL_DATOSGENERALES_FechaNac;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustGend = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Genero;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustLicens = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Licencia1;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CLicen2 = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Licencia2;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CLicen3 = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Licencia3;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustEmail = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Email;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustName1 = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Name1;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustName2 = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Name2;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustRSoc = CRM_CUSTOMER_DETAIL_DATOSGENERALES_RazonSocial;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustType = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Tipo;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustSubTy = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Subtipo;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustComp = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Compania;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustRfc = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Rfc;
+        public static readonly string CRM_CUSTOMER_DETAIL_DATOSGENERALES_CustUrl = CRM_CUSTOMER_DETAIL_DATOSGENERALES_Url;
+        public static readonly string CUSTOMER_TYPE_ALL = "ALL";
+        public static readonly string CRM_EVENT_REGISTER_LblBoton = "LblBoton";
 
         /// <summary>
         /// Field keys within the CRM_CUSTOMER_DETAIL_RC section.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DrameVik.Models;
-using DrameVik.Repositories.Implementation;
 using Realms;
 
 namespace DrameVik.Repositories
@@ -118,7 +117,7 @@ namespace DrameVik.Repositories
         /// </summary>
         /// <param name="CustomerType"></param>
         /// <returns></returns>
-        List<SystemCatalogInfo> GetCallHourCatalog(string CustomerType);
+        List<SystemCatalogInfo> GetCallHourCatalog(string CustomerType = "");
 
         /// <summary>
         /// Metodo para obtener el catalogo del tipo de cita de contacto
@@ -153,21 +152,21 @@ namespace DrameVik.Repositories
         /// </summary>
         /// <param name="parentID"></param>
         /// <returns></returns>
-        List<GeoCatalog> GetCatColony(int? parentID);
+        List<GeoCatalog> GetCatColony(int? parentID = null);
 
         /// <summary>
         /// Metodo para obtener un catalogo geografico a partir de la ciudad seleccionada
         /// </summary>
         /// <param name="parentID"></param>
         /// <returns></returns>
-        List<GeoCatalog> GetCatCP(int? parentID);
+        List<GeoCatalog> GetCatCP(int? parentID = null);
 
         /// <summary>
         /// Metodo para obtener un catalogo geografico a partir de la ciudad seleccionada
         /// </summary>
         /// <param name="parentID"></param>
         /// <returns></returns>
-        List<GeoCatalog> GetCatBrick(int? parentID);
+        List<GeoCatalog> GetCatBrick(int? parentID = null);
 
         /// <summary>
         /// Método para obtener las coordenadas gps de los clientes

@@ -67,7 +67,7 @@ namespace DrameVik.Repositories
         /// <param name="EventId"></param>
         /// <param name="external"></param>
         /// <returns></returns>
-        bool SaveVirtualEventFinished(string EventId, VirtualCallResponse external);
+        bool SaveVirtualEventFinished(string EventId, VirtualCallResponse external = null);
 
         /// <summary>
         /// Obtiene la información almacenada del registro virtual para enviarla a sales archivement

@@ -185,7 +185,7 @@ namespace DrameVik.Repositories
                     {
                         // An empty or null list means no filtering. When both the single Specialty
                         // and this list are given, a customer must satisfy both.
-                        dataSource = dataSource.Where(e => advanced.Specialties.Exists(d => d.Code == e.Specialty1)).ToList();
+                        dataSource = dataSource.Where(e => advanced.Specialties.Exists(d => d == e.Specialty1)).ToList();
                     }
                 }
 
@@ -193,7 +193,7 @@ namespace DrameVik.Repositories
                 {
                     if (advanced.Targets.Count > 0)
                     {
-                        dataComp = dataComp.Where(e => advanced.Targets.Exists(d => d.Code == e.PromotionSpecialty)).ToList();
+                        dataComp = dataComp.Where(e => advanced.Targets.Exists(d => d == e.PromotionSpecialty)).ToList();
                     }
                 }
 
@@ -201,7 +201,7 @@ namespace DrameVik.Repositories
                 {
                     if (advanced.CallGoals.Count > 0)
                     {
-                        dataComp = dataComp.Where(e => advanced.CallGoals.Exists(d => d.Code.ToInt() == e.CallGoal)).ToList();
+                        dataComp = dataComp.Where(e => advanced.CallGoals.Exists(d => d == e.CallGoal)).ToList();
                     }
                 }
 
@@ -209,7 +209,7 @@ namespace DrameVik.Repositories
                 {
                     if (advanced.Marketings.Count > 0)
                     {
-                        dataComp = dataComp.Where(e => advanced.Marketings.Exists(d => d.Code == e.MarketingValue)).ToList();
+                        dataComp = dataComp.Where(e => advanced.Marketings.Exists(d => d == e.MarketingValue)).ToList();
                     }
                 }
 
@@ -217,7 +217,7 @@ namespace DrameVik.Repositories
                 {
                     if (advanced.Categories.Count > 0)
                     {
-                        dataComp = dataComp.Where(e => advanced.Categories.Exists(d => d.Code == e.CurrentCategory)).ToList();
+                        dataComp = dataComp.Where(e => advanced.Categories.Exists(d => d == e.CurrentCategory)).ToList();
                     }
                 }
             }
@@ -578,7 +578,7 @@ namespace DrameVik.Repositories
                     {
                         // For DCTR and NPRE, the session's CustomerNameType (0 to 4) picks the
                         // name property to sort by. Any other value leaves the current order.
-                        switch (global::DrameVik.Modules.Global.Default.Sesion.CustomerNameType)
+                        switch (global::DrameVik.Global.Default.Sesion.CustomerNameType)
                         {
                             case 0:
                                 if (!filter.Desc)

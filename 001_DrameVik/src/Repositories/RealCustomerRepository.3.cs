@@ -16,7 +16,7 @@ namespace DrameVik.Repositories
             var validacionId = "";
             using (var transaction = _realm.BeginWrite())
             {
-                var dayno = _realm.All<KCycleDayPlanning>().Where(s => s.CycleId == Modules.Global.Default.Sesion.CycleID).ToList().Select(s => new { s, Date = s.Date.ToSafeDateTime2() }).ToList().Where(s => s.Date.Date == dt.Date).SingleOrDefault().s.DayNo;
+                var dayno = _realm.All<KCycleDayPlanning>().Where(s => s.CycleId == Global.Default.Sesion.CycleID).ToList().Select(s => new { s, Date = s.Date.ToSafeDateTime2() }).ToList().Where(s => s.Date.Date == dt.Date).SingleOrDefault().s.DayNo;
 
                 var custPlan = _realm.All<KCustomerCallPlan>().Where(w => w.CustomerCallPlanId == info.ID).SingleOrDefault();
                 var cust = _realm.All<KCustomer>().Where(s => s.CustomerId == info.CustomerId).SingleOrDefault();
@@ -78,7 +78,7 @@ namespace DrameVik.Repositories
                     var custCallPlan = new KCustomerCallPlan
                     {
                         CustomerCallPlanId = Guid.NewGuid().ToString(),
-                        TerritoryId = Modules.Global.Default.Sesion.TerritoryID,
+                        TerritoryId = Global.Default.Sesion.TerritoryID,
                         CustomerId = cust.CustomerId,
                         PlanDay = dayno,
                         CallHour = info.call_hour,
@@ -143,12 +143,12 @@ namespace DrameVik.Repositories
 
         public  List<UserCatalogInfo> GetNoteTypeColletion(string CustomerType)
         {
-            return GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_type" && s.SalesForceId == Modules.Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).OrderBy(d => d.SortOrder).ToList();
+            return GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_type" && s.SalesForceId == Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).OrderBy(d => d.SortOrder).ToList();
         }
 
         public  List<UserCatalogInfo> GetNoteSubTypeColletion(string type, string CustomerType)
         {
-            return GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_subtype" && s.SalesForceId == Modules.Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).OrderBy(d => d.SortOrder).ToList();
+            return GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_subtype" && s.SalesForceId == Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).OrderBy(d => d.SortOrder).ToList();
         }
 
         public List<CustomerNoteModel> GetCustomerNotes(string CustomerId, string CustomerType)
@@ -157,8 +157,8 @@ namespace DrameVik.Repositories
             var custNotes = _realm.All<KCustomerNote>().Where(s => s.CustomerId == CustomerId).ToList();
             if (custNotes != null)
             {
-                var typeColletion = GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_type" && s.SalesForceId == Modules.Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).ToList();
-                var subTypeColletion = GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_subtype" && s.SalesForceId == Modules.Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).ToList();
+                var typeColletion = GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_type" && s.SalesForceId == Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).ToList();
+                var subTypeColletion = GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_note_subtype" && s.SalesForceId == Global.Default.Sesion.SalesForceId && (s.CustomerType == CustomerType || s.CustomerType == "ALL")).ToList();
                 foreach (var item in custNotes.ToList())
                 {
                     if (item.Status != "INAC")
@@ -178,7 +178,7 @@ namespace DrameVik.Repositories
                         };
                         note.TDescription = note.TypeSubTypeDescription;
 
-                        if (!Modules.Global.Default.ForceTimeZone)
+                        if (!Global.Default.ForceTimeZone)
                             note.EventDate = item.DateNote.ToSafeDateTime2();
                         else
                             SetCustomerNoteDatesUtc(item, note);
@@ -192,7 +192,7 @@ namespace DrameVik.Repositories
 
         private void SetCustomerNoteDatesUtc(KCustomerNote customerInOutInfo, CustomerNoteModel customerInOut)
         {
-            if (customerInOutInfo.TimeZoneHour != null && customerInOutInfo.TimeZoneHour != Modules.Global.Default.LocalZoneHour)
+            if (customerInOutInfo.TimeZoneHour != null && customerInOutInfo.TimeZoneHour != Global.Default.LocalZoneHour)
             {
                 if (customerInOutInfo.UtcDateNote != null)
                     customerInOut.EventDate = customerInOutInfo.UtcDateNote.ToSafeDateTimeCalculatingByOffset(customerInOutInfo.TimeZoneHour.Value).Value;
@@ -225,7 +225,7 @@ namespace DrameVik.Repositories
                     LastUpdated = dateo,
                     ContactType = info.ContactType,
                     CustomerId = info.CustomerId,
-                    TerritoryId = Modules.Global.Default.Sesion.TerritoryID,
+                    TerritoryId = Global.Default.Sesion.TerritoryID,
                     Uploaded = false
                 };
 

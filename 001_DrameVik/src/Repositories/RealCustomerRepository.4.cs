@@ -22,7 +22,7 @@ namespace DrameVik.Repositories
 
             // The session territory goes on the new territory row and on every relation stored
             // below.
-            int territoryId = Modules.Global.Default.Sesion.TerritoryID;
+            int territoryId = Global.Default.Sesion.TerritoryID;
 
             // Nothing is committed until the end. Disposing the transaction without Commit rolls
             // back every add and update in this block.

@@ -1,8 +1,7 @@
 namespace DrameVik.Repositories
 {
     using DrameVik.Models;
-    using DrameVik.Modules.Global;
-    using DrameVik.Modules.Global.Default;
+    using static DrameVik.Global;
     using Realms;
     using System;
     using System.Collections.Generic;
@@ -60,7 +59,7 @@ namespace DrameVik.Repositories
                 // Only children that have a territory record in the session territory are listed;
                 // others are skipped. SingleOrDefault throws if one customer has two records for
                 // the same territory.
-                var kcustomerterritory = _realm.All<KCustomerTerritory>().Where(s => s.CustomerId == item.ChildCustomerId && s.TerritoryId == Sesion.TerritoryID).SingleOrDefault();
+                var kcustomerterritory = _realm.All<KCustomerTerritory>().Where(s => s.CustomerId == item.ChildCustomerId && s.TerritoryId == Default.Sesion.TerritoryID).SingleOrDefault();
                 if (kcustomerterritory == null)
                 {
                     continue;
@@ -179,7 +178,7 @@ namespace DrameVik.Repositories
                 // Only parents that have a territory record in the session territory are listed;
                 // others are skipped. SingleOrDefault throws if one customer has two records for
                 // the same territory.
-                var kcustomerterritory = _realm.All<KCustomerTerritory>().Where(s => s.CustomerId == item.ParentCustomerId && s.TerritoryId == Sesion.TerritoryID).SingleOrDefault();
+                var kcustomerterritory = _realm.All<KCustomerTerritory>().Where(s => s.CustomerId == item.ParentCustomerId && s.TerritoryId == Default.Sesion.TerritoryID).SingleOrDefault();
                 if (kcustomerterritory == null)
                 {
                     continue;
@@ -244,13 +243,13 @@ namespace DrameVik.Repositories
         public List<UserCatalogInfo> GetRelationSubTypeCatalog()
         {
             // Subtypes are limited to the session's sales force and sorted by SortOrder.
-            return this.GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_relation_subtype" && s.SalesForceId == Sesion.SalesForceId).OrderBy(d => d.SortOrder).ToList();
+            return this.GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_relation_subtype" && s.SalesForceId == Default.Sesion.SalesForceId).OrderBy(d => d.SortOrder).ToList();
         }
 
         public List<UserCatalogInfo> GetRelationinfluenceCatalog()
         {
             // Influences are limited to the session's sales force and sorted by SortOrder.
-            return this.GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_relation_influence" && s.SalesForceId == Sesion.SalesForceId).OrderBy(d => d.SortOrder).ToList();
+            return this.GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "customer_relation_influence" && s.SalesForceId == Default.Sesion.SalesForceId).OrderBy(d => d.SortOrder).ToList();
         }
 
         public List<UserCatalogInfo> GetRelationTypeCatalog()
@@ -269,8 +268,8 @@ namespace DrameVik.Repositories
         public bool SaveRelationship(CustomerRelationshipModel customer)
         {
             var statusSaved = false;
-            var salesTerritoryId = Sesion.TerritoryID;
-            var salesemployeeId = Sesion.EmployeeID;
+            var salesTerritoryId = Default.Sesion.TerritoryID;
+            var salesemployeeId = Default.Sesion.EmployeeID;
             CustomerEntry customerEntry = new CustomerEntry();
             // All writes and the log entry share one transaction, so either all are stored or none
             // are.
@@ -305,7 +304,7 @@ namespace DrameVik.Repositories
                         AddressId = null,
                         RelationType = customer.RelationshipType,
                         RelationSubtype = customer.RelationshipSubType,
-                        CreatorTerritoryId = Sesion.TerritoryID,
+                        CreatorTerritoryId = Default.Sesion.TerritoryID,
                         Comments = customer.Comments,
                         Status = "ACTV",
                         LastUpdated = currentDateTime.ToTimeOffset(),
@@ -360,7 +359,7 @@ namespace DrameVik.Repositories
         {
             // These are the rules for the current sales force plus the global rules whose
             // SalesForceId is null.
-            var crmconfig = _realm.All<KCrmConfig>().Where(s => s.SalesForceId == Sesion.SalesForceId || s.SalesForceId == null).ToList();
+            var crmconfig = _realm.All<KCrmConfig>().Where(s => s.SalesForceId == Default.Sesion.SalesForceId || s.SalesForceId == null).ToList();
 
             List<CrmConfigModel> CrmRules = new List<CrmConfigModel>();
 
@@ -425,8 +424,8 @@ namespace DrameVik.Repositories
         public bool SaveCustomerMap(CustomerPoliticalMapModel customer)
         {
             var statusSaved = false;
-            var salesTerritoryId = Sesion.TerritoryID;
-            var salesemployeeId = Sesion.EmployeeID;
+            var salesTerritoryId = Default.Sesion.TerritoryID;
+            var salesemployeeId = Default.Sesion.EmployeeID;
 
             using (var transaction = _realm.BeginWrite())
             {

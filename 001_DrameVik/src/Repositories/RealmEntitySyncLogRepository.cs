@@ -107,7 +107,7 @@ namespace DrameVik.Repositories
                         // A date whose year is 1900 or earlier prints as "-". The planned date is
                         // always formatted. Example: "Registro de Visita para <name>,Plan:<date>
                         // 09:30,Reprog:-,Registrada:-".
-                        tmp.Text = $"{description} para {text},Plan:{plan.ToString(Modules.Global.Default.DateFormat + " " + "HH:mm")},Reprog:{(reprog.Year > 1900 ? reprog.ToString(Modules.Global.Default.DateFormat + " " + "HH:mm") : "-")},Registrada:{(regis.Year > 1900 ? regis.ToString(Modules.Global.Default.DateFormat + " " + "HH:mm") : "-")}";
+                        tmp.Text = $"{description} para {text},Plan:{plan.ToString(Global.Default.DateFormat + " " + "HH:mm")},Reprog:{(reprog.Year > 1900 ? reprog.ToString(Global.Default.DateFormat + " " + "HH:mm") : "-")},Registrada:{(regis.Year > 1900 ? regis.ToString(Global.Default.DateFormat + " " + "HH:mm") : "-")}";
                     }
                 }
                 else if (tmp.Type == Constants.SYNC_ACEPTAR_MUESTRAS)

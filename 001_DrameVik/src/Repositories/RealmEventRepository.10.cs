@@ -1,8 +1,5 @@
-using DrameVik.Localization;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
-using DrameVik.Repositories.Helper;
-using DrameVik.Services.ErrorHandling;
+using static DrameVik.Global;
 using Newtonsoft.Json;
 using Realms;
 using System;
@@ -91,7 +88,7 @@ namespace DrameVik.Repositories
             return GetUserCatalogs("ESMX")
                 .Where(s => s.CatalogRole == "event_not_register_reason"
                      && (s.CustomerType == CustomerType || s.CustomerType == "ALL")
-                     && (s.SalesForceId == DrameVik.Modules.Global.Default.Sesion.SalesForceId
+                     && (s.SalesForceId == DrameVik.Global.Default.Sesion.SalesForceId
                       || s.SalesForceId == null)
                         ).OrderBy(d => d.SortOrder).ToList();
         }
@@ -137,9 +134,9 @@ namespace DrameVik.Repositories
                 kevent.AccompaniedByManager = EventEntity.AccompaniedByManager;
                 kevent.GeoLatitude = EventEntity.Latitude;
                 kevent.GeoLongitud = EventEntity.Longitude;
-                kevent.TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID;
-                kevent.TerritoryId2 = DrameVik.Modules.Global.Default.Sesion.TerritoryID;
-                kevent.EmployeeId = DrameVik.Modules.Global.Default.Sesion.EmployeeID;
+                kevent.TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID;
+                kevent.TerritoryId2 = DrameVik.Global.Default.Sesion.TerritoryID;
+                kevent.EmployeeId = DrameVik.Global.Default.Sesion.EmployeeID;
                 kevent.LastUpdated = currentDatetime.ToTimeOffset();
                 kevent.ClientLastUpdated = currentDatetime.ToTimeOffset();
                 kevent.SignatureImage = EventEntity.Signature;
@@ -167,8 +164,8 @@ namespace DrameVik.Repositories
                     KEventLog eventLog = new KEventLog();
                     // A fresh GUID per save, so every save adds a separate log row.
                     eventLog.EventLogId = Guid.NewGuid().ToString();
-                    eventLog.TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID;
-                    eventLog.EmployeeId = DrameVik.Modules.Global.Default.Sesion.EmployeeID;
+                    eventLog.TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID;
+                    eventLog.EmployeeId = DrameVik.Global.Default.Sesion.EmployeeID;
                     // Links the log to the planned event's id set above.
                     eventLog.EventId = EventId;
                     eventLog.StartDate = log.StartDate.ToTimeOffset();

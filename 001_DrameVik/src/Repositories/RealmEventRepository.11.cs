@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DrameVik.Constants;
+using static DrameVik.Constants;
 using DrameVik.Models;
 using DrameVik.Modules;
 
@@ -815,7 +815,7 @@ namespace DrameVik.Repositories
                     _realm.Add<DrameVik.Models.KEventLog>(objLog, false);
                 }
                 //AGREGANDO LOG DE SYNC
-                var eventSyncType = Constants.Constants.SYNC_REGISTRO_VISITA;
+                var eventSyncType = Constants.SYNC_REGISTRO_VISITA;
                 var log_sync_entidad = CreateEntityLog(eventSyncType, kEvent.EventRegisterType, kEvent.EventId);
                 // The sync log takes the caller's LogId, overriding whatever id CreateEntityLog
                 // set.

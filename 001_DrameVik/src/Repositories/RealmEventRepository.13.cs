@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DrameVik.Extensions;
-using DrameVik.IRepositories;
-using DrameVik.Logger;
 using DrameVik.Models;
 using DrameVik.Modules;
 using DrameVik.Repositories;

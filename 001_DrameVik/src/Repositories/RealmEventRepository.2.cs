@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using DrameVik.Models;
 using DrameVik.Modules;
 using Realms;
-using Realms.Sync;
 
 namespace DrameVik.Repositories
 {
@@ -28,10 +27,10 @@ namespace DrameVik.Repositories
                 DateTime? ReportStartDate = null;
                 DateTime? ReportEndDate = null;
 
-                if (Modules.Global.Default.Sesion != null && Modules.Global.Default.Sesion.CycleStartDate != null)
+                if (Global.Default.Sesion != null && Global.Default.Sesion.CycleStartDate != null)
                 {
-                    ReportStartDate = Modules.Global.Default.Sesion.CycleStartDate;
-                    ReportEndDate = Modules.Global.Default.Sesion.CycleEndDate;
+                    ReportStartDate = Global.Default.Sesion.CycleStartDate;
+                    ReportEndDate = Global.Default.Sesion.CycleEndDate;
                 }
 
                 IQueryable<KEvent> _qevent = nrealm.All<KEvent>();
@@ -157,7 +156,7 @@ namespace DrameVik.Repositories
 
                 if (advanced != null && !string.IsNullOrEmpty(advanced.Flags))
                 {
-                    _lcustterr = _lcustterr.Where(IsFlagMatch).ToList();
+                    _lcustterr = _lcustterr.Where(e => e.Flags == advanced.Flags).ToList();
                 }
 
                 List<KCustomer> _lcust = new List<KCustomer>();
@@ -200,7 +199,7 @@ namespace DrameVik.Repositories
                             s,
                             Name = s.Name1 + " " + s.Name2.ToSafeString() + " " + s.Name3.ToSafeString(),
                             NameInv = (s.Name1 + " " + s.Name3.ToSafeString())
-                        }).Where(IsNameMatch).Select(s => s.s).ToList();
+                        }).Where(n => n.Name.KpRemoveAccents().Contains(filter.NameFilter.KpRemoveAccents(), StringComparison.OrdinalIgnoreCase) || n.NameInv.KpRemoveAccents().Contains(filter.NameFilter.KpRemoveAccents(), StringComparison.OrdinalIgnoreCase)).Select(s => s.s).ToList();
                 }
 
 
@@ -208,27 +207,27 @@ namespace DrameVik.Repositories
                 {
                     if (advanced.Specialties != null && advanced.Specialties.Count > 0)
                     {
-                        _lcust = _lcust.Where(IsSpecialtyMatch).ToList();
+                        _lcust = _lcust.Where(e => advanced.Specialties.Contains(e.Specialty1)).ToList();
                     }
 
                     if (advanced.Targets != null && advanced.Targets.Count > 0)
                     {
-                        _lcustterr = _lcustterr.Where(IsTargetMatch).ToList();
+                        _lcustterr = _lcustterr.Where(e => advanced.Targets.Contains(e.PromotionSpecialty)).ToList();
                     }
 
                     if (advanced.CallGoals != null && advanced.CallGoals.Count > 0)
                     {
-                        _lcustterr = _lcustterr.Where(IsCallGoalMatch).ToList();
+                        _lcustterr = _lcustterr.Where(e => advanced.CallGoals.Contains(e.CallGoal)).ToList();
                     }
 
                     if (advanced.Marketings != null && advanced.Marketings.Count > 0)
                     {
-                        _lcustterr = _lcustterr.Where(IsMarketingMatch).ToList();
+                        _lcustterr = _lcustterr.Where(e => advanced.Marketings.Contains(e.MarketingValue)).ToList();
                     }
 
                     if (advanced.Categories != null && advanced.Categories.Count > 0)
                     {
-                        _lcustterr = _lcustterr.Where(IsCategoryMatch).ToList();
+                        _lcustterr = _lcustterr.Where(e => advanced.Categories.Contains(e.CurrentCategory)).ToList();
                     }
                 }
 
@@ -281,7 +280,7 @@ namespace DrameVik.Repositories
                             s,
                             c
                         })
-                    .Where(IsCustomerEventMatch)
+                    .Where(a => a.s.TerritoryId == Global.Default.Sesion.TerritoryID)
                     .Select(a => new
                 {
                     a.s,
@@ -524,7 +523,7 @@ namespace DrameVik.Repositories
                             if (phInfo == null)
                                 break;
 
-                            var catInfo = _listecat.Where(q => q.Code == phInfo.Type).Take(1).SingleOrDefault();
+                            var catInfo = _listecat.Where(q => q.Code == phInfo.PharmacyType).Take(1).SingleOrDefault();
 
                             if (catInfo == null)
                             {
@@ -671,7 +670,7 @@ namespace DrameVik.Repositories
                     {
                         // ForceTimeZone chooses the UTC-based setters for both program and
                         // register dates.
-                        if (!Modules.Global.Default.ForceTimeZone)
+                        if (!Global.Default.ForceTimeZone)
                         {
                             SetProgramDate(item.ev, em);
                             em.RegisterDate = item.ev.RegisterDatetime.ToSafeDateTime4();
@@ -709,8 +708,8 @@ namespace DrameVik.Repositories
                 // This second name filter runs on the built models, as a case- and
                 // accent-insensitive substring match on either name form.
                 if (!string.IsNullOrEmpty(filter.Name1))
-                    Data = Data.Where(q => q.DescriptionPharmacyLikeFilter.RemoveAccents().Contains(filter.Name1.KpRemoveAccents(), StringComparison.OrdinalIgnoreCase) ||
-                    q.NameInverted.KpRemoveAccents().Contains(filter.Name1.KpRemoveAccents(), StringComparison.OrdinalIgnoreCase)
+                    Data = Data.Where(q => q.NameDescription2.KpRemoveAccents().Contains(filter.Name1.KpRemoveAccents(), StringComparison.OrdinalIgnoreCase) ||
+                    q.NameDescription1.KpRemoveAccents().Contains(filter.Name1.KpRemoveAccents(), StringComparison.OrdinalIgnoreCase)
                     ).ToList();
 
                 switch (sort)
@@ -724,7 +723,7 @@ namespace DrameVik.Repositories
                                 // For doctor-type customers, the session's CustomerNameType (0–4)
                                 // picks the name form to sort on. Any other value, or no session,
                                 // leaves Data in join order.
-                                switch(Modules.Global.Default.Sesion?.CustomerNameType)
+                                switch(Global.Default.Sesion?.CustomerNameType)
                                 {
                                     case 0:
                                         if (!IsDesc)

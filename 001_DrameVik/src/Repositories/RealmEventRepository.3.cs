@@ -7,13 +7,9 @@ using DrameVik.Views;
 using DrameVik.Services;
 using Newtonsoft.Json;
 using System.ComponentModel;
-using DrameVik.Views.ListViewTemplates;
 using Acr.UserDialogs;
 
-using DrameVik.Dependency;
 using Xamarin.Forms;
-using Data = VisitaVirtual.Models.Data;
-using VisitaVirtual.Models;
 using Syncfusion.SfSchedule.XForms;
 using ContentPage = Xamarin.Forms.ContentPage;
 

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using DrameVik.Helpers;
 using DrameVik.Models;
-using DrameVik.Helpers.Framework;
-using DrameVik.Persistence;
-using DrameVik.UI.Event;
 using Realms;
 
 namespace DrameVik.Repositories

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DrameVik.Global;
+using static DrameVik.Global;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using Realms;
 using System.Linq;
 

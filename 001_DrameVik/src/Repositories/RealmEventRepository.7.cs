@@ -1,9 +1,5 @@
-using DrameVik.Helpers;
-using DrameVik.Repositories.Contracts;
 using DrameVik.Models;
-using DrameVik.Enum;
 using Realms;
-using Realms.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,9 +51,9 @@ namespace DrameVik.Repositories
                             Event.ClientLastUpdated = DateTime.Now.ToTimeOffset();
                             Event.Uploaded = false;
 
-                            if (DrameVik.Modules.Global.Default.ForceTimeZone == true)
+                            if (DrameVik.Global.Default.ForceTimeZone == true)
                             {
-                                Event.TimeZoneHour = DrameVik.Modules.Global.Default.LocalZoneHour;
+                                Event.TimeZoneHour = DrameVik.Global.Default.LocalZoneHour;
                                 // Uses Destino with its own time, so every moved visit gets the
                                 // same UTC value regardless of its planned hour.
                                 Event.UtcReprogramDate = Destino.ToUniversalTime();
@@ -120,9 +116,9 @@ namespace DrameVik.Repositories
                             Event.ClientLastUpdated = DateTime.Now.ToTimeOffset();
                             Event.Uploaded = false;
 
-                            if (DrameVik.Modules.Global.Default.ForceTimeZone == true)
+                            if (DrameVik.Global.Default.ForceTimeZone == true)
                             {
-                                Event.TimeZoneHour = DrameVik.Modules.Global.Default.LocalZoneHour;
+                                Event.TimeZoneHour = DrameVik.Global.Default.LocalZoneHour;
                                 Event.UtcReprogramDate = FechaDestino.ToUniversalTime();
                             }
                             _realm.Add(Event, true);
@@ -159,9 +155,9 @@ namespace DrameVik.Repositories
                             Event.ClientLastUpdated = DateTime.Now.ToTimeOffset();
                             Event.Uploaded = false;
 
-                            if (DrameVik.Modules.Global.Default.ForceTimeZone == true)
+                            if (DrameVik.Global.Default.ForceTimeZone == true)
                             {
-                                Event.TimeZoneHour = DrameVik.Modules.Global.Default.LocalZoneHour;
+                                Event.TimeZoneHour = DrameVik.Global.Default.LocalZoneHour;
                                 // Takes inicio with its time, mirroring the first pass.
                                 Event.UtcReprogramDate = inicio.ToUniversalTime();
                             }

@@ -244,8 +244,8 @@ namespace DrameVik.Repositories
                         {
                             // Two catalog entries with the same code make SingleOrDefault throw.
                             // An unknown code gives an empty description.
-                            var eventNoteType = EvNoteTypes != null ? EvNoteTypes.Where(s => s.Code == itemQuery.eN.EventNoteType).SingleOrDefault() : new UserCatalogInfo();
-                            var eventNoteSubType = EvNoteSubTypes != null ? EvNoteSubTypes.Where(s => s.Code == itemQuery.eN.EventNoteSubType).SingleOrDefault() : new UserCatalogInfo();
+                            var eventNoteType = EvNoteTypes != null ? EvNoteTypes.Where(s => s.Code == itemQuery.eN.NoteType).SingleOrDefault() : new UserCatalogInfo();
+                            var eventNoteSubType = EvNoteSubTypes != null ? EvNoteSubTypes.Where(s => s.Code == itemQuery.eN.NoteSubtype).SingleOrDefault() : new UserCatalogInfo();
                             // EventDate is the register time, even though the list is ordered by
                             // planned date.
                             result.Add(new EventNoteModel { EventId = item.EventId, Note = itemQuery.eN.Note, ProductId = itemQuery.p != null ? itemQuery.p.ProductId : 0, ProductName = itemQuery.p != null ? itemQuery.p.ProductCode : string.Empty, TypeDescription = eventNoteType != null ? eventNoteType.Description : string.Empty, SubTypeDescription = eventNoteSubType != null ? eventNoteSubType.Description : string.Empty, EventDate = item.RegisterDatetime.ToSafeDateTime4() });

@@ -181,7 +181,7 @@ namespace DrameVik.Repositories
 
                         // ForceTimeZone switches both the program and register dates to the UTC
                         // setters; otherwise both go through the local conversions.
-                        if (!Modules.Global.Default.ForceTimeZone)
+                        if (!Global.Default.ForceTimeZone)
                         {
                             SetProgramDate(eventInfo, model);
                             model.RegisterDate = eventInfo.RegisterDatetime.ToSafeDateTime4();
@@ -237,7 +237,7 @@ namespace DrameVik.Repositories
         {
             // A system rule decides whether promotion plans are defined per visit number. A
             // missing rule counts as 0.
-            var eventProd = GetSystemRuleById("53d72b8c-66e7-49be-958d-e6659790dceb", withCatalog: false, CustomerType: CustomerType);
+            var eventProd = GetSystemRuleById("53d72b8c-66e7-49be-958d-e6659790dceb", false, CustomerType);
             var EventProdVal = eventProd != null ? eventProd.Value : 0;
             var eventProductList = new List<EventProductModel>();
             var _prod = new List<KPromotionalPlanDefinition>();

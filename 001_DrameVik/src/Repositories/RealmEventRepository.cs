@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
  
 namespace DrameVik.Repositories
 {

@@ -6,7 +6,7 @@ namespace DrameVik.Repositories
     using System.Collections.Generic;
     using System.Linq;
     using System.Linq.Expressions;
-    using static DrameVik.Modules.Global.Default;
+    using static DrameVik.Global;
 
     /// <summary>
     /// Realm-backed store for extra field activities. It maps stored records to display models with
@@ -190,18 +190,18 @@ namespace DrameVik.Repositories
                 newExtraActivity.StartDate = activity.StartDate.Value.Date;
                 newExtraActivity.EndDate = activity.EndDate.Value.Date;
 
-                newExtraActivity.EmployeeId = Sesion.EmployeeID;
-                newExtraActivity.TerritoryId = Sesion.TerritoryID;
+                newExtraActivity.EmployeeId = Default.Sesion.EmployeeID;
+                newExtraActivity.TerritoryId = Default.Sesion.TerritoryID;
                 newExtraActivity.StatusChangeDate = DateTime.Now.ToTimeOffset();
                 newExtraActivity.ShouldSync = true;
                 newExtraActivity.LastUpdated = DateTime.Now.ToTimeOffset();
                 newExtraActivity.ClientLastUpdated = DateTime.Now.ToTimeOffset();
                 newExtraActivity.Uploaded = false;
 
-                if (ForceTimeZone)
+                if (Default.ForceTimeZone)
                 {
                     var currentUtcDate = DateTime.Now.ToUniversalTime();
-                    newExtraActivity.TimeZoneHour = LocalZoneHour;
+                    newExtraActivity.TimeZoneHour = Default.LocalZoneHour;
 
                     // Date keeps the Kind, so a local or unspecified midnight is shifted by the
                     // device offset. For example, at UTC-6 it becomes 06:00 UTC.
@@ -241,7 +241,7 @@ namespace DrameVik.Repositories
         {
             // Unlike the lookup used for listing, this is limited to the session's sales force and
             // ordered by SortOrder.
-            var catalog = GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "ExtraActivity_Type" && s.SalesForceId == Sesion.SalesForceId)?.ToList();
+            var catalog = GetUserCatalogs("ESMX").Where(s => s.CatalogRole == "ExtraActivity_Type" && s.SalesForceId == Default.Sesion.SalesForceId)?.ToList();
 
             return catalog?.OrderBy(d => d.SortOrder)?.ToList();
         }
@@ -249,7 +249,7 @@ namespace DrameVik.Repositories
         public List<UserCatalogInfo> GetActivitySubTypeCatalog(string type)
         {
             // Subtypes are tied to their parent type through Extra.
-            var catalog = GetUserCatalogs("ESMX")?.Where(s => s.CatalogRole == "ExtraActivity_subtype" && s.Extra == type && s.SalesForceId == Sesion.SalesForceId).ToList();
+            var catalog = GetUserCatalogs("ESMX")?.Where(s => s.CatalogRole == "ExtraActivity_subtype" && s.Extra == type && s.SalesForceId == Default.Sesion.SalesForceId).ToList();
 
             return catalog?.OrderBy(d => d.SortOrder).ToList();
         }
@@ -264,7 +264,7 @@ namespace DrameVik.Repositories
                     a,
                     StartDate = a.StartDate.ToSafeDateTime2(),
                     EndDate = a.EndDate.ToSafeDateTime2()
-                })?.Where(s => s.StartDate >= Sesion.CycleStartDate && s.EndDate <= Sesion.CycleEndDate)?.ToList();
+                })?.Where(s => s.StartDate >= Default.Sesion.CycleStartDate && s.EndDate <= Default.Sesion.CycleEndDate)?.ToList();
 
             // The order is fixed: PERS counts first, COME counts second. Only activities lying
             // wholly inside the session cycle are counted.
@@ -292,7 +292,7 @@ namespace DrameVik.Repositories
         /// </summary>
         private void SetDatesUtc(KExtraActivity extraActivityInfo, ExtraActivityModel extraActivity)
         {
-            if (extraActivityInfo.TimeZoneHour.HasValue && extraActivityInfo.TimeZoneHour.Value != LocalZoneHour)
+            if (extraActivityInfo.TimeZoneHour.HasValue && extraActivityInfo.TimeZoneHour.Value != Default.LocalZoneHour)
             {
                 if (extraActivityInfo.UtcStartDate.HasValue)
                 {

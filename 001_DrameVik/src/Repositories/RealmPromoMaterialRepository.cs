@@ -40,7 +40,7 @@ namespace DrameVik.Repositories
         {
             var lists = _realm.All<KShipmentsMaterial>().ToList();
             List<ShipmentHistoryModel> shipmentData = new List<ShipmentHistoryModel>();
-            var dateFormatN = Modules.Global.Default.DateFormat;
+            var dateFormatN = Global.Default.DateFormat;
             foreach (var r in lists)
             {
                 var eventDateTxt = "";
@@ -61,7 +61,7 @@ namespace DrameVik.Repositories
                 // Without a forced zone, dates come from the stored values. With one, SetDatesUtc
                 // fills ShipmentDate and ReceptionDate, but the description text still formats the
                 // stored values directly.
-                if (!Modules.Global.Default.ForceTimeZone)
+                if (!Global.Default.ForceTimeZone)
                 {
                     if (isRecep)
                     {
@@ -124,10 +124,10 @@ namespace DrameVik.Repositories
                     activity.Uploaded = false;
                     // The UTC dates and the device zone hour are stored so SetDatesUtc can later
                     // convert them for a device in another zone.
-                    if (Modules.Global.Default.ForceTimeZone)
+                    if (Global.Default.ForceTimeZone)
                     {
                         var date = DateTime.Now.ToUniversalTime();
-                        activity.TimeZoneHour = Modules.Global.Default.LocalZoneHour;
+                        activity.TimeZoneHour = Global.Default.LocalZoneHour;
                         activity.UtcReceptionDate = date;
                         activity.UtcStatusChangeDate = date;
                     }
@@ -205,7 +205,7 @@ namespace DrameVik.Repositories
         public ShipmentHistoryModel GetShipmentById(string Id)
         {
             var shipment = _realm.All<KShipmentsMaterial>().Where(s => s.ShipmentMaterialId == Id).SingleOrDefault();
-            var dateFormatN = Modules.Global.Default.DateFormat;
+            var dateFormatN = Global.Default.DateFormat;
              var eventDateTxt = "";
              var isRecep = shipment.Status == "RECE";
 
@@ -218,7 +218,7 @@ namespace DrameVik.Repositories
                      IsPend = !isRecep
                  };
 
-            if (!Modules.Global.Default.ForceTimeZone)
+            if (!Global.Default.ForceTimeZone)
             {
 
                 if (isRecep)
@@ -297,7 +297,7 @@ namespace DrameVik.Repositories
         /// </summary>
         private void SetDatesUtc(KShipmentsMaterial shipmentInfo, ShipmentHistoryModel shipment)
         {
-            if (shipmentInfo.TimeZoneHour.HasValue && shipmentInfo.TimeZoneHour != Modules.Global.Default.LocalZoneHour)
+            if (shipmentInfo.TimeZoneHour.HasValue && shipmentInfo.TimeZoneHour != Global.Default.LocalZoneHour)
             {
                 if (shipmentInfo.UtcShipmentDate.HasValue)
                 {

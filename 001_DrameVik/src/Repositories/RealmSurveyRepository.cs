@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using Realms;
 using Xamarin.Forms;
 

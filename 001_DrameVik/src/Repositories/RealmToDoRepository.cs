@@ -137,7 +137,7 @@ namespace DrameVik.Repositories
 
                 // When ForceTimeZone is off, the stored offsets are converted directly. When it is
                 // on, the UTC fields are used.
-                if (!Modules.Global.Default.ForceTimeZone)
+                if (!Global.Default.ForceTimeZone)
                 {
 
                     toDo.StartDate = item.StartDate.ToSafeDateTime2();
@@ -241,11 +241,11 @@ namespace DrameVik.Repositories
                         // Marks the task for the next upload.
                         toDo.Uploaded = false;
 
-                        if (Modules.Global.Default.ForceTimeZone)
+                        if (Global.Default.ForceTimeZone)
                         {
                             // The zone hour is stored with the task so SetDatesUtc can later show
                             // times in the zone they were recorded in.
-                            toDo.TimeZoneHour = Modules.Global.Default.LocalZoneHour;
+                            toDo.TimeZoneHour = Global.Default.LocalZoneHour;
                             toDo.UtcCompletedDatetime = date.ToUniversalTime();
 
                             // al registrar la nota se convierte a utc para ser aplicado como utc a backend
@@ -277,7 +277,7 @@ namespace DrameVik.Repositories
             // A task recorded in another zone hour is shown in that zone's time, using its stored
             // offset. A null TimeZoneHour or the same zone falls through to plain UTC-to-local
             // conversion.
-            if (todoInfo.TimeZoneHour != null && todoInfo.TimeZoneHour != Modules.Global.Default.LocalZoneHour)
+            if (todoInfo.TimeZoneHour != null && todoInfo.TimeZoneHour != Global.Default.LocalZoneHour)
             {
                 if (todoInfo.UtcCreationDatetime != null)
                 {

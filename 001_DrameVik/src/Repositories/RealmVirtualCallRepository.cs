@@ -1,6 +1,5 @@
 using DrameVik.Models;
-using DrameVik.Modules.Global;
-using DrameVik.Services.Constant;
+using static DrameVik.Global;
 using DrameVik.Services.Enum;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Acr.UserDialogs;
-using DrameVik.Helpers;
 using DrameVik.Models;
 using DrameVik.Repositories;
-using DrameVik.Views.CustomerViews;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -31,7 +29,7 @@ namespace DrameVik.Services
             // The endpoint is the constant formatted with the session's Service value. A null
             // session throws NullReferenceException, and a result that is not an absolute address
             // throws UriFormatException, both before any request.
-            var uri = new Uri(string.Format(Constants.UrlPostEvent, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostEvent, Global.Default.Sesion.Service));
             // Default Newtonsoft settings send null properties as JSON null, and StringContent
             // labels the body application/json; charset=utf-8.
             var json = JsonConvert.SerializeObject(item);
@@ -56,7 +54,7 @@ namespace DrameVik.Services
         /// </summary>
         public async Task<CustomerEntry> SaveCustomer(CustomerEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostCustomer, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostCustomer, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -75,7 +73,7 @@ namespace DrameVik.Services
         /// </summary>
         public async Task<EventEntry> SaveEventStatus(EventEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostEventStatus, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostEventStatus, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -92,7 +90,7 @@ namespace DrameVik.Services
         public async Task<SampleEntry> SaveSample(SampleEntry item)
         {
 
-            var uri = new Uri(string.Format(Constants.UrlPostSample, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostSample, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -107,7 +105,7 @@ namespace DrameVik.Services
         }
         public async Task<MaterialEntry> SaveMaterial(MaterialEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostMaterial, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostMaterial, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -123,7 +121,7 @@ namespace DrameVik.Services
 
         public async Task<UserInfoEntry> SaveUser(UserInfoEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostUser, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostUser, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -139,7 +137,7 @@ namespace DrameVik.Services
 
         public async Task<MessageEntry> SaveReadMessage(MessageEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostReadMessage, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostReadMessage, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -155,7 +153,7 @@ namespace DrameVik.Services
 
         public async Task<ActivityEntry> SaveActivity(ActivityEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostActivity, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostActivity, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -170,7 +168,7 @@ namespace DrameVik.Services
         }
         public async Task<UserValidationInfo> ValidateUserLogin(UserValidationInfo item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostUserValidation, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostUserValidation, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -187,7 +185,7 @@ namespace DrameVik.Services
         public async Task<GpsEntry> SaveGps(GpsEntry item, string service)
         {
             // The service value comes from the caller instead of the session, so this call never
-            // reads Modules.Global.Default.Sesion.
+            // reads Global.Default.Sesion.
             var uri = new Uri(string.Format(Constants.UrlPostGps, service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
@@ -209,7 +207,7 @@ namespace DrameVik.Services
         /// </summary>
         public async Task<int> SaveSyncStatus(int SystemUser)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostUserSyncStatus, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostUserSyncStatus, Global.Default.Sesion.Service));
 
             // The body is the bare number, so 42 serializes to 42. The same number also goes out
             // as the territory query value.
@@ -236,7 +234,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerContactLogEntry> SaveCustomerContactLog(CustomerContactLogEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostCustomerContactLog, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostCustomerContactLog, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -252,7 +250,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerNoteEntry> SaveCustomerNote(CustomerNoteEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostCustomerNote, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostCustomerNote, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -267,7 +265,7 @@ namespace DrameVik.Services
         }
         public async Task<EventNoteClarificationEntry> SaveEventNoteClarification(EventNoteClarificationEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostEventNoteClarification, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostEventNoteClarification, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -283,7 +281,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerRelationEntry> SaveCustomerRelation(CustomerRelationEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostCustomerRelation, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostCustomerRelation, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -303,8 +301,8 @@ namespace DrameVik.Services
             // value. EscapeDataString percent-encodes UTF-8, so "San José" is sent as
             // San%20Jos%C3%A9. An "&" becomes %26, which keeps a term from splitting the
             // parameters.
-            var uri = new Uri(string.Format(Constants.UrlGetSearchCustomer, Modules.Global.Default.Sesion.Service) +
-             string.Format("?TerritoryId={0}&name1={1}&name3={2}", Modules.Global.Default.Sesion.TerritoryID.ToString(),
+            var uri = new Uri(string.Format(Constants.UrlGetSearchCustomer, Global.Default.Sesion.Service) +
+             string.Format("?TerritoryId={0}&name1={1}&name3={2}", Global.Default.Sesion.TerritoryID.ToString(),
                  Uri.EscapeDataString(s1 ?? string.Empty), Uri.EscapeDataString(s3 ?? string.Empty)));
 
 
@@ -329,8 +327,8 @@ namespace DrameVik.Services
         {
             // Same query as SearchCustomer, sent to the online search endpoint and parsed into
             // CustomerSearchEntryModel2.
-            var uri = new Uri(string.Format(Constants.UrlGetSearchCustomerOnline, Modules.Global.Default.Sesion.Service) +
-                string.Format("?TerritoryId={0}&name1={1}&name3={2}", Modules.Global.Default.Sesion.TerritoryID.ToString(),
+            var uri = new Uri(string.Format(Constants.UrlGetSearchCustomerOnline, Global.Default.Sesion.Service) +
+                string.Format("?TerritoryId={0}&name1={1}&name3={2}", Global.Default.Sesion.TerritoryID.ToString(),
                     Uri.EscapeDataString(s1 ?? string.Empty), Uri.EscapeDataString(s3 ?? string.Empty)));
 
 
@@ -351,7 +349,7 @@ namespace DrameVik.Services
         /// </summary>
         public async Task<CustomerEntry> GetCustomerById(CustomerEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlGetCustomerById, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlGetCustomerById, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -367,7 +365,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerPoliticalMapEntry> SaveCustomerPoliticalMap(CustomerPoliticalMapEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostCustomerPoliticalMap, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostCustomerPoliticalMap, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -383,7 +381,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerInOutEntry> SaveCustomerInOut(CustomerInOutEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostCustomerInOut, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostCustomerInOut, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -399,7 +397,7 @@ namespace DrameVik.Services
 
         public async Task<SurveyEntry> SaveSurveyInfo(SurveyEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostSurvey, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostSurvey, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -415,7 +413,7 @@ namespace DrameVik.Services
 
         public async Task<ToDoModuleEntry> SaveToDoModuleInfo(ToDoModuleEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostToDoModule, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostToDoModule, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);
@@ -450,7 +448,7 @@ namespace DrameVik.Services
 
         public async Task<VirtualCallEntry> SaveVirtualCallEvent(VirtualCallEntry item)
         {
-            var uri = new Uri(string.Format(Constants.UrlPostEventVirtualCall, Modules.Global.Default.Sesion.Service));
+            var uri = new Uri(string.Format(Constants.UrlPostEventVirtualCall, Global.Default.Sesion.Service));
             var json = JsonConvert.SerializeObject(item);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await _client.PostAsync(uri, content);

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Models;
 using Realms;
 using Xamarin.Essentials;

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DrameVik.Models;
-using DrameVik.Models.ViewModels;
 using Realms;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using Syncfusion.XForms.Buttons;
 
 namespace DrameVik.Services
@@ -36,7 +35,7 @@ namespace DrameVik.Services
             var singleData = new
             {
                 CustomerId = CustomerId,
-                TerritoryId = Modules.Global.Default.Sesion.TerritoryID,
+                TerritoryId = Global.Default.Sesion.TerritoryID,
                 lastDate = lastDate,
                 endDate = DateTime.Now.Date.Add(new TimeSpan(23, 59, 59))
             };

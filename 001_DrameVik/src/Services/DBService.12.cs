@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Models;
-using DrameVik.Modules.Helper;
 using Realms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

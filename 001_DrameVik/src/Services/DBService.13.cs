@@ -34,7 +34,7 @@ namespace DrameVik.Services
             foreach (var a in data) list.Add(a.ToEntitySyncLogModel());
             // Sesion must be set here; unlike GetUserValidationInfo, there is no fallback for a
             // missing session.
-            return new EntityLogEntry { EntityLogArray = list.ToArray(), Territory = DrameVik.Modules.Global.Default.Sesion.TerritoryID };
+            return new EntityLogEntry { EntityLogArray = list.ToArray(), Territory = DrameVik.Global.Default.Sesion.TerritoryID };
         }
 
         public void SaveLogUploaded(string Id, bool IsUpl, DateTimeOffset date)
@@ -63,7 +63,7 @@ namespace DrameVik.Services
             data = thisRealm.All<KEntitySyncLog>().Where(s => s.EntityLogId == sId).ToList().OrderBy(o => o.SavedDate).ToList();
             List<EntitySynLogModel> list = new List<EntitySynLogModel>();
             foreach (var a in data) list.Add(a.ToEntitySyncLogModel());
-            return new EntityLogEntry { EntityLogArray = list.ToArray(), Territory = DrameVik.Modules.Global.Default.Sesion.TerritoryID };
+            return new EntityLogEntry { EntityLogArray = list.ToArray(), Territory = DrameVik.Global.Default.Sesion.TerritoryID };
         }
 
         public SampleEntry GetSampleShipmentToPost(string sId)
@@ -381,7 +381,7 @@ namespace DrameVik.Services
             if (login != null)
             {
                 // Territory falls back to 0 when there is no session.
-                int territory = DrameVik.Modules.Global.Default.Sesion != null ? DrameVik.Modules.Global.Default.Sesion.TerritoryID : 0;
+                int territory = DrameVik.Global.Default.Sesion != null ? DrameVik.Global.Default.Sesion.TerritoryID : 0;
                 return new UserValidationInfo
                 {
                     LastCheckInOnServerDate = login.LastCheckInOnServerDate,

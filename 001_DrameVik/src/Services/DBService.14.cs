@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DrameVik.Models;
-using DrameVik.Models.Events;
-using DrameVik.Models.Radar;
-using DrameVik.Modules.Global;
-using DrameVik.Resources;
-using DrameVik.Resources.Json;
+using static DrameVik.Global;
 using DrameVik.ViewModels;
 using DrameVik.Views;
 using Realms;
-using Realms.Sync;
 
 namespace DrameVik.Services
 {

@@ -2,7 +2,6 @@ using Realms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DrameVik.Core;
 using DrameVik.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,11 +1,7 @@
 using DrameVik.Models;
 using DrameVik.Modules;
-using DrameVik.Modules.SQL;
-using DrameVik.Web;
-using DrameVik.Web.Components;
 using Ninject;
 using Realms;
-using Realms.Sync;
 using System;
 using System.Linq;
 
@@ -32,7 +28,7 @@ namespace DrameVik.Services
                 {
                     SynchronizationHistoryId = Guid.NewGuid().ToString(),
                     SynchronizationDatetime = System.DateTime.Now.ToTimeOffset(),
-                    EmployeeId = Modules.Global.Default.Sesion != null ? Modules.Global.Default.Sesion.EmployeeID : 0,
+                    EmployeeId = Global.Default.Sesion != null ? Global.Default.Sesion.EmployeeID : 0,
                     TerritoryId = TerritoryID,
                     ApplicationVersion = App.Version,
                     SynchronizationDevice = device,
@@ -46,9 +42,9 @@ namespace DrameVik.Services
 
                 // The time zone hour and UTC timestamp are filled only when ForceTimeZone is set.
                 // Otherwise they keep their defaults.
-                if (Modules.Global.Default.ForceTimeZone)
+                if (Global.Default.ForceTimeZone)
                 {
-                    sync.TimeZoneHour = Modules.Global.Default.LocalZoneHour;
+                    sync.TimeZoneHour = Global.Default.LocalZoneHour;
                     sync.UtcSynchronizationDatetime = System.DateTime.Now.ToUniversalTime();
                 }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DrameVik.Models;
-using DrameVik.Pages;
 using Realms;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;

@@ -4,23 +4,15 @@ using System.Linq;
 using Ninject;
 using Realms;
 using DrameVik.Models;
-using DrameVik.Data.DefaultData;
-using DrameVik.Resx;
-using DrameVik.Utils;
 using Xamarin.Forms;
-using static DrameVik.Utils.Constants;
+using static DrameVik.Constants;
 using static Xamarin.Forms.Device;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
 using Syncfusion.DataSource.Extensions;
-using AppCenterService;
 using System.Net.Http;
 using System.Collections.Concurrent;
 using System.Net.Http.Headers;
-using EventGeneratorStd;
-using DrameVik.Data.Services;
-using DrameVik.CustomExceptions;
-using DrameVik.Data;
 
 namespace DrameVik.Services
 {

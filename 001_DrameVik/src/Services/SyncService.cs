@@ -43,16 +43,16 @@ namespace DrameVik.Services
             // value uses the fixed second server URLs with no formatting.
             if(type == 0)
             {
-                var surlPull = string.Format(DrameVik.Services.Constants.UrlPullSync, DrameVik.Modules.Global.Default.Sesion.Service);
-                var surlPush = string.Format(DrameVik.Services.Constants.UrlPushSync, DrameVik.Modules.Global.Default.Sesion.Service);
+                var surlPull = string.Format(DrameVik.Constants.UrlPullSync, DrameVik.Global.Default.Sesion.Service);
+                var surlPush = string.Format(DrameVik.Constants.UrlPushSync, DrameVik.Global.Default.Sesion.Service);
                 urlPull = new Uri(surlPull);
                 urlPush = new Uri(surlPush);
 
             }
             else
             {
-                var surlPull = DrameVik.Services.Constants.UrlPullSyncServer2;
-                var surlPush = DrameVik.Services.Constants.UrlPushSyncServer2;
+                var surlPull = DrameVik.Constants.UrlPullSyncServer2;
+                var surlPush = DrameVik.Constants.UrlPushSyncServer2;
                 urlPull = new Uri(surlPull);
                 urlPush = new Uri(surlPush);
             }
@@ -196,13 +196,13 @@ namespace DrameVik.Services
 
         public async Task<List<SampleEntryModel>> GetSampleInfo()
         {
-            var url2 = string.Format(Constants.UrlPullShipment, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullShipment, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
             {
                 Write("Pull sample data");
-                var input = new ShipmentInfo() { TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID };
+                var input = new ShipmentInfo() { TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID };
                 var result = await SendRequestAsync<ShipmentInfo>(url, HttpMethod.Post, _headers, input);
                 if (result != null)
                 {
@@ -231,13 +231,13 @@ namespace DrameVik.Services
 
         public async Task SyncPromoHelper()
         {
-            var url2 = string.Format(Constants.UrlPullPromoHelper, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullPromoHelper, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
             {
                 Write("Pull Promo Helper");
-                var input = new PromoHelperInfo() { TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID };
+                var input = new PromoHelperInfo() { TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID };
                 var result = await SendRequestAsync<PromoHelperInfo>(url, HttpMethod.Post, _headers, input);
 
                 // Whatever the server returned is passed straight to SavePromoHelperData,
@@ -253,13 +253,13 @@ namespace DrameVik.Services
 
         public async Task<PromoHelperInfo> GetPromoHelperIndexInfo()
         {
-            var url2 = string.Format(Constants.UrlPullIndexPromoHelper, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullIndexPromoHelper, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
             {
                 Write("Pull Promo Helper");
-                var input = new PromoHelperInfo() { TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID };
+                var input = new PromoHelperInfo() { TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID };
                 var result = await SendRequestAsync<PromoHelperInfo>(url, HttpMethod.Post, _headers, input);
 
                 // The index result is saved locally before it is returned to the caller.
@@ -276,7 +276,7 @@ namespace DrameVik.Services
 
         public async Task<PromoHelperInfo> GetAndSavePromoHelperDetailById(PromoHelperInfo input)
         {
-            var url2 = string.Format(Constants.UrlPullPromoHelperDetailById, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullPromoHelperDetailById, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
@@ -305,7 +305,7 @@ namespace DrameVik.Services
         public async Task<SyncArray> SyncOnlyPush(int TerritoryId, DateTime date,int type = 0)
         {
             Uri urlPush;
-            var surlPush = string.Format(Constants.UrlPushSync,DrameVik.Modules.Global.Default.Sesion.Service);
+            var surlPush = string.Format(Constants.UrlPushSync,DrameVik.Global.Default.Sesion.Service);
             urlPush = new Uri(surlPush);
 
             var entry = new SyncArray();
@@ -357,7 +357,7 @@ namespace DrameVik.Services
         /// </summary>
         public async Task<string> SyncOnlyPush2(int TerritoryId,DateTime? date = null)
         {
-            string surlPush = string.Format(Constants.UrlPushSync, DrameVik.Modules.Global.Default.Sesion.Service);
+            string surlPush = string.Format(Constants.UrlPushSync, DrameVik.Global.Default.Sesion.Service);
             Uri urlPush = new Uri(surlPush);
             SyncArray entry = new SyncArray();
             entry.Territory = TerritoryId;
@@ -429,7 +429,7 @@ namespace DrameVik.Services
         /// </summary>
         public async Task<bool> SetAndSyncLasHistoryInfo(int TerritoryId)
         {
-            var urlPush = new Uri(string.Format(DrameVik.Services.Constants.UrlPushSync, DrameVik.Modules.Global.Default.Sesion.Service));
+            var urlPush = new Uri(string.Format(DrameVik.Constants.UrlPushSync, DrameVik.Global.Default.Sesion.Service));
 
             // History is saved locally before the push, so it stays recorded even when the push
             // fails and the method returns false.
@@ -457,13 +457,13 @@ namespace DrameVik.Services
 
         public async Task<List<SampleEntryModel>> GetPromotionalMaterialInfo()
         {
-            var url2 = string.Format(Constants.UrlPullPromoMaterialShipment, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullPromoMaterialShipment, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
             {
                 Write("Pull material data");
-                var input = new ShipmentInfo() { TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID };
+                var input = new ShipmentInfo() { TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID };
                 var result = await SendRequestAsync<ShipmentInfo>(url, HttpMethod.Post, _headers, input);
                 if (result != null)
                 {
@@ -491,7 +491,7 @@ namespace DrameVik.Services
 
         public async Task RecoverUserPassword()
         {
-            var url2 = string.Format(Constants.UrlEmailRecovery, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlEmailRecovery, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
@@ -534,13 +534,13 @@ namespace DrameVik.Services
         {
             // The territory id fills the second format slot of the URL. The request is a GET, so
             // the id travels only in the URL.
-            var url2 = string.Format(Constants.UrlGetStatistic1, DrameVik.Modules.Global.Default.Sesion.Service, DrameVik.Modules.Global.Default.Sesion.TerritoryID);
+            var url2 = string.Format(Constants.UrlGetStatistic1, DrameVik.Global.Default.Sesion.Service, DrameVik.Global.Default.Sesion.TerritoryID);
 
             var url = new Uri(url2);
             try
             {
                 var httpClient = new HttpClient();
-                var jsonString = new StringContent(JsonConvert.SerializeObject(DrameVik.Modules.Global.Default.Sesion.TerritoryID),
+                var jsonString = new StringContent(JsonConvert.SerializeObject(DrameVik.Global.Default.Sesion.TerritoryID),
                                                 Encoding.UTF8,
                                                 "application/json");
                 var httpResponse = await httpClient.GetAsync(url);
@@ -600,7 +600,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerRxInfo> GetCustomerRxTotalInfo(CustomerRxInfo input)
         {
-            var url2 = string.Format(Constants.UrlPullCustomerRxTotal, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullCustomerRxTotal, DrameVik.Global.Default.Sesion.Service);
             var url = new Uri(url2);
             try
             {
@@ -621,7 +621,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerRxInfo> GetCustomerRxMarketProduct(CustomerRxInfo input)
         {
-            var url2 = string.Format(Constants.UrlPullCustomerRxMarketProduct, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullCustomerRxMarketProduct, DrameVik.Global.Default.Sesion.Service);
             var url = new Uri(url2);
             try
             {
@@ -640,7 +640,7 @@ namespace DrameVik.Services
 
         public async Task<CustomerRxInfo> GetCustomerRxMarketShare(CustomerRxInfo input)
         {
-            var url2 = string.Format(Constants.UrlPullCustomerRxMarketShare, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullCustomerRxMarketShare, DrameVik.Global.Default.Sesion.Service);
             var url = new Uri(url2);
             try
             {
@@ -659,7 +659,7 @@ namespace DrameVik.Services
 
         public async Task<List<SampleEntryModel>> GetCryptoCenso(string Id, string Nombre = "", string Correo = "")
         {
-            var url2 = string.Format(Constants.UrlPullCryptoCenso, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullCryptoCenso, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
@@ -683,7 +683,7 @@ namespace DrameVik.Services
 
         public async Task<List<SampleEntryModel>> RegistrarCenso(string Customer_id, string PromocionalCensusDetId, string PromocionalCensus_id, string ContactType, byte[] Firma,string Aviso_Priv)
         {
-            var url2 = string.Format(Constants.UrlPullregistrarCenso, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlPullregistrarCenso, DrameVik.Global.Default.Sesion.Service);
 
             var url = new Uri(url2);
             try
@@ -717,7 +717,7 @@ namespace DrameVik.Services
             var entry = new SyncArray();
             List<EventCensoModel> lCen = new List<EventCensoModel>();
 
-            var url2 = string.Format(Constants.UrlListCenso, DrameVik.Modules.Global.Default.Sesion.Service);
+            var url2 = string.Format(Constants.UrlListCenso, DrameVik.Global.Default.Sesion.Service);
             
             var url = new Uri(url2);
             try
@@ -747,13 +747,13 @@ namespace DrameVik.Services
 
         public async Task<List<CoberturaClientes>> GetCoberturaClientesInfo()
         {
-            var url2 = string.Format(Constants.UrlGetCoberturaClientes, DrameVik.Modules.Global.Default.Sesion.Service, DrameVik.Modules.Global.Default.Sesion.TerritoryID);
+            var url2 = string.Format(Constants.UrlGetCoberturaClientes, DrameVik.Global.Default.Sesion.Service, DrameVik.Global.Default.Sesion.TerritoryID);
 
             var url = new Uri(url2);
             try
             {
                 var httpClient = new HttpClient();
-                var jsonString = new StringContent(JsonConvert.SerializeObject(DrameVik.Modules.Global.Default.Sesion.TerritoryID),
+                var jsonString = new StringContent(JsonConvert.SerializeObject(DrameVik.Global.Default.Sesion.TerritoryID),
                                                 Encoding.UTF8,
                                                 "application/json");
                 var httpResponse = await httpClient.GetAsync(url);
@@ -787,13 +787,13 @@ namespace DrameVik.Services
 
         public async Task<List<CoberturaByCategoria>> GetcoberturaByCategoriaInfo()
         {
-            var url2 = string.Format(Constants.UrlGetcoberturaByCategoria, DrameVik.Modules.Global.Default.Sesion.Service, DrameVik.Modules.Global.Default.Sesion.TerritoryID);
+            var url2 = string.Format(Constants.UrlGetcoberturaByCategoria, DrameVik.Global.Default.Sesion.Service, DrameVik.Global.Default.Sesion.TerritoryID);
 
             var url = new Uri(url2);
             try
             {
                 var httpClient = new HttpClient();
-                var jsonString = new StringContent(JsonConvert.SerializeObject(DrameVik.Modules.Global.Default.Sesion.TerritoryID),
+                var jsonString = new StringContent(JsonConvert.SerializeObject(DrameVik.Global.Default.Sesion.TerritoryID),
                                                 Encoding.UTF8,
                                                 "application/json");
                 var httpResponse = await httpClient.GetAsync(url);

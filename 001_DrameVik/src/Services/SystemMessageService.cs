@@ -1,6 +1,6 @@
 using DrameVik.Models;
 using DrameVik.Modules;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Repositories;
 using Ninject;
 using System;

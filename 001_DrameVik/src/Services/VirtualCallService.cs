@@ -5,6 +5,9 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using VisitaVirtual;
 using VisitaVirtual.DTOs;
+using MediaEvent = DrameVik.Models.MediaEvent;
+using PollAnswer = DrameVik.Models.PollAnswer;
+using ResourceUse = DrameVik.Models.ResourceUse;
 
 namespace DrameVik.Services
 {
@@ -20,7 +23,7 @@ namespace DrameVik.Services
 
             try
             {
-                var adapter = new VisitAdapter(VisitaVirtual.Environment.Production);
+                var adapter = new VisitAdapter(VisitaVirtual.Environment.PROD);
 
                 var getVisitReportRequest = new GetVisitReportRequest
                 {
@@ -33,7 +36,7 @@ namespace DrameVik.Services
                 // it if any mapping below throws.
                 var rawdata = JsonConvert.SerializeObject(result);
 
-                response.Status = result.status;
+                response.Status = (Enum.VisitStatus)result.status;
 
                 // A mapping failure here is swallowed. Arrays assigned before the failure are kept
                 // and later ones stay unset.
@@ -59,7 +62,7 @@ namespace DrameVik.Services
                         {
                             var media_evt = new MediaEvent();
                             media_evt.partyId = evt.partyId;
-                            media_evt.eventType = evt.eventType;
+                            media_evt.eventType = (Enum.MediaEvtType)evt.eventType;
                             media_evt.postedAt = evt.postedAt;
 
                             list_media_event.Add(media_evt);
@@ -129,9 +132,9 @@ namespace DrameVik.Services
                 visitId = item.EventId,
                 startsAt = localStartDateTime,
                 expiresAt = localStartDateTime.AddHours(24),
-                accountId = Modules.Global.Default.Sesion.Service,
-                accountName = Modules.Global.Default.Sesion.TerritoryDescriptionForVc,
-                logoUrl = $"https://www.crm-files.example/filesvc/{Modules.Global.Default.Sesion.Service}/logo.png",
+                accountId = Global.Default.Sesion.Service,
+                accountName = Global.Default.Sesion.TerritoryDescriptionForVc,
+                logoUrl = $"https://www.crm-files.example/filesvc/{Global.Default.Sesion.Service}/logo.png",
                 agentId = item.Info.EmployeeId.ToString(),
                 agentName = item.Info.EmployeeName,
                 emailSubject = item.Info.Subject,
@@ -200,7 +203,7 @@ namespace DrameVik.Services
 
             try
             {
-                var adapter = new VisitAdapter(VisitaVirtual.Environment.Production);
+                var adapter = new VisitAdapter(VisitaVirtual.Environment.PROD);
 
                 await adapter.PushVisit(requestSend);
 

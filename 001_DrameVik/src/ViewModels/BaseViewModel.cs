@@ -18,7 +18,7 @@ namespace DrameVik.ViewModels
 	using Xamarin.Forms;
 	public abstract class BaseViewModel : INotifyPropertyChanged
 	{
-		readonly IDefaultRepository _defaultRepository = new DefaultRepository();
+		readonly IDefaultRepository _defaultRepository = new RealmDefaultRepository();
 		bool _isBusy;
 		string _lastSync;
 		bool _isEditable;

@@ -1440,7 +1440,7 @@ namespace DrameVik.ViewModels
                                                     var resp = await AskVCStatus();
                                                     if (resp != null && !resp.Error)
                                                     {
-                                                        if (resp.Status == VisitStatus.NincomingNull)
+                                                        if (resp.Status == VisitStatus.Scheduled)
                                                         {
                                                             try
                                                             {
@@ -1846,7 +1846,7 @@ namespace DrameVik.ViewModels
                             // This status is the only one that allows posting or resending the
                             // invitation. Started and InProgress reopen the call, and Completed
                             // stores the result.
-                            if (resp1.Status == VisitStatus.NincomingNull)
+                            if (resp1.Status == VisitStatus.Scheduled)
                             {
 
                                 CurrentVirtualStatus = resp1.Status;
