@@ -16,7 +16,7 @@ namespace Realms
     {
         public RealmConfiguration(string optionalPath = null)
         {
-            var folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
             DatabasePath = Path.GetFullPath(Path.Combine(folder, optionalPath ?? "default.realm"));
         }
 

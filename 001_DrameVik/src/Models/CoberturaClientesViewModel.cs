@@ -1,7 +1,3 @@
-using DrameVik.Modules.Extensions;
-using DrameVik.Modules.Logger;
-using DrameVik.Services.Interface;
-using DrameVik.Services.Models;
 using Ninject;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using DrameVik.Modules.Global;
 
 namespace DrameVik.Models
 {

@@ -1,22 +1,14 @@
 using Ninject;
 using System;
-using DrameVik.Utils;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using DrameVik.Services;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
 using Microsoft.AppCenter.Crashes;
-using DrameVik.Views.Detail;
-using DrameVik.Helpers;
-using DrameVik.Modules.Logger;
-using DrameVik.BussinessProcess;
-using DrameVik.Modules.Global;
-using DrameVik.Handlers;
 using DrameVik.Services.Enum;
 using DrameVik.Models;
 using Plugin.Connectivity;
-using DrameVik.Services.Interface;
 
 namespace DrameVik.Models
 {

@@ -247,7 +247,7 @@ namespace DrameVik.Models
                 {
                     if (this.ProgramDate.Value.Year > 1900)
                     {
-                        return this.ProgramDate.Value.ToString(DrameVik.Modules.Global.Default.DateFormat);
+                        return this.ProgramDate.Value.ToString(DrameVik.Global.Default.DateFormat);
                     }
                 }
                 return "";
@@ -263,7 +263,7 @@ namespace DrameVik.Models
                 {
                     if (this.ProgramDate.Value.Year > 1900)
                     {
-                        return this.ProgramDate.Value.ToString(DrameVik.Modules.Global.Default.DateFormat + " HH:mm");
+                        return this.ProgramDate.Value.ToString(DrameVik.Global.Default.DateFormat + " HH:mm");
                     }
                 }
                 return "";
@@ -390,7 +390,7 @@ namespace DrameVik.Models
                     {
                         if (this.ProgramDate.Value.Year > 1900)
                         {
-                            return "  " + this.RegisterDate.ToString(DrameVik.Modules.Global.Default.DateFormat);
+                            return "  " + this.RegisterDate.ToString(DrameVik.Global.Default.DateFormat);
                         }
                     }
                 }
@@ -414,13 +414,13 @@ namespace DrameVik.Models
                     {
                         if (this.ProgramDate.Value.Year > 1900)
                         {
-                            return this.RegisterDate.ToString(DrameVik.Modules.Global.Default.DateFormat + " HH:mm");
+                            return this.RegisterDate.ToString(DrameVik.Global.Default.DateFormat + " HH:mm");
                         }
                     }
                 }
                 if (this.RegisterDate.Year > 1900)
                 {
-                    return this.RegisterDate.ToString(DrameVik.Modules.Global.Default.DateFormat + " HH:mm");
+                    return this.RegisterDate.ToString(DrameVik.Global.Default.DateFormat + " HH:mm");
                 }
                 return "";
             }
@@ -432,7 +432,7 @@ namespace DrameVik.Models
             {
                 if (this.RegisterDate.Year > 1900)
                 {
-                    return this.RegisterDate.ToString(DrameVik.Modules.Global.Default.DateFormat + " HH:mm");
+                    return this.RegisterDate.ToString(DrameVik.Global.Default.DateFormat + " HH:mm");
                 }
                 return "";
             }
@@ -446,7 +446,7 @@ namespace DrameVik.Models
                 {
                     if (this.ProgramDate.Value.Year > 1900)
                     {
-                        return this.ProgramDate.Value.ToString(DrameVik.Modules.Global.Default.DateFormat + " HH:mm");
+                        return this.ProgramDate.Value.ToString(DrameVik.Global.Default.DateFormat + " HH:mm");
                     }
                 }
                 return "";

@@ -1,5 +1,5 @@
 using System;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 
 namespace DrameVik.Models
 {

@@ -1,4 +1,3 @@
-using DrameVik.Helpers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Realms;

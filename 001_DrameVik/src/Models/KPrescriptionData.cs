@@ -1,6 +1,5 @@
 using Realms;
 using System;
-using DrameVik.Helpers;
 
 namespace DrameVik.Models
 {

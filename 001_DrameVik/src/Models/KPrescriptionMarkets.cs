@@ -1,5 +1,4 @@
 using System;
-using DrameVik.Helpers;
 using Realms;
 
 namespace DrameVik.Models

@@ -50,5 +50,9 @@ namespace DrameVik.Models
 
         [Realms.Preserve]
         public string CustomerType { get; set; }
+        [Realms.Preserve]
+        public int Count { get; set; }
+        [Realms.Preserve]
+        public string CtypeDesc { get; set; }
     }
 }

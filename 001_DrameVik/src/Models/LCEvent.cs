@@ -1,7 +1,4 @@
-using DrameVik.Modules.Logger;
-using DrameVik.Modules.Tools;
 using DrameVik.Services;
-using DrameVik.Services.Interface;
 using System;
 
 namespace DrameVik.Models

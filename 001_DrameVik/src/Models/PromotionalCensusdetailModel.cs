@@ -1,8 +1,4 @@
-using DrameVik.Modules.Logger;
-using DrameVik.Modules.Tools;
 using DrameVik.Services;
-using DrameVik.Services.Interface;
-using DrameVik.Services.Models;
 using System;
 
 namespace DrameVik.Models

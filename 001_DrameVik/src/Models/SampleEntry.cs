@@ -1,10 +1,5 @@
-using DrameVik.Modules.Extensions;
-using DrameVik.Modules.Logger;
 using DrameVik.Services;
-using DrameVik.Services.Business;
 using DrameVik.Services.Enum;
-using DrameVik.Services.Interface;
-using DrameVik.Services.Models;
 using Ninject;
 using Realms;
 using System.Collections.Generic;

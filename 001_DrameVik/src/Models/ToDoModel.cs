@@ -1,12 +1,6 @@
-using DrameVik.Handlers;
 using DrameVik.Models;
-using DrameVik.Modules.Extensions;
-using DrameVik.Modules.Global;
-using DrameVik.Modules.Tools;
 using DrameVik.Services;
 using DrameVik.Services.Enum;
-using DrameVik.Services.Interface;
-using DrameVik.Utils;
 using DrameVik.Views;
 using Ninject;
 using Realms;
@@ -50,7 +44,7 @@ namespace DrameVik.Models
             {
                 if (StartDate.HasValue)
                 {
-                    return StartDate.Value.ToString(Modules.Global.Default.DateFormat);
+                    return StartDate.Value.ToString(Global.Default.DateFormat);
                 }
                 else
                 {
@@ -65,7 +59,7 @@ namespace DrameVik.Models
             {
                 if (EndDate.HasValue)
                 {
-                    return EndDate.Value.ToString(Modules.Global.Default.DateFormat);
+                    return EndDate.Value.ToString(Global.Default.DateFormat);
                 }
                 else
                 {
@@ -103,7 +97,7 @@ namespace DrameVik.Models
             {
                 if (CompletedDatetime.HasValue)
                 {
-                    return CompletedDatetime.Value.ToString(DrameVik.Modules.Global.Default.DateFormat);
+                    return CompletedDatetime.Value.ToString(DrameVik.Global.Default.DateFormat);
                 }
                 else
                 {
@@ -172,7 +166,7 @@ namespace DrameVik.Models
                 {
                     // Appends 24-hour time to the date format, e.g. a completion at 14:05 ends in
                     // "14:05".
-                    return CompletedDatetime.Value.ToString(DrameVik.Modules.Global.Default.DateFormat + " HH:mm");
+                    return CompletedDatetime.Value.ToString(DrameVik.Global.Default.DateFormat + " HH:mm");
                 }
                 else
                 {

@@ -1,4 +1,4 @@
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using System;
 
 namespace DrameVik.Models

@@ -183,8 +183,4 @@ namespace DrameVik.ViewModels
             }
         }
     }
-    public class GeoData
-    {
-        public ObservableCollection<CustomerGeolocation> Items { get; set; }
-    }
 }

@@ -1,0 +1,17 @@
+using System;
+using Realms;
+
+namespace DrameVik.Models
+{
+    public class KCustomerParameterValue : RealmObject
+    {
+        [PrimaryKey]
+        public string CustomerParameterValueId { get; set; }
+
+        public string CustomerId { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
+        public DateTimeOffset? LastUpdated { get; set; }
+        public int TerritoryId { get; set; }
+        public bool? Uploaded { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using Realms;
+
+namespace DrameVik.Models
+{
+    public class KParameterAlignment : RealmObject
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using Realms;
+
+namespace DrameVik.Models
+{
+    public class KPromotionalCensusDetail : RealmObject
+    {
+        public string PromotionalCensusId { get; set; }
+        public string ContactType { get; set; }
+        public string ContactTypeDescription { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace DrameVik.Models
+{
+    public class MessageModel
+    {
+        public string ID { get; set; }
+        public int MessageId { get; set; }
+        public string Subject { get; set; }
+        public string Content { get; set; }
+        public string Type { get; set; }
+        public string Priority { get; set; }
+        public string PriorityDescription { get; set; }
+        public string Status { get; set; }
+        public DateTime? SendDate { get; set; }
+        public DateTime? ReadDate { get; set; }
+        public int? ReceiveSystemUserId { get; set; }
+        public bool Desc { get; set; }
+    }
+}
