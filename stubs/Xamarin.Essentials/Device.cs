@@ -14,8 +14,9 @@ namespace Xamarin.Essentials
     {
         private static readonly object sync = new object();
 
-        private static string FilePath =>
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "xamarinessentials.preferences.json");
+        private static string FilePath => Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify),
+            "xamarinessentials.preferences.json");
 
         public static string Get(string key, string defaultValue)
         {
@@ -41,6 +42,7 @@ namespace Xamarin.Essentials
                 {
                     values[key] = value;
                 }
+                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
                 File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
             }
         }
