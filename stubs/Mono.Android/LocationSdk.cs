@@ -258,7 +258,7 @@ namespace StandIn
             {
                 // ActivityConversionInfo: conversion type 0 enters an activity, 1 exits it.
                 var events = ((List<object>) request.Value["activityConversions"] ?? new List<object>()).Cast<JavaObject>()
-                    .Where(i => Equals(i["conversionType"], 0) ? Equals(i["activityType"], activity) : Equals(i["activityType"], previous))
+                    .Where(i => previous != activity && (Equals(i["conversionType"], 0) ? Equals(i["activityType"], activity) : Equals(i["activityType"], previous)))
                     .Select(i => (object) JavaVM.New(L + "ActivityConversionData", "(IIJ)V", i["activityType"], i["conversionType"], elapsed))
                     .ToList();
                 if (events.Count > 0)
