@@ -138,11 +138,6 @@ namespace Xamarin.Essentials
             Longitude = longitude;
         }
 
-        public Location(double latitude, double longitude, double altitude) : this(latitude, longitude)
-        {
-            Altitude = altitude;
-        }
-
         public double Latitude { get; set; }
         public double Longitude { get; set; }
         public double? Altitude { get; set; }
@@ -159,42 +154,8 @@ namespace Xamarin.Essentials
         }
     }
 
-    // A reverse-geocoding result; this machine has no geocoding service, so none is made.
-    public class Placemark
-    {
-    }
-
-    public static class Geocoding
-    {
-        public static Task<IEnumerable<Placemark>> GetPlacemarksAsync(double latitude, double longitude)
-        {
-            return Task.FromException<IEnumerable<Placemark>>(new FeatureNotSupportedException("Este dispositivo no tiene servicio de geocodificación."));
-        }
-    }
-
     // Named by EventInventoryPage's using alias only.
     public static class Clipboard
     {
-    }
-
-    public class FeatureNotSupportedException : NotSupportedException
-    {
-        public FeatureNotSupportedException(string message) : base(message)
-        {
-        }
-    }
-
-    public class FeatureNotEnabledException : InvalidOperationException
-    {
-        public FeatureNotEnabledException(string message) : base(message)
-        {
-        }
-    }
-
-    public class PermissionException : UnauthorizedAccessException
-    {
-        public PermissionException(string message) : base(message)
-        {
-        }
     }
 }
