@@ -31,7 +31,7 @@ namespace Acr.UserDialogs
         Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null);
         IDisposable ActionSheet(ActionSheetConfig config);
         Task<DatePromptResult> DatePromptAsync(DatePromptConfig config);
-        void ShowLoading(string title = null, MaskType? maskType = null);
+        void ShowLoading(string message = null, MaskType? maskType = null);
         void HideLoading();
         IDisposable Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true, MaskType? maskType = null);
         IDisposable Toast(ToastConfig config);
@@ -139,10 +139,10 @@ namespace Acr.UserDialogs
             return new DatePromptResult(ok, date);
         }
 
-        public void ShowLoading(string title = null, MaskType? maskType = null)
+        public void ShowLoading(string message = null, MaskType? maskType = null)
         {
-            loading = title ?? "";
-            UserDialogs.Show("[Cargando] " + title);
+            loading = message ?? "";
+            UserDialogs.Show("[Cargando] " + message);
         }
 
         public void HideLoading()

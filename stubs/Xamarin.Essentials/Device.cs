@@ -123,6 +123,11 @@ namespace Xamarin.Essentials
             return Task.CompletedTask;
         }
 
+        public static Task<bool> TryOpenAsync(string uri)
+        {
+            return TryOpenAsync(new Uri(uri));
+        }
+
         public static async Task<bool> TryOpenAsync(Uri uri)
         {
             await OpenAsync(uri);
