@@ -26,20 +26,21 @@ namespace DrameVik
         public static DateTime ToSafeDateTime2(this DateTime value) => value;
         public static DateTime ToSafeDateTime2(this DateTime? value) => value ?? default(DateTime);
 
-        public static DateTime? ToSafeDateTime3(this DateTimeOffset value) => value.LocalDateTime;
+        public static DateTime ToSafeDateTime3(this DateTimeOffset value) => value.LocalDateTime;
         public static DateTime? ToSafeDateTime3(this DateTimeOffset? value) => value?.LocalDateTime;
-        public static DateTime? ToSafeDateTime3(this DateTime value) => value;
+        public static DateTime ToSafeDateTime3(this DateTime value) => value;
         public static DateTime? ToSafeDateTime3(this DateTime? value) => value;
 
-        public static DateTime? ToSafeDateTime4(this DateTimeOffset value) => value.LocalDateTime;
+        public static DateTime ToSafeDateTime4(this DateTimeOffset value) => value.LocalDateTime;
         public static DateTime? ToSafeDateTime4(this DateTimeOffset? value) => value?.LocalDateTime;
 
         public static DateTimeOffset? ToSafeDateTime5(DateTimeOffset? value) => value?.ToLocalTime();
 
-        public static DateTime ToSafeDateTimeFromUtc(this DateTimeOffset value) => value.UtcDateTime.ToLocalTime();
-        public static DateTime? ToSafeDateTimeFromUtc(this DateTimeOffset? value) => value?.UtcDateTime.ToLocalTime();
-        public static DateTime ToSafeDateTimeFromUtc(this DateTime value) => DateTime.SpecifyKind(value, DateTimeKind.Utc).ToLocalTime();
-        public static DateTime? ToSafeDateTimeFromUtc(this DateTime? value) => value?.ToSafeDateTimeFromUtc();
+        /// <summary>The UTC value shown in the given zone (the device's when null).</summary>
+        public static DateTime ToSafeDateTimeFromUtc(this DateTimeOffset value, TimeZoneInfo zone = null) => TimeZoneInfo.ConvertTimeFromUtc(value.UtcDateTime, zone ?? TimeZoneInfo.Local);
+        public static DateTime? ToSafeDateTimeFromUtc(this DateTimeOffset? value, TimeZoneInfo zone = null) => value?.ToSafeDateTimeFromUtc(zone);
+        public static DateTime ToSafeDateTimeFromUtc(this DateTime value, TimeZoneInfo zone = null) => TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(value, DateTimeKind.Utc), zone ?? TimeZoneInfo.Local);
+        public static DateTime? ToSafeDateTimeFromUtc(this DateTime? value, TimeZoneInfo zone = null) => value?.ToSafeDateTimeFromUtc(zone);
 
         /// <summary>The UTC value shown in the zone that is timeZoneHour hours from UTC.</summary>
         public static DateTime ToSafeDateTimeCalculatingByOffset(this DateTimeOffset value, int timeZoneHour) => value.UtcDateTime.AddHours(timeZoneHour);
@@ -92,7 +93,6 @@ namespace DrameVik
 
         public static decimal ToDecimalSafe(this double? value) => value.HasValue ? Convert.ToDecimal(value.Value) : 0m;
         public static double? ToDoubleSafe(decimal? value) => value.HasValue ? Convert.ToDouble(value.Value) : (double?)null;
-        public static double? ToDoubleSafe(double? value) => value;
-        public static double? ToDoubleOrZero(double? value) => value ?? 0;
+        public static double? ToDoubleOrZero(decimal? value) => value.HasValue ? Convert.ToDouble(value.Value) : 0d;
     }
 }

@@ -30,5 +30,6 @@ namespace DrameVik.Models
         public string Type { get; set; }
         public bool? Uploaded { get; set; }
         public string ValueClass { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

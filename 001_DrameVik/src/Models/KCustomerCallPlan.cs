@@ -19,5 +19,7 @@ namespace DrameVik.Models
         public int TerritoryId { get; set; }
         public bool? Uploaded { get; set; }
         public bool VirtualCall { get; set; }
+        public string CallWeek { get; set; }
+        public string CallDay { get; set; }
     }
 }

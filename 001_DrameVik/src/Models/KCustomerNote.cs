@@ -20,5 +20,6 @@ namespace DrameVik.Models
         public int? TimeZoneHour { get; set; }
         public bool Uploaded { get; set; }
         public DateTimeOffset? UtcDateNote { get; set; }
+        public DateTimeOffset? ClientLastUpdated { get; set; }
     }
 }

@@ -13,5 +13,9 @@ namespace DrameVik.Models
         public DateTimeOffset? LastUpdated { get; set; }
         public int TerritoryId { get; set; }
         public bool? Uploaded { get; set; }
+        public int? ParameterId { get; set; }
+        public int? ParameterValueId { get; set; }
+        public string Status { get; set; }
+        public DateTimeOffset? ClientLastUpdated { get; set; }
     }
 }

@@ -29,5 +29,6 @@ namespace DrameVik.Models
         public string Style { get; set; }
         public int TerritoryId { get; set; }
         public bool Uploaded { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

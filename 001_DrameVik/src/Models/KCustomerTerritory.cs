@@ -35,13 +35,14 @@ namespace DrameVik.Models
         public string PrescriberSubtype { get; set; }
         public string PrescriberType { get; set; }
         public string PromotionSpecialty { get; set; }
-        public bool Sequence1 { get; set; }
-        public bool Sequence2 { get; set; }
-        public bool Sequence3 { get; set; }
+        public bool? Sequence1 { get; set; }
+        public bool? Sequence2 { get; set; }
+        public bool? Sequence3 { get; set; }
         public string Status { get; set; }
         public DateTimeOffset? StatusChangeDate { get; set; }
         public int TerritoryId { get; set; }
         public bool? Uploaded { get; set; }
         public bool? VirtualCall { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -22,5 +22,6 @@ namespace DrameVik.Models
         public byte[] Photo { get; set; }
         public string Title { get; set; }
         public bool? Uploaded { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace DrameVik.Models
         public string EventId { get; set; }
 
         public string AccompaniedBy { get; set; }
-        public bool AccompaniedByManager { get; set; }
+        public bool? AccompaniedByManager { get; set; }
         public string AddressId { get; set; }
         public string CanRegister { get; set; }
         public DateTimeOffset? ClientLastUpdated { get; set; }
@@ -34,7 +34,7 @@ namespace DrameVik.Models
         public double? GeoLongitudeSignature { get; set; }
         public DateTimeOffset? HostRegisterDatetime { get; set; }
         public DateTimeOffset? LastUpdated { get; set; }
-        public int MinutesDuration { get; set; }
+        public int? MinutesDuration { get; set; }
         public string NotRegisterComments { get; set; }
         public string NotRegisterReason { get; set; }
         public DateTimeOffset PlannedDate { get; set; }
@@ -50,11 +50,12 @@ namespace DrameVik.Models
         public int? TimeZoneHour { get; set; }
         public bool? Uploaded { get; set; }
         public DateTimeOffset UtcHostRegisterDatetime { get; set; }
-        public DateTimeOffset UtcPlannedDate { get; set; }
+        public DateTimeOffset? UtcPlannedDate { get; set; }
         public DateTimeOffset? UtcRegisterDatetime { get; set; }
-        public DateTimeOffset UtcReprogramDate { get; set; }
+        public DateTimeOffset? UtcReprogramDate { get; set; }
         public bool? WithoutInventory { get; set; }
         public bool? WithoutSamples { get; set; }
         public bool? WithoutSignature { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -12,8 +12,9 @@ namespace DrameVik.Models
         public string EventId { get; set; }
         public DateTimeOffset? LastUpdated { get; set; }
         public int ProductId { get; set; }
-        public int RealSequence { get; set; }
+        public int? RealSequence { get; set; }
         public bool ShouldSync { get; set; }
         public bool? Uploaded { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -8,9 +8,9 @@ namespace DrameVik.Models
         [PrimaryKey]
         public int ExceptionRuleId { get; set; }
 
-        public DateTimeOffset CreatedDatetime { get; set; }
+        public DateTimeOffset? CreatedDatetime { get; set; }
         public string CustomerType { get; set; }
-        public DateTimeOffset ExpirationDatetime { get; set; }
+        public DateTimeOffset? ExpirationDatetime { get; set; }
         public string SystemRuleId { get; set; }
         public int? TerritoryId { get; set; }
         public int? TimeZoneHour { get; set; }

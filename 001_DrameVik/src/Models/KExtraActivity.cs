@@ -30,5 +30,6 @@ namespace DrameVik.Models
         public DateTimeOffset? UtcStatusChangeDate { get; set; }
         public DateTimeOffset? UtcValidatedDate { get; set; }
         public DateTimeOffset? ValidatedDate { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -19,5 +19,6 @@ namespace DrameVik.Models
         public string Subject { get; set; }
         public string Type { get; set; }
         public bool? Uploaded { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -5,5 +5,10 @@ namespace DrameVik.Models
 {
     public class KParameterValue : RealmObject
     {
+        [PrimaryKey]
+        public int ParameterValueId { get; set; }
+
+        public int ParameterId { get; set; }
+        public string Description { get; set; }
     }
 }

@@ -16,5 +16,6 @@ namespace DrameVik.Models
         public string ShipmentMaterialId { get; set; }
         public DateTimeOffset? StatusChangeDate { get; set; }
         public bool? Uploaded { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

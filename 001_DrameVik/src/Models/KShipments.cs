@@ -12,7 +12,7 @@ namespace DrameVik.Models
         public string Comments { get; set; }
         public DateTimeOffset LastUpdated { get; set; }
         public DateTimeOffset? ReceptionDate { get; set; }
-        public DateTimeOffset? ShipmentDate { get; set; }
+        public DateTimeOffset ShipmentDate { get; set; }
         public string Status { get; set; }
         public DateTimeOffset? StatusChangeDate { get; set; }
         public int? TimeZoneHour { get; set; }
@@ -20,5 +20,6 @@ namespace DrameVik.Models
         public DateTimeOffset? UtcReceptionDate { get; set; }
         public DateTimeOffset? UtcShipmentDate { get; set; }
         public DateTimeOffset? UtcStatusChangeDate { get; set; }
+        public DateTimeOffset? Deleted { get; set; }
     }
 }

@@ -50,9 +50,5 @@ namespace DrameVik.Models
 
         [Realms.Preserve]
         public string CustomerType { get; set; }
-        [Realms.Preserve]
-        public int Count { get; set; }
-        [Realms.Preserve]
-        public string CtypeDesc { get; set; }
     }
 }

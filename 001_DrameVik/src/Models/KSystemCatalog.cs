@@ -9,5 +9,10 @@ namespace DrameVik.Models
         public int SystemCatalogId { get; set; }
 
         public string Status { get; set; }
+        public int? SalesForceId { get; set; }
+        public string CatalogRole { get; set; }
+        public string Code { get; set; }
+        public string Extra { get; set; }
+        public int? SortOrder { get; set; }
     }
 }

@@ -6,8 +6,9 @@ namespace DrameVik.Models
     public class KSystemUsers : RealmObject
     {
         [PrimaryKey]
-        public int EmployeeId { get; set; }
+        public int SystemUserId { get; set; }
 
+        public int EmployeeId { get; set; }
         public string LoginUserName { get; set; }
         public string LoginUserPassword { get; set; }
         public string Md5Password { get; set; }

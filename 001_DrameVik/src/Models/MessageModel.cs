@@ -4,8 +4,8 @@ namespace DrameVik.Models
 {
     public class MessageModel
     {
-        public string ID { get; set; }
-        public int MessageId { get; set; }
+        public int ID { get; set; }
+        public string MessageId { get; set; }
         public string Subject { get; set; }
         public string Content { get; set; }
         public string Type { get; set; }

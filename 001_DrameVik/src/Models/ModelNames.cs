@@ -1,7 +1,6 @@
 // Names the callers use for models that exist under another name.
 global using CrmConfigModel = DrameVik.Models.KCrmConfig;
 global using EventLogModel = DrameVik.Models.KEventLog;
-global using StatiscticEntryModel = DrameVik.Models.KStatiscticEventInfo;
 global using ModuleRulesModel = DrameVik.Models.KModuleRules;
 global using SessionEntity = DrameVik.Models.KSessionEntity;
 global using CustomerContactLogModel = DrameVik.Models.KCustomerContactLog;

@@ -14,5 +14,6 @@ namespace DrameVik.Models
         public int Available { get; set; }
         public int Registered { get; set; }
         public bool Complete { get; set; }
+        public int Count { get; set; }
     }
 }
