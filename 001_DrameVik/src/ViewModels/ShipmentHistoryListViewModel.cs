@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using DrameVik.Models;
+using DrameVik.Repositories;
+using DrameVik.Services;
+using Xamarin.Forms;
+
+namespace DrameVik.ViewModels
+{
+    /// <summary>
+    /// Sample shipments, newest first; a tapped shipment opens its products.
+    /// </summary>
+    public class ShipmentHistoryListViewModel : BaseViewModel
+    {
+        private readonly ISampleRepository _sampleRepository;
+        private Command _CloseCommand;
+        private ShipmentHistoryModel _selectedItem;
+
+        public ObservableCollection<ShipmentHistoryModel> Items { get; private set; }
+
+        public ShipmentHistoryListViewModel(INavService navService,
+            IAnalyticsService analyticsService,
+            ISampleRepository sampleRepository)
+            : base(navService, analyticsService)
+        {
+            _sampleRepository = sampleRepository;
+            Items = new ObservableCollection<ShipmentHistoryModel>();
+        }
+
+        /// <summary>
+        /// The page loads the list each time it appears.
+        /// </summary>
+        public override async Task Init()
+        {
+        }
+
+        public void LoadData()
+        {
+            if (IsBusy) return;
+            IsBusy = true;
+            Items.Clear();
+            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
+            try
+            {
+                foreach (var item in _sampleRepository.GetList())
+                {
+                    Items.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                Dialogs.Alert("Incidencia:" + ex.Message);
+            }
+            Dialogs.HideLoading();
+            IsBusy = false;
+        }
+
+        public ShipmentHistoryModel SelectedItem
+        {
+            get => _selectedItem;
+            set
+            {
+                if (_selectedItem != value)
+                {
+                    _selectedItem = value;
+                    if (_selectedItem == null || IsBusy) return;
+                    IsBusy = true;
+
+                    var shipmentDetailList = _sampleRepository.GetShipmentDetailList(_selectedItem.ID);
+                    NavService.NavigateTo<ShipmentSampleListViewModel, List<ShipmentDetailModel>>(shipmentDetailList);
+
+                    _selectedItem = null;
+                    IsBusy = false;
+                }
+            }
+        }
+
+        public Command CloseCommand => _CloseCommand
+            ?? (_CloseCommand = new Command(async () =>
+            {
+                await NavService.GoBack();
+            }));
+    }
+}

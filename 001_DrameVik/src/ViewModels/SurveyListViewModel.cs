@@ -1,0 +1,94 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using DrameVik.Models;
+using DrameVik.Repositories;
+using DrameVik.Services;
+using Xamarin.Forms;
+
+namespace DrameVik.ViewModels
+{
+    /// <summary>
+    /// The surveys in force for one customer; a tapped survey opens a new filling while its
+    /// limit of fillings allows it.
+    /// </summary>
+    public class SurveyListViewModel : BaseViewModel<CustomerModel>
+    {
+        private readonly ISurveyRepository _surveyRepository;
+        private CustomerModel _customer;
+        private SurveyModel _selectedSurveyModel;
+        private Command _CloseCommand;
+
+        public ObservableCollection<SurveyModel> Items { get; private set; }
+
+        public SurveyListViewModel(INavService navService,
+            IAnalyticsService analyticsService,
+            ISurveyRepository surveyRepository)
+            : base(navService, analyticsService)
+        {
+            _surveyRepository = surveyRepository;
+            Items = new ObservableCollection<SurveyModel>();
+        }
+
+        public override async Task Init(CustomerModel customer)
+        {
+            _customer = customer;
+            LoadData();
+        }
+
+        public void LoadData()
+        {
+            if (IsBusy) return;
+            IsBusy = true;
+            Items.Clear();
+            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
+            try
+            {
+                foreach (var item in _surveyRepository.GetSurveyList(_customer.ID))
+                {
+                    Items.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                Dialogs.Alert("Incidencia:" + ex.Message);
+            }
+            Dialogs.HideLoading();
+            IsBusy = false;
+        }
+
+        public SurveyModel SelectedSurveyModel
+        {
+            get => _selectedSurveyModel;
+            set
+            {
+                if (_selectedSurveyModel != value)
+                {
+                    _selectedSurveyModel = value;
+                    if (_selectedSurveyModel == null || IsBusy) return;
+                    var survey = _selectedSurveyModel;
+                    _selectedSurveyModel = null;
+
+                    // Fillings are counted over the survey's period, its end day included.
+                    var start = survey.StartDate ?? DateTime.MinValue;
+                    var end = survey.EndDate.HasValue ? survey.EndDate.Value.Date.AddDays(1) : DateTime.MaxValue;
+                    if (_surveyRepository.SurveyValide(_customer.ID, survey.ID, Global.Default.Sesion.TerritoryID, start, end))
+                    {
+                        NavService.NavigateTo<SurveyEditViewModel, SurveyModel>(survey);
+                    }
+                    else
+                    {
+                        Dialogs.Alert("La encuesta ya alcanzó el número de registros permitidos", "Aviso");
+                    }
+                }
+            }
+        }
+
+        public Command CloseCommand => _CloseCommand
+            ?? (_CloseCommand = new Command(async () =>
+            {
+                await NavService.GoBack();
+            }));
+    }
+}
