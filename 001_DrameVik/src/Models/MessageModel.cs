@@ -16,5 +16,10 @@ namespace DrameVik.Models
         public DateTime? ReadDate { get; set; }
         public int? ReceiveSystemUserId { get; set; }
         public bool Desc { get; set; }
+
+        /// <summary>
+        /// Send date and time as the list and the detail show them; empty when unset.
+        /// </summary>
+        public string SendDateDescription => SendDate.HasValue ? SendDate.Value.ToString(Global.Default.DateFormat + " HH:mm") : "";
     }
 }
