@@ -227,9 +227,9 @@ namespace DrameVik.Repositories
                 Latitude = t.GeoLatitude,
                 Longitude = t.GeoLongitud,
                 VirtualCall = t.VirtualCall,
-                Sequence1 = t.Sequence1,
-                Sequence2 = t.Sequence2,
-                Sequence3 = t.Sequence3
+                Sequence1 = t.Sequence1 ?? false,
+                Sequence2 = t.Sequence2 ?? false,
+                Sequence3 = t.Sequence3 ?? false
             };
         }
 

@@ -1,6 +1,5 @@
 using DrameVik;
 using DrameVik.Models;
-using DrameVik.Modules;
 using DrameVik.ViewModels;
 using Realms;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DrameVik.Models;
-using DrameVik.Modules;
 using Realms;
 
 namespace DrameVik.Repositories

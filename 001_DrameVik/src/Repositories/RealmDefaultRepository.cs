@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Security.Cryptography;
 using System.Text;
 using DrameVik.Models;
-using DrameVik.Modules;
 using Realms;
 using Xamarin.Essentials;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using static DrameVik.Constants;
 using DrameVik.Models;
-using DrameVik.Modules;
 
 namespace DrameVik.Repositories
 {

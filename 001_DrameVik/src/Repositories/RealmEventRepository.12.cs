@@ -1,5 +1,4 @@
 using DrameVik.Models;
-using DrameVik.Modules;
 using Realms;
 using System;
 using System.Collections.Generic;

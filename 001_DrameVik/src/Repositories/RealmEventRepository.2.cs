@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using DrameVik.Models;
-using DrameVik.Modules;
 using Realms;
 
 namespace DrameVik.Repositories

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DrameVik.Models;
-using DrameVik.Modules;
 using Realms;
-using DrameVik.Views;
 using DrameVik.Services;
 using Newtonsoft.Json;
 using System.ComponentModel;

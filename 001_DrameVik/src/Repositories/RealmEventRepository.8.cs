@@ -1,4 +1,3 @@
-using DrameVik.Modules;
 using Realms;
 using DrameVik.Models;
 using System;

@@ -1,5 +1,4 @@
 using DrameVik.Models;
-using DrameVik.Modules;
 using Newtonsoft.Json;
 using Realms;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using DrameVik.Models;
 using static DrameVik.Global;
 using DrameVik.ViewModels;
-using DrameVik.Views;
 using Realms;
 
 namespace DrameVik.Services

@@ -1,5 +1,4 @@
 using DrameVik.Models;
-using DrameVik.Modules;
 using Ninject;
 using Realms;
 using System;

@@ -1,5 +1,4 @@
 using DrameVik.Models;
-using DrameVik.Modules;
 using static DrameVik.Global;
 using DrameVik.Repositories;
 using Ninject;

@@ -107,12 +107,13 @@ namespace DrameVik.Services
         }
 
         /// <summary>
-        /// The view model of the page now on top of the navigation stack.
+        /// The view model of the page below the top one: the screen the current page returns to
+        /// (its callers refresh or notify it before or after going back to it).
         /// </summary>
         public object GetLastViewModel()
         {
             var stack = XamarinFormsNav.NavigationStack;
-            return stack.Count > 0 ? stack[stack.Count - 1].BindingContext : null;
+            return stack.Count > 1 ? stack[stack.Count - 2].BindingContext : null;
         }
 
         async Task<TVM> Show<TVM>(bool popup) where TVM : BaseViewModel
