@@ -71,8 +71,8 @@ namespace DrameVik.ViewModels
                     _selectedSurveyModel = null;
 
                     // Fillings are counted over the survey's period, its end day included.
-                    var start = survey.StartDate ?? DateTime.MinValue;
-                    var end = survey.EndDate.HasValue ? survey.EndDate.Value.Date.AddDays(1) : DateTime.MaxValue;
+                    var start = survey.StartDate ?? DateTime.Now.Date;
+                    var end = (survey.EndDate ?? DateTime.Now).Date.AddDays(1);
                     if (_surveyRepository.SurveyValide(_customer.ID, survey.ID, Global.Default.Sesion.TerritoryID, start, end))
                     {
                         NavService.NavigateTo<SurveyEditViewModel, SurveyModel>(survey);
