@@ -46,11 +46,6 @@ namespace DrameVik.ViewModels
         public Command CloseCommand => _CloseCommand
             ?? (_CloseCommand = new Command(async () => await Close()));
 
-        public async void CloseCommands()
-        {
-            await Close();
-        }
-
         /// <summary>
         /// Goes back and reloads the list so the read state shows.
         /// </summary>
