@@ -154,9 +154,9 @@ namespace DrameVik.ViewModels
 
                 //Obtener catalogo de virtual call
 
-                foreach (UserCatalogInfo virtualCall in scheduleEvent)
+                foreach (UserCatalogInfo virtualCallEvent in scheduleEvent)
                 {
-                    PlanVirtualCallCollection.Add(virtualCall);
+                    PlanVirtualCallCollection.Add(virtualCallEvent);
                 }
 
                 //Obtener parametros extra
