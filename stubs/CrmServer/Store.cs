@@ -93,7 +93,7 @@ namespace CrmServer
         // The sign-in account (e-mail, service, territory, enabled) of a territory within a service.
         public JObject Account(string service, int territory)
         {
-            return accounts.FirstOrDefault(a => (int)a["Territory"] == territory && (service == null || (string)a["Service"] == service));
+            return accounts.FirstOrDefault(a => (int)a["Territory"] == territory && (string)a["Service"] == service);
         }
 
         public JObject AccountByEmail(string email)
