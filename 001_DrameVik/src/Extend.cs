@@ -22,9 +22,9 @@ namespace DrameVik
         public static DateTime ToSafeDateTime(this DateTimeOffset? value) => value?.LocalDateTime ?? default(DateTime);
 
         public static DateTime ToSafeDateTime2(this DateTimeOffset value) => value.LocalDateTime;
-        public static DateTime ToSafeDateTime2(this DateTimeOffset? value) => value?.LocalDateTime ?? default(DateTime);
+        public static DateTime? ToSafeDateTime2(this DateTimeOffset? value) => value?.LocalDateTime;
         public static DateTime ToSafeDateTime2(this DateTime value) => value;
-        public static DateTime ToSafeDateTime2(this DateTime? value) => value ?? default(DateTime);
+        public static DateTime? ToSafeDateTime2(this DateTime? value) => value;
 
         public static DateTime ToSafeDateTime3(this DateTimeOffset value) => value.LocalDateTime;
         public static DateTime? ToSafeDateTime3(this DateTimeOffset? value) => value?.LocalDateTime;

@@ -6,7 +6,7 @@ namespace DrameVik.Models
     {
         public string ID { get; set; }
         public string CustomerId { get; set; }
-        public DateTime EventDate { get; set; }
+        public DateTime? EventDate { get; set; }
         public string EventDateDescription2 { get; set; }
         public string Status { get; set; }
         public string Type { get; set; }

@@ -6,7 +6,7 @@ namespace DrameVik.Models
     public class KCycleDayPlanning : RealmObject
     {
         public int CycleId { get; set; }
-        public DateTimeOffset? Date { get; set; }
+        public DateTimeOffset Date { get; set; }
         public int? DayNo { get; set; }
     }
 }

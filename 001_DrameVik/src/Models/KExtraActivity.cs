@@ -9,7 +9,7 @@ namespace DrameVik.Models
         public string ExtraActivityId { get; set; }
 
         public DateTimeOffset? ClientLastUpdated { get; set; }
-        public DateTimeOffset? CreatedDate { get; set; }
+        public DateTimeOffset CreatedDate { get; set; }
         public int EmployeeId { get; set; }
         public DateTimeOffset EndDate { get; set; }
         public DateTimeOffset? LastUpdated { get; set; }

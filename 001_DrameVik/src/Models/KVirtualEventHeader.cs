@@ -11,7 +11,7 @@ namespace DrameVik.Models
         public DateTimeOffset? CompleteDate { get; set; }
         public int CurrentStatus { get; set; }
         public DateTimeOffset? LastUpdated { get; set; }
-        public DateTimeOffset? LaunchDate { get; set; }
+        public DateTimeOffset LaunchDate { get; set; }
         public DateTimeOffset? ReLaunchDate { get; set; }
         public bool Uploaded { get; set; }
     }

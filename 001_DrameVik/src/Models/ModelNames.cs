@@ -1,5 +1,4 @@
 // Names the callers use for models that exist under another name.
-global using CrmConfigModel = DrameVik.Models.KCrmConfig;
 global using EventLogModel = DrameVik.Models.KEventLog;
 global using ModuleRulesModel = DrameVik.Models.KModuleRules;
 global using SessionEntity = DrameVik.Models.KSessionEntity;

@@ -72,7 +72,7 @@ namespace DrameVik.Repositories
                 if (item.EsPrincipal && !item.Deleted)
                     ct.CallAddressId = addressId;
                 if (ct.Status != Constants.STATUS_NEW)
-                    AddValidation(validationIds, customerId, type + "UPDADD", "address", item.IsNew ? "" : before, item.Deleted ? "" : item.Line1 + " " + item.Line2 + " " + item.Line3);
+                    AddValidation(validationIds, customerId, type + "UPDADD", "address", item.IsNew ? "" : before.Trim(), item.Deleted ? "" : (item.Line1 + " " + item.Line2 + " " + item.Line3).Trim());
             }
         }
 
@@ -320,7 +320,7 @@ namespace DrameVik.Repositories
         {
             var now = DateTime.Now.ToTimeOffset();
             var week = _realm.All<KCycleWeek>().Where(s => s.CycleId == Global.Default.Sesion.CycleID).ToList()
-                .Where(s => s.StartDate.ToSafeDateTime2().Date <= dt.Date && s.EndDate.ToSafeDateTime2().Date >= dt.Date).FirstOrDefault();
+                .Where(s => s.StartDate.HasValue && s.EndDate.HasValue && s.StartDate.Value.LocalDateTime.Date <= dt.Date && s.EndDate.Value.LocalDateTime.Date >= dt.Date).FirstOrDefault();
             if (week == null)
                 return false;
             string callWeek = week.Week.ToString();
@@ -366,9 +366,9 @@ namespace DrameVik.Repositories
             {
                 int w, d;
                 var week = int.TryParse(plan.CallWeek, out w) ? weeks.FirstOrDefault(s => s.Week == w) : null;
-                if (week == null || !int.TryParse(plan.CallDay, out d) || d < 1)
+                if (week == null || !week.StartDate.HasValue || !int.TryParse(plan.CallDay, out d) || d < 1)
                     return null;
-                return week.StartDate.ToSafeDateTime2().Date.AddDays(d - 1);
+                return week.StartDate.Value.LocalDateTime.Date.AddDays(d - 1);
             });
         }
 

@@ -1,0 +1,340 @@
+// The phone's screen as text: the top page (or the popup above it, or the dialog above that) as numbered
+// lines, and the typed commands that stand in for the finger.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Services;
+using Syncfusion.ListView.XForms;
+using Syncfusion.SfAutoComplete.XForms;
+using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.SfSchedule.XForms;
+using Xamarin.Forms;
+using Xamarin.Forms.GoogleMaps;
+
+namespace DrameVik.Host
+{
+    public sealed class Line
+    {
+        public string Text;
+        public Action Tap;
+        public Action<string> Type;
+        public Action<string> Pick;
+
+        public bool Plain => Tap == null && Type == null && Pick == null;
+    }
+
+    // A question waiting for the typed answer: an alert, a confirm, a choice or a text.
+    sealed class Question
+    {
+        public string Text;
+        public IList<string> Choices;
+        public TaskCompletionSource<string> Answer = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+    }
+
+    public sealed partial class Phone
+    {
+        readonly List<Line> lines = new List<Line>();
+        readonly List<Question> questions = new List<Question>();
+        readonly ConditionalWeakTable<object, View> itemViews = new ConditionalWeakTable<object, View>();
+        List<Page> shown = new List<Page>();
+
+        // Builds the screen on the main thread; pages that came into sight appear, those gone disappear.
+        IReadOnlyList<string> Render()
+        {
+            lines.Clear();
+            Question question;
+            lock (questions)
+            {
+                question = questions.LastOrDefault();
+            }
+            var now = new List<Page>();
+            var modals = Application.Current?.MainPage?.Navigation.ModalStack;
+            Page page = modals != null && modals.Count > 0 ? modals[modals.Count - 1] : Application.Current?.MainPage;
+            if (page != null)
+            {
+                WalkPage(page, now);
+            }
+            foreach (Page popup in PopupNavigation.PopupStack)
+            {
+                lines.Clear();
+                WalkPage(popup, now);
+            }
+            if (question != null)
+            {
+                lines.Clear();
+                Add("== " + question.Text + " ==", null, question.Choices == null ? t => Reply(question, t) : null);
+                foreach (string choice in question.Choices ?? new string[0])
+                {
+                    Add("[" + choice + "]", () => Reply(question, choice));
+                }
+            }
+            foreach (Page gone in shown.Except(now))
+            {
+                gone.SendDisappearing();
+            }
+            foreach (Page come in now.Except(shown))
+            {
+                come.IsPlatformEnabled = true;
+                come.SendAppearing();
+            }
+            bool changed = !now.SequenceEqual(shown);
+            shown = now;
+            return changed ? null : lines.Select((l, i) => (i + 1).ToString().PadLeft(2) + ". " + l.Text).ToList();
+        }
+
+        void Reply(Question question, string answer)
+        {
+            lock (questions)
+            {
+                questions.Remove(question);
+            }
+            question.Answer.TrySetResult(answer);
+        }
+
+        void WalkPage(Page page, List<Page> now)
+        {
+            now.Add(page);
+            switch (page)
+            {
+                case NavigationPage nav:
+                    WalkPage(nav.CurrentPage, now);
+                    return;
+                case TabbedPage tabs:
+                    foreach (Page tab in tabs.Children)
+                    {
+                        Add("<" + tab.Title + ">" + (tab == tabs.CurrentPage ? " *" : ""), () => tabs.CurrentPage = tab);
+                    }
+                    WalkPage(tabs.CurrentPage, now);
+                    return;
+                case FlyoutPage flyout:
+                    Add("[Menú]", () => flyout.IsPresented = !flyout.IsPresented);
+                    WalkPage(flyout.IsPresented ? flyout.Flyout : flyout.Detail, now);
+                    return;
+            }
+            if (!string.IsNullOrEmpty(page.Title))
+            {
+                Add("== " + page.Title + " ==");
+            }
+            foreach (ToolbarItem item in page.ToolbarItems)
+            {
+                Add("[" + item.Text + "]", ((IMenuItemController)item).Activate);
+            }
+            Walk(NavigationPage.GetTitleView(page));
+            Walk((page as ContentPage)?.Content);
+        }
+
+        void Walk(Element element, bool own = true)
+        {
+            if (element == null || element is VisualElement v && !v.IsVisible)
+            {
+                return;
+            }
+            var tap = own && element is View view && !(element is Button) ? view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() : null;
+            if (tap != null)
+            {
+                Row(element, () => tap.SendTapped((View)element));
+                return;
+            }
+            switch (element)
+            {
+                case Label label:
+                    Add(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
+                    break;
+                case Button button:
+                    Add("[" + button.Text + "]", button.SendClicked);
+                    break;
+                case ImageButton image:
+                    Add("[" + (image.Source as FileImageSource)?.File + "]", image.SendClicked);
+                    break;
+                case SearchBar search:
+                    Add("Buscar " + search.Placeholder + ": «" + search.Text + "»", null, t =>
+                    {
+                        search.Text = t;
+                        search.OnSearchButtonPressed();
+                    });
+                    break;
+                case Entry entry:
+                    Add(entry.Placeholder + ": «" + (entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text) + "»", null, t =>
+                    {
+                        entry.Text = t;
+                        entry.SendCompleted();
+                    });
+                    break;
+                case Editor editor:
+                    Add(editor.Placeholder + ": «" + editor.Text + "»", null, t =>
+                    {
+                        editor.Text = t;
+                        editor.SendCompleted();
+                    });
+                    break;
+                case Picker picker:
+                    Add((picker.Title ?? "Lista") + ": " + (picker.SelectedItem ?? "") + " (" + string.Join(" / ", picker.Items) + ")", null, null,
+                        t => picker.SelectedIndex = Choose(picker.Items, t));
+                    break;
+                case DatePicker date:
+                    Add("Fecha: " + date.Date.ToString("dd/MM/yyyy"), null, null,
+                        t => date.Date = DateTime.ParseExact(t, "dd/MM/yyyy", CultureInfo.InvariantCulture));
+                    break;
+                case TimePicker time:
+                    Add("Hora: " + time.Time.ToString(@"hh\:mm"), null, null, t => time.Time = TimeSpan.Parse(t, CultureInfo.InvariantCulture));
+                    break;
+                case Switch toggle:
+                    Add("Interruptor: " + (toggle.IsToggled ? "sí" : "no"), () => toggle.IsToggled = !toggle.IsToggled, null, t => toggle.IsToggled = Yes(t));
+                    break;
+                case CheckBox check:
+                    Add((check.IsChecked ? "[x] " : "[ ] ") + check.GetType().GetProperty("Text")?.GetValue(check), () => check.IsChecked = !check.IsChecked, null,
+                        t => check.IsChecked = Yes(t));
+                    break;
+                case RadioButton radio:
+                    Add((radio.IsChecked ? "(o) " : "( ) ") + radio.Content, () => radio.IsChecked = true);
+                    break;
+                case Slider slider:
+                    Add("Valor: " + slider.Value, null, null, t => slider.Value = double.Parse(t, CultureInfo.InvariantCulture));
+                    break;
+                case Stepper stepper:
+                    Add("Valor: " + stepper.Value, null, null, t => stepper.Value = double.Parse(t, CultureInfo.InvariantCulture));
+                    break;
+                case ActivityIndicator busy:
+                    if (busy.IsRunning)
+                    {
+                        Add("(cargando...)");
+                    }
+                    break;
+                case SfListView list:
+                    for (int i = 0; i < list.Children.Count; i++)
+                    {
+                        int row = i;
+                        Row(list.Children[i], () => list.TapItem(row));
+                    }
+                    break;
+                case SfAutoComplete auto:
+                    Walk(auto.Children[0]);
+                    for (int i = 1; i < auto.Children.Count; i++)
+                    {
+                        int row = i - 1;
+                        Add("  " + ((Label)auto.Children[i]).Text, row < auto.Suggestions.Count ? () => auto.TapItem(row) : null);
+                    }
+                    break;
+                case SfDataGrid grid:
+                    for (int i = 0; i < grid.Rows.Count; i++)
+                    {
+                        int row = i;
+                        Add(grid.RowText(i), () => grid.TapRow(row));
+                    }
+                    break;
+                case SfSchedule schedule:
+                    var appointments = schedule.Appointments;
+                    for (int i = 0; i < appointments.Count; i++)
+                    {
+                        int row = i;
+                        Add(schedule.AppointmentText(appointments[i]), () => schedule.TapAppointment(row));
+                    }
+                    break;
+                case Map map:
+                    foreach (Pin pin in map.Pins)
+                    {
+                        Add("Marcador: " + pin.Label + " " + pin.Address);
+                    }
+                    break;
+                case ListView list:
+                    Walk(list.Header as View);
+                    var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                    for (int i = 0; i < cells.Count; i++)
+                    {
+                        int row = i;
+                        Cell cell = cells[i];
+                        Action tapRow = () => list.NotifyRowTapped(row, cell);
+                        if (cell is ViewCell viewCell)
+                        {
+                            Row(viewCell.View, tapRow);
+                        }
+                        else
+                        {
+                            Add((cell as TextCell)?.Text + " " + (cell as TextCell)?.Detail, tapRow);
+                        }
+                    }
+                    Walk(list.Footer as View);
+                    break;
+                case ItemsView items:
+                    WalkItems(items);
+                    break;
+                case Layout layout:
+                    foreach (Element child in ((ILayoutController)layout).Children)
+                    {
+                        Walk(child);
+                    }
+                    break;
+            }
+        }
+
+        // A CollectionView or CarouselView: one view per item from ItemTemplate; a tap selects the item.
+        void WalkItems(ItemsView items)
+        {
+            var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            if (source.Count == 0)
+            {
+                Walk(items.EmptyView as View ?? (items.EmptyView != null ? new Label { Text = items.EmptyView.ToString() } : null));
+            }
+            foreach (object item in source)
+            {
+                View view = itemViews.GetValue(item, it =>
+                {
+                    var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(it, items) : items.ItemTemplate;
+                    var content = template?.CreateContent();
+                    var made = content as View ?? (content as ViewCell)?.View ?? new Label { Text = it?.ToString() };
+                    made.BindingContext = it;
+                    made.Parent = items;
+                    return made;
+                });
+                var selectable = items as SelectableItemsView;
+                Row(view, selectable == null || selectable.SelectionMode == Xamarin.Forms.SelectionMode.None ? null : (Action)(() =>
+                {
+                    if (selectable.SelectionMode == Xamarin.Forms.SelectionMode.Single)
+                    {
+                        selectable.SelectedItem = item;
+                    }
+                    else if (!selectable.SelectedItems.Remove(item))
+                    {
+                        selectable.SelectedItems.Add(item);
+                    }
+                }));
+            }
+        }
+
+        // One tappable row: the plain texts inside it joined on one line, its own controls after it.
+        void Row(Element row, Action tap)
+        {
+            int start = lines.Count;
+            Walk(row, tap == null);
+            if (tap == null)
+            {
+                return;
+            }
+            var inner = lines.Skip(start).ToList();
+            lines.RemoveRange(start, inner.Count);
+            string text = string.Join(" | ", inner.Where(l => l.Plain && !string.IsNullOrWhiteSpace(l.Text)).Select(l => l.Text.Trim()));
+            Add("> " + text, tap);
+            lines.AddRange(inner.Where(l => !l.Plain));
+        }
+
+        void Add(string text, Action tap = null, Action<string> type = null, Action<string> pick = null)
+        {
+            lines.Add(new Line { Text = text ?? "", Tap = tap, Type = type, Pick = pick });
+        }
+
+        static int Choose(IList<string> choices, string value)
+        {
+            int found = choices.IndexOf(value);
+            return found >= 0 ? found : int.Parse(value) - 1;
+        }
+
+        static bool Yes(string value)
+        {
+            return new[] { "sí", "si", "1", "true" }.Contains(value.Trim().ToLowerInvariant());
+        }
+    }
+}
