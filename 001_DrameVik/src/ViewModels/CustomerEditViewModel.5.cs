@@ -574,26 +574,26 @@ namespace DrameVik.ViewModels
         }));
 
         /// <summary>
-        /// Mode 2 plans by day of the cycle (no week); the other mode by week and weekday.
+        /// Mode 1 (CustomerPlanEdit) plans by week and weekday; the other modes (CustomerPlanEdit2)
+        /// by day only, mode 2 with the day of the cycle.
         /// </summary>
         public Command SavePlan => _SavePlan ?? (_SavePlan = new Command(async () =>
         {
-            if (SelectedPlanDay == null || (CustomerPlanMode != 2 && SelectedPlanWeek == null))
+            if (SelectedPlanDay == null || (CustomerPlanMode == 1 && SelectedPlanWeek == null))
             {
-                await Dialogs.AlertAsync(CustomerPlanMode == 2 ? "Seleccione el día del plan." : "Seleccione la semana y el día del plan.", "Aviso");
+                await Dialogs.AlertAsync(CustomerPlanMode == 1 ? "Seleccione la semana y el día del plan." : "Seleccione el día del plan.", "Aviso");
                 return;
             }
             var plan = _IsEditingPlan && _SelectedPlanItem != null ? _SelectedPlanItem : new CustomerPlanModel { IsNew = true, CustomerId = SelectedItem.ID, status = Constants.STATUS_ACT };
-            if (CustomerPlanMode == 2)
-            {
-                plan.PlanDay = SelectedPlanDay.Code;
-            }
-            else
+            if (SelectedPlanWeek != null)
             {
                 plan.call_week = SelectedPlanWeek.Code;
                 plan.Semana = SelectedPlanWeek.Description;
-                plan.call_day = SelectedPlanDay.Code;
             }
+            if (CustomerPlanMode == 2)
+                plan.PlanDay = SelectedPlanDay.Code;
+            else
+                plan.call_day = SelectedPlanDay.Code;
             plan.Dia = SelectedPlanDay.Description;
             plan.call_hour = SelectedPlanHour?.Code;
             plan.Hora = SelectedPlanHour?.Description;

@@ -153,7 +153,9 @@ namespace DrameVik.ViewModels
                     : ImageSource.FromFile("user.png");
                 Location = _customerRepository.GetCustomers("", "", true).Count > 0;
                 Plan = ThereIsACycle;
-                EnableCustomerNew = Default.Sesion.EnableSaveCustomers;
+                // New customers are offered when the configuration has fields for registering one;
+                // the limit of unsynced customers is checked when the icon is tapped.
+                EnableCustomerNew = CrmConfig != null && CrmConfig.Any(s => s.CustomerRegistration == true);
             }
             catch (Exception ex)
             {
