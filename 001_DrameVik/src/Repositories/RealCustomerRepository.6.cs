@@ -170,7 +170,9 @@ namespace DrameVik.Repositories
 
         private void SavePerson(CustomerModel customer, string customerId, string type, DateTimeOffset now, ChangeHandler change)
         {
-            int? year = customer.FechaNacd?.Year, month = customer.FechaNacd?.Month, day = customer.FechaNacd?.Day;
+            // CustomerModel starts FechaNacd at 1900-01-01, which means no birth date.
+            var birth = customer.FechaNacd.HasValue && customer.FechaNacd.Value.Year > 1900 ? customer.FechaNacd : null;
+            int? year = birth?.Year, month = birth?.Month, day = birth?.Day;
             if (type == Constants.DCTR_CODE)
             {
                 var d = _realm.All<KDoctor>().Where(s => s.CustomerId == customerId).FirstOrDefault() ?? new KDoctor { CustomerId = customerId };
