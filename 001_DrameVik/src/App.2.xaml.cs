@@ -459,7 +459,7 @@ namespace DrameVik
                             cType = "DIST";
                             break;
                     }
-                    DrameVik.Modules.Global.Default.Custimg = cType;
+                    Global.Default.Custimg = cType;
 
                     var analytics = Kernel.Get<IAnalyticsService>();
 

@@ -187,6 +187,33 @@ namespace DrameVik
             calendarFilterButton.Setters.Add(new Setter { Property = SfButton.FontSizeProperty, Value = PlatformValue(12d, 12d) });
             calendarFilterButton.Setters.Add(new Setter { Property = VisualElement.WidthRequestProperty, Value = PlatformValue(40d, 40d) });
             resources.Add("CalendarFilterButton", calendarFilterButton);
+
+            // Keys the customer pages read and no dictionary defined.
+            resources.Add("Lightgrey", Color.FromHex("#D3D3D3"));
+            resources.Add("XLightGrey", Color.FromHex("#EEEEEE"));
+            resources.Add("DullWhite", Color.FromHex("#F5F5F5"));
+            resources.Add("White", Color.White);
+            resources.Add("Black", Color.Black);
+            resources.Add("DarkBlue", Color.FromHex("#1A237E"));
+            resources.Add("LightBlue", Color.FromHex("#90CAF9"));
+            resources.Add("Gray-700", Color.FromHex("#616161"));
+            resources.Add("Gray-800", Color.FromHex("#424242"));
+            resources.Add("Gray-900", Color.FromHex("#212121"));
+            resources.Add("Gray-White", Color.White);
+            resources.Add("ALabel", new Style(typeof(VisualElement)));
+            Style textStyle = new Style(typeof(Label));
+            textStyle.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = resources["KangarooTitle"] });
+            resources.Add("textStyle", textStyle);
+            Style secondaryTextStyle = new Style(typeof(Label));
+            secondaryTextStyle.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = resources["KangarooGray"] });
+            resources.Add("secondaryTextStyle", secondaryTextStyle);
+            Style customerLabel1 = new Style(typeof(Label));
+            customerLabel1.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = Color.Black });
+            customerLabel1.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = 14d });
+            resources.Add("CustomerLabel1", customerLabel1);
+            resources.Add("Kangaroo", new Kangaroo());
+            resources.Add("textSize", PlatformValue(13d, 14d));
+            resources.Add("font", PlatformValue("Roboto-Regular", "SFProText-Regular"));
         }
 
         /// <summary>

@@ -372,7 +372,7 @@ namespace DrameVik
             {
                 try
                 {
-                    var location = await Geolocation.GetLastKnownLocationAsync();
+                    var location = await Xamarin.Essentials.Geolocation.GetLastKnownLocationAsync();
 
                     if (location != null)
                     {
@@ -527,7 +527,7 @@ namespace DrameVik
 
             try
             {
-                var location = await Geolocation.GetLastKnownLocationAsync();
+                var location = await Xamarin.Essentials.Geolocation.GetLastKnownLocationAsync();
 
                 if (location != null)
                 {

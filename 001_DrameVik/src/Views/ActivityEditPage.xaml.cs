@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using DrameVik.Models;
 using DrameVik.Modules;
-using VisitaVirtual.ViewModels;
 
 namespace DrameVik.Views
 {	

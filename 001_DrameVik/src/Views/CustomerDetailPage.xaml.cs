@@ -40,8 +40,8 @@ namespace DrameVik.Views
 
             // The image base URL is built from the session's service and sales force id, and the
             // customer image name plus ".png" is appended.
-            var crmUrl = String.Format(Constants.UrlCrmImage, DrameVik.Modules.Global.Default.Sesion.Service, DrameVik.Modules.Global.Default.Sesion.SalesForceId);
-            theImage.Source = crmUrl + DrameVik.Modules.Global.Default.Custimg + ".png";
+            var crmUrl = String.Format(Constants.UrlCrmImage, Global.Default.Sesion.Service, Global.Default.Sesion.SalesForceId);
+            theImage.Source = crmUrl + Global.Default.Custimg + ".png";
 
 
             map = new CustomGalvorioMap
@@ -171,7 +171,7 @@ namespace DrameVik.Views
             // NameDescription. Values outside 0 to 3, and all other customer types, use Name.
             if (_viewModel.SelectedItem.CustomerType == "NPRE" || _viewModel.SelectedItem.CustomerType == "DCTR")
             {
-                switch (DrameVik.Modules.Global.Default.Sesion.CustomerNameType)
+                switch (Global.Default.Sesion.CustomerNameType)
                 {
                     case 0:
                         pinlabel.Label = _viewModel.SelectedItem.NameDescription0;

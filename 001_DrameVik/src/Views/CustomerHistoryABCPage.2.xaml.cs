@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using DrameVik.Constants;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.TabView;
 using System;
@@ -9,6 +8,9 @@ namespace DrameVik.Views
 {
     public partial class CustomerHistoryABCPage : ContentPage
     {
+        private CachedImage image1;
+        private SfTabView tabView;
+        private SfListView listview1, listview2, listview3, listview4, listview5;
 
         /// <summary>
         /// Sets a Text binding on the given label and returns it, so a bound label can be built

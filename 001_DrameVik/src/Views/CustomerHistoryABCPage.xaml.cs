@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using DrameVik.Helpers;
 using DrameVik.Models;
 using DrameVik.ViewModels;
 using Syncfusion.XForms.TabView;
@@ -7,6 +6,7 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using SelectionChangedEventArgs = Syncfusion.XForms.TabView.SelectionChangedEventArgs;
 
 namespace DrameVik.Views
 {

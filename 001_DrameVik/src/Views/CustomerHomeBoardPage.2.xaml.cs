@@ -1,8 +1,7 @@
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
-using DrameVik.Auxiliar;
-using DrameVik.Data;
 using DrameVik.Services;
+using DrameVik.ViewModels;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Realms;
@@ -118,7 +117,7 @@ namespace DrameVik.Views
                 AcceptButtonText = "Ok",
                 DeclineButtonText = "",
                 HeaderTemplate = new DataTemplate(LoadPopupHeaderTemplate),
-                ContentTemplate = new DataTemplate(LoadPopupContentTemplate)
+                ContentTemplate = new DataTemplate(LoadDataTemplate)
             };
             popupLayout.PopupView = popupView;
 
@@ -517,7 +516,7 @@ namespace DrameVik.Views
 
             else
             {
-                _ = CustomerHomeBoardPageViewModel.Logout();
+                _ = ((CustomerHomeViewModel)BindingContext).Logout();
                 return true;
             }
         }
@@ -528,11 +527,11 @@ namespace DrameVik.Views
         }
 
         /// <summary>
-        /// e.Value follows the segment order: 0 Activos, 1 Nuevos, 2 Inactivos.
+        /// e.Index follows the segment order: 0 Activos, 1 Nuevos, 2 Inactivos.
         /// </summary>
         private void Handle_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
         {
-            ((CustomerHomeBoardPageViewModel)BindingContext).SelectedIndex = e.Value;
+            ((CustomerHomeViewModel)BindingContext).SelectedIndex = e.Index;
         }
     }
 }

@@ -3,12 +3,8 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
-using DrameVik.Tables;
-using Kangaroo.Helpers;
-using DrameVik.Classes;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.ListView.XForms;
-using static DrameVik.Helpers.NumberFormatHelper;
 using Microsoft.AppCenter.Analytics;
 
 namespace DrameVik.Views

@@ -4,7 +4,7 @@ using Xamarin.Forms;
 using Realms;
 using System.ComponentModel;
 using Syncfusion.ListView.XForms;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Models;
 using DrameVik.ViewModels;
 using Syncfusion.XForms.Buttons;

@@ -8,7 +8,7 @@ namespace DrameVik.Views
         {
             // Must run first: nota1 stays null until the XAML is loaded.
             InitializeComponent();
-            if (Modules.Global.Default.Sesion.TextInputUpperCaseRule)
+            if (Global.Default.Sesion.TextInputUpperCaseRule)
             {
                 nota1.Keyboard = Keyboard.Create(KeyboardFlags.CapitalizeCharacter);
             }

@@ -8,6 +8,9 @@ namespace DrameVik.Views
 {
     public partial class CustomerRelationEditPage : ContentPage
     {
+        private Label lblTitle;
+        private SfDataGrid dataGrid;
+
         /// <summary>
         /// Builds the page in code; search controls show with BeginEdit, selection and footer with
         /// FinishEdit.

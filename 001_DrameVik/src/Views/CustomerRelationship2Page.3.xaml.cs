@@ -2,10 +2,7 @@ using Syncfusion.ListView.XForms;
 using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DrameVik.Interface;
-using DrameVik.Data;
 using DrameVik.Models;
-using DrameVik.Helpers;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;
 

@@ -3,6 +3,8 @@ using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.TabView;
 using Xamarin.Forms;
+using SelectionIndicatorSettings = Syncfusion.XForms.TabView.SelectionIndicatorSettings;
+using SelectionIndicatorPosition = Syncfusion.XForms.TabView.SelectionIndicatorPosition;
 
 namespace DrameVik.Views
 {

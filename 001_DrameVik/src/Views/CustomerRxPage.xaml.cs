@@ -136,7 +136,7 @@ namespace DrameVik.Views
                     var spanMks = new Span { Text = market.MarketKey };
                     // Every market needs at least one prescription row, because index 0 is read
                     // even when the quintile marker is hidden.
-                    var spanQ = new Span { Text = "   Q" + market.PrescriptionData[0].quintile, FontAttributes = FontAttributes.Underline };
+                    var spanQ = new Span { Text = "   Q" + market.PrescriptionData[0].quintile, TextDecorations = TextDecorations.Underline };
 
                     fmks.Spans.Add(spanMks);
                     if (_viewModel.Quintile)

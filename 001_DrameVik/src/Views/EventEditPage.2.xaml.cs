@@ -1,4 +1,3 @@
-using DrameVik.Helpers;
 using DrameVik.Models;
 using DrameVik.ViewModels;
 using Xamarin.Forms;

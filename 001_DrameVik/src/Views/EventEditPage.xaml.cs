@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
 using DrameVik.ViewModels;
 using DrameVik.Views.Templates;
 using Syncfusion.ListView.XForms;

@@ -6,6 +6,7 @@ using Xamarin.Forms.Internals;
 
 using Xamarin.Forms;
 using DrameVik.ViewModels;
+using SelectionChangedEventArgs = Syncfusion.SfAutoComplete.XForms.SelectionChangedEventArgs;
 
 namespace DrameVik.Views
 {

@@ -3,8 +3,6 @@ using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using DrameVik.Models;
-using DrameVik.Resx;
-using DrameVik.Common;
 using Clipboard = Xamarin.Essentials.Clipboard;
 using Rg.Plugins.Popup.Services;
 

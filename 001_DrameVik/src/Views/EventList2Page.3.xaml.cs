@@ -1,4 +1,3 @@
-using DrameVik.Helpers;
 using DrameVik.ViewModels;
 using DrameVik.Views.Templates;
 using Xamarin.Essentials;

@@ -24,7 +24,7 @@ namespace DrameVik.Views
 
             InitializeComponent();
 
-            lblTitle.Text = Modules.Global.Default.EventListTitle;
+            lblTitle.Text = Global.Default.EventListTitle;
             lv.ItemTemplate = new DataTemplate(typeof(EventListCell));
 
             var KangarooSearchButton = (Color)Application.Current.Resources["KangarooGray"];
@@ -105,7 +105,7 @@ namespace DrameVik.Views
             // and loads that range.
             if (args.PropertyName == nameof(ViewModel.ManualLoading))
             {
-                Modules.Global.Default.SearchEventsFirstTime = false;
+                Global.Default.SearchEventsFirstTime = false;
                 seg.SelectedIndex = 2;
                 ViewModel.ExecuteCycleCommand();
             }

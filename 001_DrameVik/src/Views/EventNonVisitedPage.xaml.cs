@@ -1,11 +1,6 @@
 using Xamarin.Forms;
 using DrameVik.ViewModels;
 using DrameVik.Modules;
-using DrameVik.Modules.Validators;
-using DrameVik.Modules.Base;
-using DrameVik.Modules.Helpers;
-using DrameVik.Views.Form;
-using DrameVik.Modules.Signature;
 
 namespace DrameVik.Views
 {

@@ -4,25 +4,17 @@ using Xamarin.Forms.Xaml;
 using System.ComponentModel;
 using DrameVik.Models;
 using DrameVik.ViewModels;
-using DrameVik.Views.History;
-using ServiceCRM.ADO.ConverterConfiguration;
 using Syncfusion.Schedule;
-using DrameVik.Views.Tasks;
-using ServiceCRM.ADO;
 using Acr.UserDialogs;
-using Kangaroo.DB.Model.Main.CRM;
 using Xamarin.Forms.GoogleMaps;
 using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.Essentials;
 using DrameVik.Controls;
-using DrameVik.Models.Template;
-using DrameVik.Modules.Global;
 using DrameVik.Views.Templates;
 using GeolocationNetStandard;
 using FFImageLoading.Forms;
 using Syncfusion.XForms.Border;
 using Syncfusion.XForms.Buttons;
-using DrameVik.Converters;
 using Syncfusion.ListView.XForms;
 
 namespace DrameVik.Views
@@ -39,8 +31,8 @@ namespace DrameVik.Views
             NavigationPage.SetHasBackButton(this, false);
             InitializeComponent();
 
-            string UrlImage = string.Format(Constants.UrlCrmImage, Modules.Global.Default.Sesion.Service, Modules.Global.Default.Sesion.SalesForceId);
-            theImage.Source = UrlImage + Modules.Global.Default.Custimg + ".png";
+            string UrlImage = string.Format(Constants.UrlCrmImage, Global.Default.Sesion.Service, Global.Default.Sesion.SalesForceId);
+            theImage.Source = UrlImage + Global.Default.Custimg + ".png";
 
 
             // The dialog stays up until the view model raises EventInfoItem.
@@ -141,7 +133,7 @@ namespace DrameVik.Views
             // Values outside 0–3 and all other customer types use Name. SelectedItem must be set.
             if (_viewModel.SelectedItem.CustomerType == "NPRE" || _viewModel.SelectedItem.CustomerType == "DCTR")
             {
-                switch (Modules.Global.Default.Sesion.CustomerNameType)
+                switch (Global.Default.Sesion.CustomerNameType)
                 {
                     case 0:
                         pinn.Label = _viewModel.SelectedItem.NameDescription0;

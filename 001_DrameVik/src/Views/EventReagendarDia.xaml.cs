@@ -30,8 +30,8 @@ namespace DrameVik.Views
         {
             InitializeComponent();
             // This replaces the Format set in XAML, so both pickers show the app-wide date format.
-            DateDestino.Format = DrameVik.Modules.Global.Default.DateFormat;
-            DateOrigen.Format = DrameVik.Modules.Global.Default.DateFormat;
+            DateDestino.Format = Global.Default.DateFormat;
+            DateOrigen.Format = Global.Default.DateFormat;
         }
 
         private async void Button_Clicked_2(object sender, EventArgs e)

@@ -31,7 +31,7 @@ namespace DrameVik.Views
             // BackButton.
             NavigationPage.SetHasBackButton(this, false);
             InitializeComponent();
-            theImage.Source = string.Format(Constants.UrlCrmImage, Modules.Global.Default.Sesion.Service, Modules.Global.Default.Sesion.SalesForceId) + Modules.Global.Default.Custimg + ".png";
+            theImage.Source = string.Format(Constants.UrlCrmImage, Global.Default.Sesion.Service, Global.Default.Sesion.SalesForceId) + Global.Default.Custimg + ".png";
 
             var conveter = new ConverterHistoryEvent();
             // Both border properties take a separate Binding object, sharing one converter over

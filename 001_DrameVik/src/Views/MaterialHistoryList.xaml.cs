@@ -1,4 +1,3 @@
-using DrameVik.Helpers;
 using DrameVik.ViewModels;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.ListView.XForms;

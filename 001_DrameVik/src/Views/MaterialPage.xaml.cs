@@ -1,4 +1,3 @@
-using DrameVik.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

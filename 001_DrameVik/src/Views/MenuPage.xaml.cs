@@ -1,6 +1,6 @@
-using DrameVik.Resources;
 using System;
 using Xamarin.Forms;
+using PlatformConfiguration = Xamarin.Forms.PlatformConfiguration;
 
 namespace DrameVik.Views
 {
@@ -25,7 +25,7 @@ namespace DrameVik.Views
             {
                 NavigationPage.SetHasNavigationBar(this, false);
                 this.CurrentPageChanged += Handle_CurrentPageChanged;
-                Effects.Add(new Resources.NoShiftEffect());
+                Effects.Add(new NoShiftEffect());
             }
 
         }

@@ -1,14 +1,10 @@
 using Syncfusion.SfDataGrid.XForms;
 using DrameVik.Models;
-using DrameVik.Helper;
-using DrameVik.Data_Access_Layer;
 using Xamarin.Essentials;
 using Realms;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Syncfusion.SfDataGrid.XForms.Control;
-using DrameVik.DB_Helper;
-using Realms.Extensions;
 using Xamarin.Forms.Xaml;
 
 namespace DrameVik.Views

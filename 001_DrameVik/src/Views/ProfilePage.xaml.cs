@@ -2,8 +2,6 @@ using System;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
-using DrameVik.Utils;
 using DrameVik.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -470,7 +468,7 @@ namespace DrameVik.Views
 
             // This session flag only asks the soft keyboard to capitalise. Pasted text and values
             // already bound from the model are not changed to upper case.
-            if (DrameVik.Modules.Global.Default.Sesion.TextInputUpperCaseRule)
+            if (Global.Default.Sesion.TextInputUpperCaseRule)
             {
                 lbl_PhonelComp2.Keyboard = Keyboard.Create(KeyboardFlags.CapitalizeCharacter);
                 lbl_EmailPers2.Keyboard = Keyboard.Create(KeyboardFlags.CapitalizeCharacter);

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using DrameVik.Helpers;
 using DrameVik.Models;
 using DrameVik.Modules;
 using DrameVik.Services;

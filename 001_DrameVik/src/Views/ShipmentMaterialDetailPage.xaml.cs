@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml.Internals;
 
 namespace DrameVik.Views 
 {
-	[XamlFilePath("Views/ShipmentMaterialDetailPage.xaml")]
 	public partial class ShipmentMaterialDetailPage : global::Xamarin.Forms.ContentPage
 	{
 		/// <summary>

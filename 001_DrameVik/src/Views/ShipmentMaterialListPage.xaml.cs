@@ -4,7 +4,6 @@ using Xamarin.Forms;
 
 using DrameVik.ViewModels;
 using DrameVik.Models;
-using DrameVik.Data;
 
 namespace DrameVik.Views
 {

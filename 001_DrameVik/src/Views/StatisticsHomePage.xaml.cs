@@ -1,18 +1,11 @@
 using Xamarin.Forms;
-using DrameVik.Language;
-using DrameVik.Utils;
-using DrameVik.Api;
-using DrameVik.Model;
-using DrameVik.Statics;
 using Syncfusion.SfAutoComplete.XForms;
 using Syncfusion.SfDataGrid.XForms;
 using Rg.Plugins.Popup.Extensions;
-using DrameVik.UI.Popup;
 using DrameVik.ViewModels;
 
 namespace DrameVik.Views
 {
-    [Xamarin.Forms.Xaml.XamlFilePath("Views/StatisticsHomePage.xaml")]
     public partial class StatisticsHomePage : ContentPage
     {
         /// <summary>

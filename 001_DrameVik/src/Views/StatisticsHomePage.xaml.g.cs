@@ -1,3 +1,4 @@
+using Xamarin.Forms;
 namespace DrameVik.Views {
 	public partial class StatisticsHomePage : global::Xamarin.Forms.ContentPage {
 		

@@ -178,11 +178,11 @@ namespace DrameVik.Views
             // further change is raised.
             entry.Text = e.NewTextValue.ToCleanString().ToUpperOrOriginal();
 
-            if(Modules.Global.Default.EventSession != null)
+            if(Global.Default.EventSession != null)
             {
                 // Every text answer writes to the same field, so it holds only the most recently
                 // edited entry.
-                Modules.Global.Default.EventSession.Objective2 = entry.Text;
+                Global.Default.EventSession.Objective2 = entry.Text;
             }
         }
     }

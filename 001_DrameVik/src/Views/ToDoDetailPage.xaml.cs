@@ -15,7 +15,7 @@ namespace DrameVik.Views
             // Must run first, because lblTitle is null until the XAML loads.
             InitializeComponent();
             ((App)App.Current).MainPageReference.BarBackgroundColor = (Color)Application.Current.Resources["BackgroudHomeColor"];
-            lblTitle.Text = DrameVik.Modules.Global.Default.EventListTitle;
+            lblTitle.Text = Global.Default.EventListTitle;
         }
     }
 }

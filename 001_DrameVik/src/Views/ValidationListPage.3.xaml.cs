@@ -1,4 +1,3 @@
-using Kangaroo.Types;
 using DrameVik.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using DrameVik.EnumUtils;
 using Xamarin.Forms;
 namespace DrameVik.Views.Templates
 {

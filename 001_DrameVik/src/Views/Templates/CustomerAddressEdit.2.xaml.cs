@@ -8,8 +8,6 @@ using Syncfusion.XForms.Buttons;
 
 using Ninject;
 
-using DrameVik.Classes;
-using DrameVik.Views.Forms;
 
 using Acr.UserDialogs;
 using Microsoft.AppCenter.Crashes;
@@ -213,8 +211,8 @@ namespace DrameVik.Views.Templates
             lstAddress.SwipeEnded += ListViewAddress_SwipeEnded;
             lstAddress.SwipeStarted += ListViewAddress_SwipeStarted;
 
-            lstAddress.ItemTemplate = new DataTemplate(new AddressItemTemplate { root = this }.LoadDataTemplate);
-            RightSwipeTemplate2 = new DataTemplate(new AddressSwipeTemplate { root = this }.LoadDataTemplate);
+            lstAddress.ItemTemplate = CreateAddressItemTemplate();
+            RightSwipeTemplate2 = CreateRightSwipeTemplate();
             lstAddress.RightSwipeTemplate = RightSwipeTemplate2;
             layout.Children.Add(lstAddress);
 

@@ -1,3 +1,4 @@
+using Xamarin.Forms;
 namespace DrameVik.Views.Templates
 {
     /// <summary>

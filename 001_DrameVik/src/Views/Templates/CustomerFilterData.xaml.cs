@@ -1,5 +1,4 @@
 using DrameVik.ViewModels;
-using DrameVik.CRMModels;
 using Xamarin.Forms;
 using System;
 

@@ -1,7 +1,6 @@
-using DrameVik.DataModel;
-using DrameVik.Modules.ViewModelHelper;
 using System;
 using Xamarin.Forms;
+using static Xamarin.Forms.VisualElement;
 
 namespace DrameVik.Views.Templates
 {
@@ -42,7 +41,7 @@ namespace DrameVik.Views.Templates
             // The binding path is "NameDescription" plus the session's CustomerNameType as a
             // string, so a value printing as "2" binds to NameDescription2. The path is fixed when
             // the cell is built, so later session changes only affect newly created cells.
-            lblName.SetBinding(Label.TextProperty, new Binding("NameDescription" + Modules.Global.Default.Sesion.CustomerNameType.ToString()));
+            lblName.SetBinding(Label.TextProperty, new Binding("NameDescription" + Global.Default.Sesion.CustomerNameType.ToString()));
             // This label and lblEName share cell (0,0). IsAPerson and IsAEntity decide which one
             // shows. If both are true they overlap, and if both are false no name is shown.
             lblName.SetBinding(IsVisibleProperty, new Binding("IsAPerson"));

@@ -1,4 +1,4 @@
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.ViewModels;
 using System;
 using Xamarin.Forms;
@@ -6,6 +6,8 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Buttons;
 using System.Windows.Input;
+using SwipeEndedEventArgs = Syncfusion.ListView.XForms.SwipeEndedEventArgs;
+using SwipeStartedEventArgs = Syncfusion.ListView.XForms.SwipeStartedEventArgs;
 namespace DrameVik.Views.Templates
 {
 	[XamlCompilationAttribute (XamlCompilationOptions.Compile)]

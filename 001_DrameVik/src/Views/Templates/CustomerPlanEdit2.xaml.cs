@@ -1,13 +1,12 @@
 using DrameVik.ViewModels;
-using DrameVik.ViewModels.Base;
-using DrameVik.Views.Behaviors;
-using DrameVik.Views.PopupViews;
 using System;
 using System.ComponentModel;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
+using SwipeEndedEventArgs = Syncfusion.ListView.XForms.SwipeEndedEventArgs;
+using SwipeStartedEventArgs = Syncfusion.ListView.XForms.SwipeStartedEventArgs;
 
 namespace DrameVik.Views.Templates
 {

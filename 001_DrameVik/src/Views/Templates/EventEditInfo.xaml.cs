@@ -1,9 +1,6 @@
 using Expandable;
 using DrameVik.Modules;
 using DrameVik.Models;
-using DrameVik.Services.Connectivity;
-using DrameVik.Services.Legacy;
-using DrameVik.Services.Persistance;
 using DrameVik.ViewModels;
 using Realms;
 using System;

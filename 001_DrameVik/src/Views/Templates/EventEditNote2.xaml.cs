@@ -7,6 +7,8 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms;
 using Expandable;
 using DrameVik.Models;
+using SwipeEndedEventArgs = Syncfusion.ListView.XForms.SwipeEndedEventArgs;
+using SwipeStartedEventArgs = Syncfusion.ListView.XForms.SwipeStartedEventArgs;
 
 namespace DrameVik.Views.Templates
 {
@@ -36,7 +38,7 @@ namespace DrameVik.Views.Templates
             InitializeComponent();
             canmsn = true;
             this.lblTitle.Text = model.Label;            
-            var inpupCase = Modules.Global.Default.Sesion.TextInputUpperCaseRule;
+            var inpupCase = Global.Default.Sesion.TextInputUpperCaseRule;
 
         }
 

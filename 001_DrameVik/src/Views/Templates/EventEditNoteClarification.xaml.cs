@@ -5,7 +5,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
 using Expandable;
 
 namespace DrameVik.Views.Templates
@@ -32,7 +31,7 @@ namespace DrameVik.Views.Templates
             // Unlike the close handlers this is not capped: 4 notes give 430.
             expNotas1.SecondaryViewHeightRequest = (30 + (note * 100));
             expNotas1.ForceUpdateSize();
-            bool useMayusRule = DrameVik.Modules.Global.Default.Sesion.TextInputUpperCaseRule;
+            bool useMayusRule = Global.Default.Sesion.TextInputUpperCaseRule;
         }
         private void ListView4_SwipeStarted(object sender, Syncfusion.ListView.XForms.SwipeStartedEventArgs e)
         {

@@ -8,6 +8,8 @@ using DrameVik.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DrameVik.Models;
+using SwipeEndedEventArgs = Syncfusion.ListView.XForms.SwipeEndedEventArgs;
+using SwipeStartedEventArgs = Syncfusion.ListView.XForms.SwipeStartedEventArgs;
 
 namespace DrameVik.Views.Templates
 {

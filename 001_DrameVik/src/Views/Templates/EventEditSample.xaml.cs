@@ -5,7 +5,6 @@ using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DrameVik.Models;
-using DrameVik.Utils;
 using Plugin.Permissions;
 using Acr.UserDialogs;
 using Syncfusion.SfSchedule.XForms;
@@ -15,6 +14,8 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DrameVik.Services;
 using Expandable;
+using SwipeEndedEventArgs = Syncfusion.ListView.XForms.SwipeEndedEventArgs;
+using SwipeStartedEventArgs = Syncfusion.ListView.XForms.SwipeStartedEventArgs;
 
 namespace DrameVik.Views.Templates
 {

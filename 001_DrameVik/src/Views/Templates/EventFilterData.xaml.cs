@@ -1,4 +1,4 @@
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Models;
 using DrameVik.ViewModels;
 using Syncfusion.XForms.Buttons;

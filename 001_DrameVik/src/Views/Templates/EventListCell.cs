@@ -1,12 +1,8 @@
 using System;
 
 using Xamarin.Forms;
-using DrameVik.Modules.Global;
-using DrameVik.ViewModels.Templates;
+using static Xamarin.Forms.VisualElement;
 using Syncfusion.XForms.Border;
-using DrameVik.Modules.EventModule;
-using DrameVik.Classes;
-using DrameVik.Resources;
 
 namespace DrameVik.Views.Templates
 {
@@ -66,7 +62,7 @@ namespace DrameVik.Views.Templates
             // setting changes later, and the bound item needs a property for every value that can
             // appear here.
             lblName.SetBinding(Label.TextProperty,
-                               string.Concat("NameDescription", Modules.Global.Default.Sesion.CustomerNameType.ToString()));
+                               string.Concat("NameDescription", Global.Default.Sesion.CustomerNameType.ToString()));
             // Person and entity names occupy the same cell (0,0) and are told apart only by
             // IsAPerson and IsAEntity. If both are true the two labels overlap, and if both are
             // false the row has no name.

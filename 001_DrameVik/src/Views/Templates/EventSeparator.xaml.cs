@@ -1,4 +1,3 @@
-using DrameVik.BusinessLogic.Entities;
 using DrameVik.ViewModels;
 using Xamarin.Forms.Xaml;
 

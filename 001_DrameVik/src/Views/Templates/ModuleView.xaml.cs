@@ -1,6 +1,5 @@
 using FFImageLoading.Forms;
 using DrameVik.Modules;
-using DrameVik.Persistence;
 using DrameVik.ViewModels;
 using System;
 using System.Linq;

@@ -101,7 +101,7 @@ namespace DrameVik.Views.Templates
         {
             switch (model.CrmField)
             {
-                case Constants.CRM_EVENT_REGISTER_INFO_COM1:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_COM1:
                     KPickerBorderless ddl = new KPickerBorderless();
                     // Value bindings use the inherited BindingContext. The visibility triggers
                     // capture the view model present at build time through Source.
@@ -130,7 +130,7 @@ namespace DrameVik.Views.Templates
                     dt.Setters.Add(new Setter { Property = IsVisibleProperty, Value = true });
                     ddl.Triggers.Add(dt);
                     return ddl;
-                case Constants.CRM_EVENT_REGISTER_INFO_COM2:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_COM2:
                     Syncfusion.XForms.TextInputLayout.SfTextInputLayout layout = new Syncfusion.XForms.TextInputLayout.SfTextInputLayout()
                     {
                         ContainerType = Syncfusion.XForms.TextInputLayout.ContainerType.Outlined,
@@ -161,7 +161,7 @@ namespace DrameVik.Views.Templates
                     entry.TextChanged += Entry1_TextChanged;
                     layout.InputView = entry;
                     return layout;
-                case Constants.CRM_EVENT_REGISTER_INFO_OBJ1:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_OBJ1:
                     KPickerBorderless ddlObjective = new KPickerBorderless();
                     ddlObjective.SetBinding(Picker.ItemsSourceProperty, "ObjectiveCollection");
                     ddlObjective.SetBinding(Picker.SelectedItemProperty, "Objective");
@@ -185,7 +185,7 @@ namespace DrameVik.Views.Templates
                     dt1.Setters.Add(new Setter { Property = IsVisibleProperty, Value = true });
                     ddlObjective.Triggers.Add(dt1);
                     return ddlObjective;
-                case Constants.CRM_EVENT_REGISTER_INFO_OBJ2:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_OBJ2:
                     Syncfusion.XForms.TextInputLayout.SfTextInputLayout layout1 = new Syncfusion.XForms.TextInputLayout.SfTextInputLayout()
                     {
                         ContainerType = Syncfusion.XForms.TextInputLayout.ContainerType.Outlined,
@@ -214,7 +214,7 @@ namespace DrameVik.Views.Templates
                     entry1.TextChanged += Entry2_TextChanged;
                     layout1.InputView = entry1;
                     return layout1;
-                case Constants.CRM_EVENT_REGISTER_INFO_DATE:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_DATE:
                     // CheckInEvent is read once when the control is built. A check-in shows a
                     // read-only label, and otherwise an editable picker is shown. A later change
                     // of CheckInEvent does not swap the control.
@@ -229,7 +229,7 @@ namespace DrameVik.Views.Templates
                         lblDate.SetDynamicResource(Label.TextColorProperty, "KangarooGray");
                         // The pattern is wrapped into a composite format. With DateFormat
                         // "dd/MM/yyyy" it becomes "{0:dd/MM/yyyy}".
-                        lblDate.SetBinding(Label.TextProperty, "SelectedItem.RegisterDate", stringFormat: "{0:" + Modules.Global.Default.DateFormat + "}");
+                        lblDate.SetBinding(Label.TextProperty, "SelectedItem.RegisterDate", stringFormat: "{0:" + Global.Default.DateFormat + "}");
                         return lblDate;
                     }
                     else
@@ -240,7 +240,7 @@ namespace DrameVik.Views.Templates
                         };
                         
                         datep.SetBinding(DatePicker.DateProperty, "SelectedItem.RegisterDate", BindingMode.TwoWay);
-                        datep.Format = Modules.Global.Default.DateFormat;
+                        datep.Format = Global.Default.DateFormat;
                         // The date and time pickers are editable only while EnableRegisterDateTime
                         // is true.
                         datep.SetBinding(IsEnabledProperty, "EnableRegisterDateTime");
@@ -248,7 +248,7 @@ namespace DrameVik.Views.Templates
                         datep.FontSize = 17;
                         return datep;
                     }
-                case Constants.CRM_EVENT_REGISTER_INFO_HOUR:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_HOUR:
                     if (_viewModel.CheckInEvent)
                     {
                         Label lblTime = new Label
@@ -277,7 +277,7 @@ namespace DrameVik.Views.Templates
                         timep.SetBinding(IsEnabledProperty, "EnableRegisterDateTime");
                         return timep;
                     }
-                case Constants.CRM_EVENT_REGISTER_INFO_ACO1:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_ACO1:
                     Grid grColor = new Grid();
                     grColor.IsVisible = false;
                     grColor.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(.60, GridUnitType.Star) });
@@ -324,7 +324,7 @@ namespace DrameVik.Views.Templates
                     grColor.Triggers.Add(dt2);
 
                     return grColor;
-                case Constants.CRM_EVENT_REGISTER_INFO_ACO2:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_ACO2:
                     // Kept in a field, which holds only the most recently built companion picker.
                     ddl1 = new KPickerBorderless();
                     ddl1.SetBinding(Picker.ItemsSourceProperty, "AccompaniedByCollection");
@@ -364,7 +364,7 @@ namespace DrameVik.Views.Templates
                     dt30.Setters.Add(new Setter { Property = IsEnabledProperty, Value = false });
                     ddl1.Triggers.Add(dt30);
                     return ddl1;
-                case Constants.CRM_EVENT_REGISTER_INFO_DURATION:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_INFO_DURATION:
                     KPickerBorderless ddl2 = new KPickerBorderless();
                     ddl2.SetBinding(Picker.ItemsSourceProperty, "DurationCollection");
                     ddl2.SetBinding(Picker.SelectedItemProperty, "MinutesDuration");
@@ -388,7 +388,7 @@ namespace DrameVik.Views.Templates
                     dt4.Setters.Add(new Setter { Property = IsVisibleProperty, Value = true });
                     ddl2.Triggers.Add(dt4);
                     return ddl2;
-                case Constants.CRM_EVENT_REGISTER_TYPE:
+                case var crmField when crmField == Constants.CRM_EVENT_REGISTER_TYPE:
                     KPickerBorderless ddl3 = new KPickerBorderless();
                     ddl3.SetBinding(Picker.ItemsSourceProperty, "EventRegisterTypeColeccion");
                     ddl3.SetBinding(Picker.SelectedItemProperty, "ERegisterType");
@@ -413,7 +413,7 @@ namespace DrameVik.Views.Templates
                     ddl3.Triggers.Add(dt5);
 
                     return ddl3;
-                case Constants.CRM_EVENT_CONTACT_IN:
+                case var crmField when crmField == Constants.CRM_EVENT_CONTACT_IN:
                     KPickerBorderless ddl4 = new KPickerBorderless();
                     ddl4.SetBinding(Picker.ItemsSourceProperty, "EventContactinColeccion");
                     ddl4.SetBinding(Picker.SelectedItemProperty, "ContactIn");
@@ -496,9 +496,9 @@ namespace DrameVik.Views.Templates
             _viewModel.infoModifed = true;
             // The session copy is updated only when a session exists. Without one, only the bound
             // SelectedItem changes.
-            if (Modules.Global.Default.EventSession != null)
+            if (Global.Default.EventSession != null)
             {
-                Modules.Global.Default.EventSession.Comment2 = entry.Text;
+                Global.Default.EventSession.Comment2 = entry.Text;
             }
         }
         private void Entry2_TextChanged(object sender, TextChangedEventArgs e)
@@ -506,9 +506,9 @@ namespace DrameVik.Views.Templates
             var entry = sender as Entry;
             entry.Text = e.NewTextValue.ToCleanString().ToUpperOrOriginal();
             _viewModel.infoModifed = true;
-            if (Modules.Global.Default.EventSession != null)
+            if (Global.Default.EventSession != null)
             {
-                Modules.Global.Default.EventSession.Objective2 = entry.Text;
+                Global.Default.EventSession.Objective2 = entry.Text;
             }
         }
         /// <summary>
