@@ -137,7 +137,7 @@ namespace Syncfusion.ListView.XForms
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs { ItemIndex = index, ItemData = item, SwipeOffset = toLeft ? -SwipeOffset : SwipeOffset });
         }
 
-        public void ResetSwipe(bool animate)
+        public void ResetSwipe(bool animate = true)
         {
             if (swipedRow != null && swipedRow.Children.Count > 1)
                 swipedRow.Children.RemoveAt(1);

@@ -7,7 +7,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.TabView
 {
-    public enum SelectionIndicatorPosition { Top }
+    public enum SelectionIndicatorPosition { Top, Bottom }
 
     public class SelectionIndicatorSettings
     {
