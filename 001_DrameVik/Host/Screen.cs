@@ -145,10 +145,10 @@ namespace DrameVik.Host
                     Add(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
                     break;
                 case Button button:
-                    Add("[" + button.Text + "]", button.SendClicked);
+                    Add("[" + (button.Text ?? Icon(button)) + "]", button.SendClicked);
                     break;
                 case ImageButton image:
-                    Add("[" + (image.Source as FileImageSource)?.File + "]", image.SendClicked);
+                    Add("[" + Icon(image) + "]", image.SendClicked);
                     break;
                 case SearchBar search:
                     Add("Buscar " + search.Placeholder + ": «" + search.Text + "»", null, t =>
@@ -254,7 +254,7 @@ namespace DrameVik.Host
                         }
                         else
                         {
-                            Add((cell as TextCell)?.Text + " " + (cell as TextCell)?.Detail, tapRow);
+                            Add("> " + (cell as TextCell)?.Text + " " + (cell as TextCell)?.Detail, tapRow);
                         }
                     }
                     Walk(list.Footer as View);
@@ -317,8 +317,16 @@ namespace DrameVik.Host
             var inner = lines.Skip(start).ToList();
             lines.RemoveRange(start, inner.Count);
             string text = string.Join(" | ", inner.Where(l => l.Plain && !string.IsNullOrWhiteSpace(l.Text)).Select(l => l.Text.Trim()));
-            Add("> " + text, tap);
+            Add("> " + (text.Length > 0 ? text : Icon(row)), tap);
             lines.AddRange(inner.Where(l => !l.Plain));
+        }
+
+        // What a control without text shows: its image file.
+        static string Icon(Element element)
+        {
+            var source = (element as Image)?.Source ?? (element as ImageButton)?.Source ?? (element as Button)?.ImageSource;
+            return source is FileImageSource file ? "(" + file.File + ")"
+                : ((IElementController)element).LogicalChildren.Select(Icon).FirstOrDefault(t => t.Length > 0) ?? "";
         }
 
         void Add(string text, Action tap = null, Action<string> type = null, Action<string> pick = null)
