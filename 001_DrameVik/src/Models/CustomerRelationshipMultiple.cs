@@ -8,6 +8,7 @@ namespace DrameVik.Models
         public string RelationId { get; set; }
         public string CustomerId { get; set; }
         public string MultipleType { get; set; }
+        public string CustomerType { get; set; }
         public string Description { get; set; }
         public bool Checked { get; set; }
         public bool Deleted { get; set; }

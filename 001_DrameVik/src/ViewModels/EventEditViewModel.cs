@@ -203,6 +203,7 @@ namespace DrameVik.ViewModels
                 RelationId = r.CustomerID,
                 CustomerId = item.CustomerID,
                 MultipleType = r.CustomerType,
+                CustomerType = r.CustomerType,
                 Description = r.CustomerName
             }));
             Fill(AccompaniedByMultipleCollection, AccompaniedByCollection.Select(a => new EventAccompaniedMultipleModel
