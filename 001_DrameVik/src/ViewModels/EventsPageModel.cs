@@ -10,24 +10,42 @@ using Xamarin.Forms;
 namespace DrameVik.ViewModels
 {
     /// <summary>
-    /// The visits tab: today's registered and pending visits per customer type, the last-sync
-    /// label and the way to the visit list, the calendar, the profile and the sync.
+    /// The visits tab: today's registered and pending visits per customer type, unread messages,
+    /// the last-sync label and the way to the visit list, the calendar, the profile and the sync
+    /// (commands named as on the customers tab).
     /// </summary>
     public class EventsPageModel : BaseViewModel
     {
         private readonly IEventRepository _eventRepository;
+        private readonly IDefaultRepository _defaultRepository;
         private int _done;
         private int _pend;
-        private Command<HomeEventModel> _selectItemCommand;
+        private string _messageCount;
+        private Command<string> _selectItemCommand;
         private Command _calendarCommand;
         private Command _profileCommand;
         private Command _syncCommand;
+        private Command _messageCommand;
 
-        public EventsPageModel(INavService navService, IAnalyticsService analyticsService, IEventRepository eventRepository)
+        public EventsPageModel(INavService navService, IAnalyticsService analyticsService, IEventRepository eventRepository, IDefaultRepository defaultRepository)
             : base(navService, analyticsService)
         {
             _eventRepository = eventRepository;
+            _defaultRepository = defaultRepository;
             Items = new ObservableCollection<HomeEventModel>();
+        }
+
+        /// <summary>
+        /// Unread messages on the badge (empty hides it).
+        /// </summary>
+        public string MessageCount
+        {
+            get => _messageCount;
+            set
+            {
+                _messageCount = value;
+                OnPropertyChanged();
+            }
         }
 
         public ObservableCollection<HomeEventModel> Items { get; private set; }
@@ -68,6 +86,8 @@ namespace DrameVik.ViewModels
                 }
                 Done = Items.Sum(s => s.Done);
                 Pend = Items.Sum(s => s.Pend);
+                int unread = _defaultRepository.GetAllMessages(false).Count;
+                MessageCount = unread > 0 ? unread.ToString() : "";
             }
             catch (Exception ex)
             {
@@ -93,20 +113,22 @@ namespace DrameVik.ViewModels
         /// <summary>
         /// Opens the visit list for the chosen customer type.
         /// </summary>
-        public Command<HomeEventModel> SelectItemCommand => _selectItemCommand ?? (_selectItemCommand = new Command<HomeEventModel>(async item =>
+        public Command<string> SelectItemCommand => _selectItemCommand ?? (_selectItemCommand = new Command<string>(async customerType =>
         {
-            if (item == null)
+            if (string.IsNullOrEmpty(customerType))
                 return;
-            Global.Default.EventListTitle = item.Name;
-            Global.Default.Custimg = item.CustomerType;
-            await NavService.NavigateTo<EventListViewModel, EventModel>(new EventModel { CustomerType = item.CustomerType });
+            Global.Default.EventListTitle = Items.FirstOrDefault(s => s.CustomerType == customerType)?.Name ?? customerType;
+            Global.Default.Custimg = customerType;
+            await NavService.NavigateTo<EventListViewModel, EventModel>(new EventModel { CustomerType = customerType });
         }));
 
-        public Command CalendarCommand => _calendarCommand ?? (_calendarCommand = new Command(async () => await NavService.NavigateTo<EventCalendarViewModel>()));
+        public Command MessageCommand => _messageCommand ?? (_messageCommand = new Command(async () => await NavService.NavigateTo<MessageListViewModel>()));
 
-        public Command ProfileCommand => _profileCommand ?? (_profileCommand = new Command(async () => await NavService.NavigateTo<ProfileViewModel>()));
+        public Command TapCommand_img_plan => _calendarCommand ?? (_calendarCommand = new Command(async () => await NavService.NavigateTo<EventCalendarViewModel>()));
 
-        public Command SyncCommand => _syncCommand ?? (_syncCommand = new Command(async () =>
+        public Command TapUser => _profileCommand ?? (_profileCommand = new Command(async () => await NavService.NavigateTo<ProfileViewModel>()));
+
+        public Command TapCommand_img_ultima => _syncCommand ?? (_syncCommand = new Command(async () =>
         {
             if (IsBusySync)
                 return;
