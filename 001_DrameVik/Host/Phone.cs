@@ -146,7 +146,7 @@ namespace DrameVik.Host
             }
         }
 
-        // The back key: closes the question, then the top popup, then the top modal page, then goes back in
+        // The back key: closes the question, then the top popup, then goes back in
         // the navigation stack; a page that overrides OnBackButtonPressed decides for itself.
         void Back()
         {
@@ -156,23 +156,15 @@ namespace DrameVik.Host
                 question = questions.LastOrDefault();
             }
             var popups = PopupNavigation.PopupStack;
-            var modals = Application.Current.MainPage.Navigation.ModalStack;
             if (question != null)
             {
                 Reply(question, null);
             }
             else if (popups.Count > 0)
             {
-                if (!(Overrides(popups[popups.Count - 1], typeof(PopupPage)) && popups[popups.Count - 1].SendBackButtonPressed()))
+                if (!(Overrides(popups[popups.Count - 1]) && popups[popups.Count - 1].SendBackButtonPressed()))
                 {
                     PopupNavigation.PopAsync();
-                }
-            }
-            else if (modals.Count > 0)
-            {
-                if (!(Overrides(modals[modals.Count - 1], typeof(Page)) && modals[modals.Count - 1].SendBackButtonPressed()))
-                {
-                    Application.Current.MainPage.Navigation.PopModalAsync();
                 }
             }
             else if (!Application.Current.MainPage.SendBackButtonPressed())
@@ -190,10 +182,10 @@ namespace DrameVik.Host
 
         partial void Moved(double latitude, double longitude);
 
-        static bool Overrides(Page page, Type below)
+        static bool Overrides(PopupPage page)
         {
             var method = page.GetType().GetMethod("OnBackButtonPressed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            return method.DeclaringType != typeof(Page) && method.DeclaringType != below;
+            return method.DeclaringType != typeof(Page) && method.DeclaringType != typeof(PopupPage);
         }
 
         internal void Failed(Exception e)

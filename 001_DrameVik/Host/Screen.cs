@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.ListView.XForms;
@@ -13,7 +12,6 @@ using Syncfusion.SfAutoComplete.XForms;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.SfSchedule.XForms;
 using Xamarin.Forms;
-using Xamarin.Forms.GoogleMaps;
 
 namespace DrameVik.Host
 {
@@ -39,7 +37,6 @@ namespace DrameVik.Host
     {
         readonly List<Line> lines = new List<Line>();
         readonly List<Question> questions = new List<Question>();
-        readonly ConditionalWeakTable<object, View> itemViews = new ConditionalWeakTable<object, View>();
         List<Page> shown = new List<Page>();
 
         // Builds the screen on the main thread; pages that came into sight appear, those gone disappear.
@@ -52,8 +49,7 @@ namespace DrameVik.Host
                 question = questions.LastOrDefault();
             }
             var now = new List<Page>();
-            var modals = Application.Current?.MainPage?.Navigation.ModalStack;
-            Page page = modals != null && modals.Count > 0 ? modals[modals.Count - 1] : Application.Current?.MainPage;
+            Page page = Application.Current?.MainPage;
             if (page != null)
             {
                 WalkPage(page, now);
@@ -109,10 +105,6 @@ namespace DrameVik.Host
                         Add("<" + tab.Title + ">" + (tab == tabs.CurrentPage ? " *" : ""), () => tabs.CurrentPage = tab);
                     }
                     WalkPage(tabs.CurrentPage, now);
-                    return;
-                case FlyoutPage flyout:
-                    Add("[Menú]", () => flyout.IsPresented = !flyout.IsPresented);
-                    WalkPage(flyout.IsPresented ? flyout.Flyout : flyout.Detail, now);
                     return;
             }
             if (!string.IsNullOrEmpty(page.Title))
@@ -192,9 +184,6 @@ namespace DrameVik.Host
                 case RadioButton radio:
                     Add((radio.IsChecked ? "(o) " : "( ) ") + radio.Content, () => radio.IsChecked = true);
                     break;
-                case Slider slider:
-                    Add("Valor: " + slider.Value, null, null, t => slider.Value = double.Parse(t, CultureInfo.InvariantCulture));
-                    break;
                 case Stepper stepper:
                     Add("Valor: " + stepper.Value, null, null, t => stepper.Value = double.Parse(t, CultureInfo.InvariantCulture));
                     break;
@@ -234,74 +223,12 @@ namespace DrameVik.Host
                         Add(schedule.AppointmentText(appointments[i]), () => schedule.TapAppointment(row));
                     }
                     break;
-                case Map map:
-                    foreach (Pin pin in map.Pins)
-                    {
-                        Add("Marcador: " + pin.Label + " " + pin.Address);
-                    }
-                    break;
-                case ListView list:
-                    Walk(list.Header as View);
-                    var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-                    for (int i = 0; i < cells.Count; i++)
-                    {
-                        int row = i;
-                        Cell cell = cells[i];
-                        Action tapRow = () => list.NotifyRowTapped(row, cell);
-                        if (cell is ViewCell viewCell)
-                        {
-                            Row(viewCell.View, tapRow);
-                        }
-                        else
-                        {
-                            Add("> " + (cell as TextCell)?.Text + " " + (cell as TextCell)?.Detail, tapRow);
-                        }
-                    }
-                    Walk(list.Footer as View);
-                    break;
-                case ItemsView items:
-                    WalkItems(items);
-                    break;
                 case Layout layout:
                     foreach (Element child in ((ILayoutController)layout).Children)
                     {
                         Walk(child);
                     }
                     break;
-            }
-        }
-
-        // A CollectionView or CarouselView: one view per item from ItemTemplate; a tap selects the item.
-        void WalkItems(ItemsView items)
-        {
-            var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
-            if (source.Count == 0)
-            {
-                Walk(items.EmptyView as View ?? (items.EmptyView != null ? new Label { Text = items.EmptyView.ToString() } : null));
-            }
-            foreach (object item in source)
-            {
-                View view = itemViews.GetValue(item, it =>
-                {
-                    var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(it, items) : items.ItemTemplate;
-                    var content = template?.CreateContent();
-                    var made = content as View ?? (content as ViewCell)?.View ?? new Label { Text = it?.ToString() };
-                    made.BindingContext = it;
-                    made.Parent = items;
-                    return made;
-                });
-                var selectable = items as SelectableItemsView;
-                Row(view, selectable == null || selectable.SelectionMode == Xamarin.Forms.SelectionMode.None ? null : (Action)(() =>
-                {
-                    if (selectable.SelectionMode == Xamarin.Forms.SelectionMode.Single)
-                    {
-                        selectable.SelectedItem = item;
-                    }
-                    else if (!selectable.SelectedItems.Remove(item))
-                    {
-                        selectable.SelectedItems.Add(item);
-                    }
-                }));
             }
         }
 
