@@ -8,7 +8,7 @@ namespace DrameVik.Host
     {
         static partial void MakeApp(ref Func<Application> make)
         {
-            make = () => new App();
+            make = () => new DrameVik.App();
         }
     }
 }
