@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DrameVik.Models;
 using Realms;
 
@@ -18,12 +19,17 @@ namespace DrameVik.Services
             Realm db = otherRealm != null ? Realm.GetInstance(config) : realm;
             using (var transaction = db.BeginWrite())
             {
+                // A type without a primary key can't be matched row by row, so the rows pulled
+                // replace the stored ones of that type.
                 void Store<T>(IEnumerable<T> rows) where T : RealmObject
                 {
                     if (rows == null)
                         return;
+                    bool keyed = typeof(T).GetProperties().Any(p => p.IsDefined(typeof(PrimaryKeyAttribute), true));
+                    if (!keyed)
+                        db.RemoveAll<T>();
                     foreach (var row in rows)
-                        db.Add(row, update: true);
+                        db.Add(row, update: keyed);
                 }
 
                 Store(data.EventeArray);
