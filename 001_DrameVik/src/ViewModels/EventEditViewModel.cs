@@ -255,6 +255,18 @@ namespace DrameVik.ViewModels
                     SelectedItem.Comment2 = session.Comment2;
                 if (session.Objective2 != null)
                     SelectedItem.Objective2 = session.Objective2;
+                if (session.WithoutInventory == true)
+                {
+                    WithoutInventory = WithOutInventoryRegistered = EnableResetInventory = true;
+                    EnableInventory = WithInventoryRegistered = false;
+                }
+                if (session.WithoutSamples == true)
+                {
+                    WithoutSamples = WithOutSamplesRegistered = EnableResetSamples = true;
+                    EnableSamples = false;
+                }
+                if (session.WithoutSignature == true)
+                    SetSignatureState(true);
             }
             Global.Default.EventSession = new EventModelSession
             {
@@ -266,6 +278,7 @@ namespace DrameVik.ViewModels
                 Objective2 = SelectedItem.Objective2
             };
             Global.Default.SleepSessionType = Constants.SESION_EDIT_EVENT;
+            UpdateSession();
         }
 
         private void UpdateSession()
