@@ -142,7 +142,7 @@ namespace DrameVik.Host
     // The app's files: under DrameVik/Archivos in the personal folder; the folders asked for are created.
     public sealed class Files : IFileHelperService
     {
-        static readonly string Root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal,
+        static string Root => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal,
             Environment.SpecialFolderOption.DoNotVerify), "DrameVik", "Archivos");
 
         public string GetLocalFilePath(string filename, string directoryName)
