@@ -87,7 +87,19 @@ namespace DrameVik.ViewModels
         /// </summary>
         public bool CheckInEvent { get => _checkInEvent; set => Set(ref _checkInEvent, value); }
         public bool InProgressEvent { get => _inProgressEvent; set => Set(ref _inProgressEvent, value); }
-        public bool infoModifed { get => _infoModifed; set => Set(ref _infoModifed, value); }
+        /// <summary>
+        /// Set by the general-information section on each change; the sleep session follows it.
+        /// </summary>
+        public bool infoModifed
+        {
+            get => _infoModifed;
+            set
+            {
+                _infoModifed = value;
+                OnPropertyChanged();
+                UpdateSession();
+            }
+        }
         public bool EnableRegisterDateTime => !CheckInEvent;
 
         /// <summary>
