@@ -1069,7 +1069,16 @@ namespace DrameVik.ViewModels
                 item.WithoutSamples = WithoutSamples;
 
                 EventCheckInOutModel checkInOut = null;
-                var gps = await App.GetLastKnowLocation();
+                Coordinates gps = null;
+                try
+                {
+                    gps = await App.GetLastKnowLocation();
+                }
+                catch (Exception ex)
+                {
+                    // A missing GPS reading is only tracked; the visit is still saved.
+                    AnalyticsService.TrackError(ex, GetKeyValuePairs("event check out"));
+                }
                 if (gps != null)
                 {
                     item.Latitude = gps.Latitude;
