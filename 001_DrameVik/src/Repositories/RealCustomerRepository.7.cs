@@ -361,8 +361,10 @@ namespace DrameVik.Repositories
         /// </summary>
         public List<CustomerModel> GetCustomerListInPlan(CustomerModel filter, CustomerSearchAdvancedModel advanced = null, bool threading = false)
         {
-            var weeks = _realm.All<KCycleWeek>().Where(s => s.CycleId == Global.Default.Sesion.CycleID).ToList();
-            return PlanList(filter, plan =>
+            // A caller on another thread (threading) reads through its own instance.
+            var realm = threading ? Realms.Realm.GetInstance(config) : _realm;
+            var weeks = realm.All<KCycleWeek>().Where(s => s.CycleId == Global.Default.Sesion.CycleID).ToList();
+            return PlanList(realm, filter, plan =>
             {
                 int w, d;
                 var week = int.TryParse(plan.CallWeek, out w) ? weeks.FirstOrDefault(s => s.Week == w) : null;
@@ -377,20 +379,21 @@ namespace DrameVik.Repositories
         /// </summary>
         public List<CustomerModel> GetCustomerListInPlanByDay(CustomerModel filter, CustomerSearchAdvancedModel advanced = null, bool threading = false)
         {
-            var days = _realm.All<KCycleDayPlanning>().Where(s => s.CycleId == Global.Default.Sesion.CycleID).ToList();
-            return PlanList(filter, plan =>
+            var realm = threading ? Realms.Realm.GetInstance(config) : _realm;
+            var days = realm.All<KCycleDayPlanning>().Where(s => s.CycleId == Global.Default.Sesion.CycleID).ToList();
+            return PlanList(realm, filter, plan =>
             {
                 var day = days.FirstOrDefault(s => s.DayNo == plan.PlanDay);
                 return day == null ? (DateTime?)null : day.Date.ToSafeDateTime2().Date;
             });
         }
 
-        private List<CustomerModel> PlanList(CustomerModel filter, Func<KCustomerCallPlan, DateTime?> dateOf)
+        private List<CustomerModel> PlanList(Realms.Realm realm, CustomerModel filter, Func<KCustomerCallPlan, DateTime?> dateOf)
         {
             int territoryId = Global.Default.Sesion.TerritoryID;
-            var plans = _realm.All<KCustomerCallPlan>().Where(s => s.TerritoryId == territoryId && s.Status == Constants.STATUS_ACT).ToList();
-            var territories = _realm.All<KCustomerTerritory>().Where(s => s.TerritoryId == territoryId).ToList();
-            var customers = _realm.All<KCustomer>().ToList();
+            var plans = realm.All<KCustomerCallPlan>().Where(s => s.TerritoryId == territoryId && s.Status == Constants.STATUS_ACT).ToList();
+            var territories = realm.All<KCustomerTerritory>().Where(s => s.TerritoryId == territoryId).ToList();
+            var customers = realm.All<KCustomer>().ToList();
             var result = new List<CustomerModel>();
 
             foreach (var plan in plans)
