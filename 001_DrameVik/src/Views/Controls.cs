@@ -153,13 +153,23 @@ namespace DrameVik.Controls
     }
 
     /// <summary>
-    /// Frame whose border width a style can set.
+    /// Frame with the border and shadow settings the new-customer list's style sets.
     /// </summary>
     public class CustomShadowFrame : Frame
     {
-        public static readonly BindableProperty BorderWidthProperty = BindableProperty.Create(nameof(BorderWidth), typeof(double), typeof(CustomShadowFrame), 0d);
+        public static readonly BindableProperty BorderWidthProperty = Create(nameof(BorderWidth));
+        public static readonly BindableProperty RadiusProperty = Create(nameof(Radius));
+        public static readonly BindableProperty ShadowOffSetHeightProperty = Create(nameof(ShadowOffSetHeight));
+        public static readonly BindableProperty ShadowOffsetWidthProperty = Create(nameof(ShadowOffsetWidth));
+        public static readonly BindableProperty ShadowOpacityProperty = Create(nameof(ShadowOpacity));
+
+        private static BindableProperty Create(string name) => BindableProperty.Create(name, typeof(double), typeof(CustomShadowFrame), 0d);
 
         public double BorderWidth { get => (double)GetValue(BorderWidthProperty); set => SetValue(BorderWidthProperty, value); }
+        public double Radius { get => (double)GetValue(RadiusProperty); set => SetValue(RadiusProperty, value); }
+        public double ShadowOffSetHeight { get => (double)GetValue(ShadowOffSetHeightProperty); set => SetValue(ShadowOffSetHeightProperty, value); }
+        public double ShadowOffsetWidth { get => (double)GetValue(ShadowOffsetWidthProperty); set => SetValue(ShadowOffsetWidthProperty, value); }
+        public double ShadowOpacity { get => (double)GetValue(ShadowOpacityProperty); set => SetValue(ShadowOpacityProperty, value); }
     }
 }
 

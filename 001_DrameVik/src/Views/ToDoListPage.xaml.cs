@@ -14,10 +14,8 @@ namespace DrameVik.Views
             InitializeComponent();
         }
 
-        private void Handle_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void Handle_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
         {
-            var item = e.CurrentSelection;
-        
             // Indexes other than 0 to 2 keep the previous Status, but the list still reloads.
             switch (segmentedControl.SelectedIndex)
             {
