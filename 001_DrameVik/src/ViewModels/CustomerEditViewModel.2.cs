@@ -1,7 +1,5 @@
-using DrameVik.Helpers;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Repositories;
-using DrameVik.Modules.Event;
 using DrameVik.Models;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.TabView;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Acr.UserDialogs;
-using Kangaroo.Helpers;
 using DrameVik.Models;
 using DrameVik.Services;
 using Ninject;
