@@ -288,7 +288,7 @@ namespace DrameVik.ViewModels
                     }
 
                     //Fecha de la solicitud en el ciclo activo
-                    if (!(SelectedItem.StartDate.Value.Date >= Modules.Global.Default.Sesion.CycleStartDate.Value.Date && SelectedItem.EndDate.Value.Date <= Modules.Global.Default.Sesion.CycleEndDate.Value.Date))
+                    if (!(SelectedItem.StartDate.Value.Date >= Global.Default.Sesion.CycleStartDate.Value.Date && SelectedItem.EndDate.Value.Date <= Global.Default.Sesion.CycleEndDate.Value.Date))
                     {
                         // The range is inclusive at both ends. For a cycle from the 1st to the
                         // 30th, an entry from the 30th to the 30th passes, and one ending on the

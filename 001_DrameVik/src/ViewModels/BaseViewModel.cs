@@ -1142,7 +1142,7 @@ namespace DrameVik.ViewModels
 			{
 				// Only this request carries the crm-api-version header. A failure here is reported
 				// as 401 even though the data push and pull have already completed.
-				await _sync.SendRequestAsync(urlPush, HttpMethod.Post, _headers, array);
+				await _sync.SendRequestAsync<SyncArray>(urlPush, HttpMethod.Post, _headers, array);
 
 
 			}

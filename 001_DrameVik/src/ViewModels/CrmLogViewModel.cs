@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using DrameVik.Repositories;
 using DrameVik.Services;
-using DrameVik.Modules.Global;
 using DrameVik.Models;
 using Xamarin.Forms;
 using Acr.UserDialogs;

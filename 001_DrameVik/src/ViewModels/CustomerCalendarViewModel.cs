@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using DrameVik.Models;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Repositories;
 using DrameVik.Services;
 using Syncfusion.SfSchedule.XForms;

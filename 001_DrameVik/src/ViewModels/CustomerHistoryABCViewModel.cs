@@ -5,7 +5,6 @@ using Xamarin.Essentials;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using DrameVik.Repositories;
-using DrameVik.Modules.Global;
 using DrameVik.Services;
 using DrameVik.Views;
 using DrameVik.Models;

@@ -59,7 +59,7 @@ namespace DrameVik.ViewModels
         public override async Task Init(ObservableCollection<MarketViewModel> entry)
         {
             // Init only clears the global busy flag; data is loaded by LoadData.
-            DrameVik.Modules.Global.Default.isbusyAction = false;
+            DrameVik.Global.Default.isbusyAction = false;
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace DrameVik.ViewModels
         /// </summary>
         public void LoadData()
         {
-            var cusRxInfo = _customerRepository.GetRxInfo(DrameVik.Modules.Global.Default.Sesion.SelectedCustomerId);
+            var cusRxInfo = _customerRepository.GetRxInfo(DrameVik.Global.Default.Sesion.SelectedCustomerId);
             CrmConfig = _defaultRepository.GetCrmRules();
             // SingleOrDefault gives false when no CUSTRX rule exists, which hides the quintile
             // column, and throws if more than one CUSTRX rule is returned.

@@ -4,20 +4,15 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using DrameVik.Core.Resources.i18n;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
-using DrameVik.Modules.Global;
-using DrameVik.Validations;
+using static DrameVik.Global;
 using Realms;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using Syncfusion.ListView.XForms;
 using System.Windows.Input;
-using Eldanix_Tool;
-using DrameVik.Services.Sync;
-using DrameVik.Models.Catalogs;
 
 namespace DrameVik.ViewModels
 {

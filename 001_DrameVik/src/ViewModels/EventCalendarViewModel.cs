@@ -1,9 +1,7 @@
 using Acr.UserDialogs;
 using DrameVik.Models;
-using DrameVik.Objects;
 using DrameVik.Repositories;
 using DrameVik.Services;
-using DrameVik.Utilities;
 using Realms;
 using Syncfusion.SfSchedule.XForms;
 using System;
@@ -13,7 +11,7 @@ using System.Threading.Tasks;
 using System.ComponentModel;
 using Xamarin.Forms;
 using System.Collections.ObjectModel;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 
 namespace DrameVik.ViewModels
 {
@@ -230,8 +228,8 @@ namespace DrameVik.ViewModels
             // loaded.
             MeetingsSearch.Add(new Meeting() { EventName = "---", EventId = "0" });
             // When the session has no cycle dates, these properties keep DateTime's default value.
-            if (Modules.Global.Default.Sesion.CycleStartDate != null) CycleStartDate = (DateTime)Modules.Global.Default.Sesion.CycleStartDate;
-            if (Modules.Global.Default.Sesion.CycleEndDate != null) CycleEndDate = (DateTime)Modules.Global.Default.Sesion.CycleEndDate;
+            if (Global.Default.Sesion.CycleStartDate != null) CycleStartDate = (DateTime)Global.Default.Sesion.CycleStartDate;
+            if (Global.Default.Sesion.CycleEndDate != null) CycleEndDate = (DateTime)Global.Default.Sesion.CycleEndDate;
 
             BRuleModel ProgramEventEditionRule = _eventRepository.GetRuleById("0406a678-b517-4054-a845-08fb2388e694");
             // Editing is allowed only for a positive rule value.
@@ -246,7 +244,7 @@ namespace DrameVik.ViewModels
         }
         public override async Task Init()
         {
-            var r = (from s in Modules.Global.Default.Sesion.SysmteRulesConfig
+            var r = (from s in Global.Default.Sesion.SysmteRulesConfig
                      where (s.ID == "5fc5c968-6744-415c-9878-af6920854e85")
                      select s).SingleOrDefault();
             // Autofill is on only when the rule exists and its value is 0. A missing rule turns it
@@ -287,9 +285,9 @@ namespace DrameVik.ViewModels
             // Nothing is loaded, and Meetings keeps its current contents, when no cycle is active.
             if (ThereIsACycle)
             {
-                FilterSearchItem.StartSearchDate = Modules.Global.Default.Sesion.CycleStartDate;
+                FilterSearchItem.StartSearchDate = Global.Default.Sesion.CycleStartDate;
                 // The end is cut to midnight, but the start keeps its time of day.
-                FilterSearchItem.EndSearchDate = ((DateTime)Modules.Global.Default.Sesion.CycleEndDate).Date;
+                FilterSearchItem.EndSearchDate = ((DateTime)Global.Default.Sesion.CycleEndDate).Date;
                 FilterSearchItem.Name1 = SearchText;
 
                 try
@@ -397,7 +395,7 @@ namespace DrameVik.ViewModels
                     var items = _defaultRepository.GetSystemMessage("ID0200");
                     foreach (var item in items)
                     {
-                        DrameVik.Utilities.Dialogs.AlertAsync(item.Description + ex.Message);
+                        Dialogs.AlertAsync(item.Description + ex.Message);
                     }
                 }
             }

@@ -1,7 +1,5 @@
 using DrameVik.Models;
-using DrameVik.Modules.Common;
-using DrameVik.Modules.Extension;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Repositories;
 using DrameVik.Services;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using DrameVik.Models;
-using DrameVik.Modules.Core;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Repositories;
 using DrameVik.Services;
 using Plugin.Connectivity;

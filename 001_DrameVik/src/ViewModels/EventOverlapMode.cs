@@ -12,7 +12,6 @@ using Acr.UserDialogs;
 using DrameVik.Repositories;
 using DrameVik.Models;
 using DrameVik.Services;
-using DrameVik.Helpers;
 using DrameVik.Controls;
 using DrameVik.Services.Enum;
 using Xamarin.Forms.Xaml;

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using DrameVik.Models;
 using Xamarin.Forms;
-using DrameVik.Modules.Global;
+using static DrameVik.Global;
 using DrameVik.Repositories;
 using DrameVik.Services;
 using System.Collections.Generic;

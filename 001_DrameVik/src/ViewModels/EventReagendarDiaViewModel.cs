@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Microsoft.AppCenter.Crashes;
-using DrameVik.ExceptionHandling.Mobile.Core;
 using Syncfusion.SfSchedule.XForms;
 using Syncfusion.XForms.ListView;
 using Xamarin.Essentials;
@@ -14,7 +13,6 @@ using DrameVik.Models;
 using DrameVik.Modules;
 using DrameVik.Repositories;
 using DrameVik.Services;
-using DrameVik.Services.Validations;
 using DrameVik.Views;
 
 namespace DrameVik.ViewModels

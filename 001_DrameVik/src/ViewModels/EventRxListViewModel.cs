@@ -2,14 +2,12 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Microsoft.AppCenter.Crashes;
-using DrameVik.ExceptionHandling.Mobile.Core;
 using Syncfusion.XForms.ListView;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
-using DrameVik.Services.Validations;
 using DrameVik.Views;
 
 namespace DrameVik.ViewModels

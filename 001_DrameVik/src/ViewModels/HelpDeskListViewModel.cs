@@ -41,7 +41,7 @@ namespace DrameVik.ViewModels
         {
             Items.Add(new UserCatalogInfo { Code = "cse4", Description = "Sincronizar Base desde Cero" });
             Items.Add(new UserCatalogInfo { Code = "cod1", Description = "Historial Sync" });
-            if (DrameVik.Modules.Global.Default.ForceTimeZone)
+            if (DrameVik.Global.Default.ForceTimeZone)
             {
                 Items.Add(new UserCatalogInfo { Code = "cod9", Description = "Reiniciar configuración de fechas" });
                 Items.Add(new UserCatalogInfo { Code = "cod10", Description = "Ejecutar configuración de fechas" });
@@ -181,7 +181,7 @@ namespace DrameVik.ViewModels
                                         try
                                         {
                                             Dialogs.ShowLoading("Sincronizando datos locales...", MaskType.Clear);
-                                            await service.SyncOnlyPush(DrameVik.Modules.Global.Default.Sesion.TerritoryID, result.SelectedDate);
+                                            await service.SyncOnlyPush(DrameVik.Global.Default.Sesion.TerritoryID, result.SelectedDate);
                                             Dialogs.HideLoading();
 
                                             this.Mensaje = "";
@@ -221,7 +221,7 @@ namespace DrameVik.ViewModels
                                             // A black mask blocks the screen for the whole initial
                                             // sync.
                                             Dialogs.ShowLoading("Sincronización inicial", MaskType.Black);
-                                            int TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID;
+                                            int TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID;
                                             await service.Sync(TerritoryId, 0, true);
                                             Dialogs.HideLoading();
 
@@ -347,7 +347,7 @@ namespace DrameVik.ViewModels
 
                                                 using (UserDialogs.Instance.Loading("Sincronizando datos locales", null, null, true, MaskType.Black))
                                                 {
-                                                    await service.SetAndSyncLasHistoryInfo(DrameVik.Modules.Global.Default.Sesion.TerritoryID);
+                                                    await service.SetAndSyncLasHistoryInfo(DrameVik.Global.Default.Sesion.TerritoryID);
 
                                                     this.Mensaje = "";
                                                     foreach (var var in _defaultRepository.GetSystemMessage("ID0251"))
@@ -495,7 +495,7 @@ namespace DrameVik.ViewModels
                                             // an empty Since.
                                             service.RefreshCustomerRx();
                                             CustomerRxInfo request = new CustomerRxInfo();
-                                            request.TerritoryId = DrameVik.Modules.Global.Default.Sesion.TerritoryID;
+                                            request.TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID;
                                             request.Since = "";
                                             await service.GetCustomerRxTotalInfo(request);
                                             await service.GetCustomerRxMarketProduct(request);
@@ -561,7 +561,7 @@ namespace DrameVik.ViewModels
                             {
                                 if (type != 4)
                                 {
-                                    await service.SyncOnlyPush(DrameVik.Modules.Global.Default.Sesion.TerritoryID, result.SelectedDate, type);
+                                    await service.SyncOnlyPush(DrameVik.Global.Default.Sesion.TerritoryID, result.SelectedDate, type);
 
                                     this.Mensaje = "";
                                     foreach (var var in _defaultRepository.GetSystemMessage("ID0255"))
@@ -570,7 +570,7 @@ namespace DrameVik.ViewModels
                                     await Dialogs.AlertAsync(this.Mensaje);
                                 }
                                 else
-                                    sResult = await service.SyncOnlyPush2(DrameVik.Modules.Global.Default.Sesion.TerritoryID, result.SelectedDate);
+                                    sResult = await service.SyncOnlyPush2(DrameVik.Global.Default.Sesion.TerritoryID, result.SelectedDate);
 
                             }
                         }

@@ -82,7 +82,7 @@ namespace DrameVik.ViewModels
 
             try
             {
-                _ = ((App)Xamarin.Forms.Application.Current).CleanSleepSessionObject();
+                ((App)Xamarin.Forms.Application.Current).CleanSleepSessionObject();
             }
             catch { }
         }

@@ -13,8 +13,6 @@ using DrameVik.Services;
 using DrameVik.Services.Enum;
 using DrameVik.Models;
 using DrameVik.Repositories;
-using DrameVik.Modules.Global;
-using static DrameVik.Modules.RuleEngine;
 using System.Runtime.CompilerServices;
 
 
@@ -577,7 +575,7 @@ namespace DrameVik.ViewModels
                 // ends.
                 bool onlineSaved = false;
 
-                if (Sesion.SaveInApiOnline && CrossConnectivity.Current.IsConnected)
+                if (Global.Default.Sesion.SaveInApiOnline && CrossConnectivity.Current.IsConnected)
                 {
                     await Task.Run(async () =>
                     {
@@ -616,7 +614,7 @@ namespace DrameVik.ViewModels
                 // or failed.
                 if (!onlineSaved)
                 {
-                    Sesion.CountSavedEvents += 1;
+                    Global.Default.Sesion.CountSavedEvents += 1;
                 }
                 IsBusy = false;
             }));
@@ -685,7 +683,7 @@ namespace DrameVik.ViewModels
 
 
                     // The visit may fall on Sesion.CycleEndDate but not after it.
-                    if (ScheduleDateTime > Sesion.CycleEndDate)
+                    if (ScheduleDateTime > Global.Default.Sesion.CycleEndDate)
                     {
                         var chillTime = _defaultRepository.GetSystemMessage("ID0008");
                         foreach (var m in chillTime)
@@ -782,13 +780,13 @@ namespace DrameVik.ViewModels
         {
 
             CustomerModel _SelectedCustomer = _customerRepository.GetCustomerbyID(SelectedItem.ID);
-            EmployeeModel _objEmployee = _defaultRepository.GetEmployeeObject(Sesion.EmployeeID);
+            EmployeeModel _objEmployee = _defaultRepository.GetEmployeeObject(Global.Default.Sesion.EmployeeID);
 
             VirtualCallInfo _data = new VirtualCallInfo()
             {
                 StarDate = ScheduleDateTime,
                 EmailTo = _SelectedCustomer.Email,
-                EmployeeId = Sesion.EmployeeID,
+                EmployeeId = Global.Default.Sesion.EmployeeID,
                 EmployeeName = _objEmployee.FullName,
                 Subject = "Kangaroo Virtual Call"
 

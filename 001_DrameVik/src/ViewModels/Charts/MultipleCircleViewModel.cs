@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using Ninject;
 using Xamarin.Forms;
-using DrameVik.Modules.Global;
 using DrameVik.Repositories;
 using DrameVik.Models;
 
@@ -30,7 +29,7 @@ namespace DrameVik.ViewModels.Charts
         {
             // Image URL prefix built from Sesion.Service and Sesion.SalesForceId. Each type's
             // Image name is appended to it.
-            string KModIcon = string.Format(Constants.UrlCrmImage, Sesion.Service, Sesion.SalesForceId);
+            string KModIcon = string.Format(Constants.UrlCrmImage, Global.Default.Sesion.Service, Global.Default.Sesion.SalesForceId);
             _defaultRepository = ((App)Application.Current).Kernel.Get<RealmDefaultRepository>();
             _statisctisRepository = ((App)Application.Current).Kernel.Get<RealmStatisticRepository>();
             _customerRepository = ((App)Application.Current).Kernel.Get<RealCustomerRepository>();
