@@ -550,7 +550,8 @@ namespace DrameVik.ViewModels
                 SelectedPlanDay = PlanDayCollection.FirstOrDefault(s => s.Code == (CustomerPlanMode == 2 ? value.PlanDay : value.call_day));
                 SelectedPlanHour = PlanHourCollection.FirstOrDefault(s => s.Code == value.call_hour);
                 SelectedPlanContactEvent = PlanContactEventCollection.FirstOrDefault(s => s.Code == value.event_contact);
-                SelectedVirtualcallEvent = PlanContactEventCollection.FirstOrDefault(s => s.Code == value.VirtualCall);
+                SelectedVirtualcallEvent = PlanContactEventCollection.FirstOrDefault(s => s.Code == value.VirtualCall)
+                    ?? (value.PlanVirtualCall ? PlanContactEventCollection.FirstOrDefault(s => s.Code == "Yes" || s.Code == "1") : null);
                 BeginEditPlan = true;
             }
         }
@@ -600,6 +601,7 @@ namespace DrameVik.ViewModels
             plan.event_contact = SelectedPlanContactEvent?.Code;
             plan.EventContactDescription2 = SelectedPlanContactEvent?.Description;
             plan.VirtualCall = EnableVc ? SelectedVirtualcallEvent?.Code : null;
+            plan.PlanVirtualCall = plan.virtualvisible;
             plan.LineDescription = plan.Line1;
             plan.LineDescription2 = plan.Line2;
             plan.IsEdited = !plan.IsNew;
