@@ -51,8 +51,9 @@ namespace DrameVik.ViewModels
         /// </summary>
         private async Task Close()
         {
+            var list = NavService.GetLastViewModel() as MessageListViewModel;
             await NavService.GoBack();
-            (NavService.GetLastViewModel() as MessageListViewModel)?.LoadData();
+            list?.LoadData();
         }
     }
 }

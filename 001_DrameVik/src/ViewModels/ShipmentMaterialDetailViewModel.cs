@@ -73,8 +73,9 @@ namespace DrameVik.ViewModels
                     return;
                 }
                 IsBusy = false;
+                var list = NavService.GetLastViewModel() as ShipmentMaterialListViewModel;
                 await NavService.GoBack();
-                (NavService.GetLastViewModel() as ShipmentMaterialListViewModel)?.LoadData();
+                list?.LoadData();
             }));
 
         public Command CancelCommand => _CancelCommand

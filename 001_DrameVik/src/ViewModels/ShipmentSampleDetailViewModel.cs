@@ -73,8 +73,9 @@ namespace DrameVik.ViewModels
                     return;
                 }
                 IsBusy = false;
+                var list = NavService.GetLastViewModel() as ShipmentSampleListViewModel;
                 await NavService.GoBack();
-                (NavService.GetLastViewModel() as ShipmentSampleListViewModel)?.LoadData();
+                list?.LoadData();
             }));
 
         public Command CancelCommand => _CancelCommand

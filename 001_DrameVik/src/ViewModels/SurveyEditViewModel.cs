@@ -94,8 +94,8 @@ namespace DrameVik.ViewModels
                 }
                 IsBusy = false;
                 await Dialogs.AlertAsync("Encuesta guardada", "Aviso");
-                await NavService.GoBack();
                 var last = NavService.GetLastViewModel();
+                await NavService.GoBack();
                 (last as SurveyRegisteredListViewModel)?.LoadData();
                 (last as SurveyListViewModel)?.LoadData();
             }));

@@ -104,8 +104,9 @@ namespace DrameVik.ViewModels
                 await Dialogs.AlertAsync("Tarea registrada", "Aviso");
                 // The preview below this page is left too, back to the screen that opened it.
                 await NavService.RemoveLastView();
+                var list = NavService.GetLastViewModel() as ToDoListViewModel;
                 await NavService.GoBack();
-                (NavService.GetLastViewModel() as ToDoListViewModel)?.LoadData();
+                list?.LoadData();
             }));
     }
 }
