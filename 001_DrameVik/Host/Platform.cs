@@ -1,5 +1,5 @@
-// The phone's platform for Xamarin.Forms, headless: one main (UI) thread, timers, named sizes, the device
-// description and the system resources. Nothing is drawn; animations finish at once.
+// The phone's platform for Xamarin.Forms, headless: one main (UI) thread, timers, named sizes, the app's
+// storage, the device description and the system resources. Nothing is drawn; animations finish at once.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -169,7 +169,7 @@ namespace DrameVik.Host
 
         public IIsolatedStorageFile GetUserStoreForApplication()
         {
-            throw new NotSupportedException("Sin almacenamiento aislado en esta plataforma.");
+            return new AppStore();
         }
 
         public void OpenUriAction(Uri uri)
@@ -198,6 +198,48 @@ namespace DrameVik.Host
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
         {
             return new SizeRequest(new Size(Math.Min(widthConstraint, 360), 40));
+        }
+    }
+
+    // The app's own storage (Forms keeps its image cache there): a folder under the personal folder.
+    public sealed class AppStore : IIsolatedStorageFile
+    {
+        static string Full(string path)
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify),
+                "DrameVik", "Almacen", path);
+        }
+
+        public Task CreateDirectoryAsync(string path)
+        {
+            Directory.CreateDirectory(Full(path));
+            return Task.CompletedTask;
+        }
+
+        public Task<bool> GetDirectoryExistsAsync(string path)
+        {
+            return Task.FromResult(Directory.Exists(Full(path)));
+        }
+
+        public Task<bool> GetFileExistsAsync(string path)
+        {
+            return Task.FromResult(File.Exists(Full(path)));
+        }
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path)
+        {
+            return Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        }
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access)
+        {
+            return OpenFileAsync(path, mode, access, FileShare.Read);
+        }
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Full(path)));
+            return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
     }
 

@@ -258,7 +258,12 @@ namespace DrameVik.Host
 
         void Add(string text, Action tap = null, Action<string> type = null, Action<string> pick = null)
         {
-            lines.Add(new Line { Text = text ?? "", Tap = tap, Type = type, Pick = pick });
+            // A plain line with nothing readable (empty, or only icon-font glyphs) is not shown.
+            if (text != null && text.Any(c => !char.IsWhiteSpace(c) && char.GetUnicodeCategory(c) != UnicodeCategory.PrivateUse)
+                || tap != null || type != null || pick != null)
+            {
+                lines.Add(new Line { Text = text ?? "", Tap = tap, Type = type, Pick = pick });
+            }
         }
 
         static int Choose(IList<string> choices, string value)
