@@ -14,21 +14,13 @@ namespace DrameVik.Host
 {
     public static partial class Start
     {
-        static partial void RegisterDevices()
+        static void RegisterDevices()
         {
             DependencyService.RegisterSingleton<INotificationManager>(new Notifications());
             DependencyService.RegisterSingleton<IBattery>(new Battery());
             DependencyService.RegisterSingleton<IGeolocationService>(Gps.Device);
             DependencyService.RegisterSingleton<ILocationHelper>(Gps.Device);
             DependencyService.RegisterSingleton<IFileHelperService>(new Files());
-        }
-    }
-
-    public sealed partial class Phone
-    {
-        partial void Moved(double latitude, double longitude)
-        {
-            Gps.Device.Move(latitude, longitude);
         }
     }
 

@@ -177,10 +177,8 @@ namespace DrameVik.Host
         void Position(double latitude, double longitude)
         {
             Xamarin.Essentials.Geolocation.DeviceLocation = new Xamarin.Essentials.Location(latitude, longitude);
-            Moved(latitude, longitude);
+            Gps.Device.Move(latitude, longitude);
         }
-
-        partial void Moved(double latitude, double longitude);
 
         static bool Overrides(PopupPage page)
         {

@@ -15,22 +15,12 @@ namespace DrameVik.Host
         static UiThread ui;
         internal static Phone phone;
 
-        // Creates the app as the Android head does (StartApp.cs) and starts it against the CRM server at crmUrl
-        // (null: DRAMEVIK_CRM_URL, else the addresses written in Constants).
+        // Creates the app as the Android head's activity does (LoadApplication(new App()), no platform modules) and
+        // starts it against the CRM server at crmUrl (null: DRAMEVIK_CRM_URL, else the addresses in Constants).
         public static Phone App(string crmUrl = null)
         {
-            Func<Application> make = null;
-            MakeApp(ref make);
-            if (make == null)
-            {
-                throw new InvalidOperationException("La aplicación (App) no está en la compilación.");
-            }
-            return Run(make, crmUrl);
+            return Run(() => new DrameVik.App(), crmUrl);
         }
-
-        static partial void MakeApp(ref Func<Application> make);
-
-        static partial void RegisterDevices();
 
         // Sets up the platform (once), then creates and starts the application on the main thread.
         public static Phone Run(Func<Application> make, string crmUrl = null)
