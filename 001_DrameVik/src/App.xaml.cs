@@ -46,7 +46,7 @@ namespace DrameVik
         /// </summary>
         static BRuleModel geolocationRule;
 
-        static double[] geoResult;
+        static double[] geoResult = new double[2];
 
         public static Coordinates LastKnowLocation;
         public static Coordinates LastKnowLocationUploaded;
@@ -57,7 +57,7 @@ namespace DrameVik
         public static IBattery batteryService;
         public static IDefaultRepository defaultrep;
 
-        public static GeolocationService geolocationService;
+        public static GeolocationService geolocationService = new GeolocationService();
         static String  TerrId, TerrDesc, ServiceId;
 
         public App(params INinjectModule[] platformModules)

@@ -406,6 +406,15 @@ namespace CrmServer
             }
         }
 
+        // A copy of the rows a table holds: what the server stored from the posts.
+        public JArray Table(string name)
+        {
+            lock (gate)
+            {
+                return new JArray(Rows(name).Select(r => r.DeepClone()));
+            }
+        }
+
         public bool HasCustomer(string id)
         {
             lock (gate)
