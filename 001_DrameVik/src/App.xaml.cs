@@ -162,6 +162,8 @@ namespace DrameVik
             evPage.BindingContext = Kernel.Get<EventsPageModel>();
             cuPage.BindingContext = Kernel.Get<CustomerHomeViewModel>();
             smp.BindingContext = Kernel.Get<SamplesPageModel>();
+            // A session begun by the first sign-in had no rule when the app started.
+            geolocationRule = new DBService().GetSystemRuleById("de303d0c-6320-410b-bf8a-fd5883e95c88");
 
         }
 

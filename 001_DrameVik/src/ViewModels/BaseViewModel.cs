@@ -529,7 +529,7 @@ namespace DrameVik.ViewModels
 				entry.SinceDateTime = value = lastEvent.SynchronizationDatetime.Value;
 			}
 			ApiService syncService = new ApiService();
-			var log = _eventService.GetEntitiesIndexToUpload();
+			var log = _eventService.GetEntitiesIndexToUpload(false);
 			if (log != null && log.EntityLogArray.Length > 0)
 			{
 				// Upload progress spans 2 to 60: each log row adds 58/N, so 4 rows give a step of
