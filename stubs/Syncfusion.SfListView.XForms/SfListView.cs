@@ -87,13 +87,12 @@ namespace Syncfusion.ListView.XForms
 
         public DragDropController DragDropController { get; } = new DragDropController();
 
-        // The finger taps row N: ItemTapped, then the selection as SelectionMode allows.
+        // The finger taps row N: ItemTapped, then the selection. The app's lists set SelectionMode None and
+        // still open the tapped row through their SelectedItem binding, so None selects as Single does.
         public void TapItem(int index)
         {
             object item = items[index];
             ItemTapped?.Invoke(this, new ItemTappedEventArgs { ItemData = item });
-            if (SelectionMode == SelectionMode.None)
-                return;
             var changing = new ItemSelectionChangingEventArgs();
             SelectionChanging?.Invoke(this, changing);
             if (changing.Cancel)
@@ -106,7 +105,7 @@ namespace Syncfusion.ListView.XForms
             }
             else
             {
-                if (SelectionMode == SelectionMode.Single)
+                if (SelectionMode != SelectionMode.Multiple)
                 {
                     removed.AddRange(selected);
                     selected.Clear();

@@ -32,9 +32,6 @@ namespace DrameVik.ViewModels
             }
         }
 
-        /// <summary>
-        /// Answers can be saved only while the survey is in force.
-        /// </summary>
         public bool EnableSave
         {
             get => _enableSave;
@@ -65,7 +62,7 @@ namespace DrameVik.ViewModels
                 EntryDetail = _surveyRepository.GetRegisteredSurveyDetail(survey.ID, survey.EventSurveyId);
             }
             OnPropertyChanged(nameof(EntryDetail));
-            EnableSave = !survey.EndDate.HasValue || survey.EndDate.Value.Date >= DateTime.Now.Date;
+            EnableSave = true;
             IsLoaded = true;
         }
 
