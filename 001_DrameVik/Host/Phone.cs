@@ -15,7 +15,7 @@ namespace DrameVik.Host
 {
     public sealed partial class Phone
     {
-        public const string Help = "Órdenes: tap N | type N TEXTO | pick N VALOR | answer TEXTO | back | gps LAT LON | sleep | resume | quit";
+        public const string Help = "Órdenes: tap N | type N TEXTO | pick N VALOR | swipe N left|right | answer TEXTO | back | gps LAT LON | sleep | resume | quit";
 
         readonly UiThread ui;
         readonly List<string> messages = new List<string>();
@@ -107,6 +107,9 @@ namespace DrameVik.Host
                 case "type" when line?.Type != null:
                     line.Type(rest);
                     break;
+                case "swipe" when line?.Swipe != null:
+                    line.Swipe(rest != "right");
+                    break;
                 case "pick" when line?.Pick != null:
                     line.Pick(rest);
                     break;
@@ -141,7 +144,7 @@ namespace DrameVik.Host
                     Closed = true;
                     break;
                 default:
-                    Show(line == null && verb != "tap" && verb != "type" && verb != "pick" ? Help : "Esa línea no admite " + verb + ".");
+                    Show(line == null && verb != "tap" && verb != "type" && verb != "pick" && verb != "swipe" ? Help : "Esa línea no admite " + verb + ".");
                     break;
             }
         }

@@ -9,8 +9,10 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfAutoComplete.XForms;
+using Syncfusion.SfChart.XForms;
 using Syncfusion.SfDataGrid.XForms;
 using Syncfusion.SfSchedule.XForms;
+using Syncfusion.XForms.BadgeView;
 using Xamarin.Forms;
 
 namespace DrameVik.Host
@@ -21,6 +23,7 @@ namespace DrameVik.Host
         public Action Tap;
         public Action<string> Type;
         public Action<string> Pick;
+        public Action<bool> Swipe;
 
         public bool Plain => Tap == null && Type == null && Pick == null;
     }
@@ -196,8 +199,9 @@ namespace DrameVik.Host
                 case SfListView list:
                     for (int i = 0; i < list.Children.Count; i++)
                     {
-                        int row = i;
+                        int row = i, at = lines.Count;
                         Row(list.Children[i], () => list.TapItem(row));
+                        lines[at].Swipe = toLeft => list.SwipeItem(row, toLeft);
                     }
                     break;
                 case SfAutoComplete auto:
@@ -223,6 +227,17 @@ namespace DrameVik.Host
                         Add(schedule.AppointmentText(appointments[i]), () => schedule.TapAppointment(row));
                     }
                     break;
+                case SfChart chart:
+                    foreach (ChartSeries series in chart.Series)
+                    {
+                        Add(series.Label + ": " + string.Join(", ", (series.ItemsSource ?? new object[0]).Cast<object>()
+                            .Select(i => Value(i, series.XBindingPath) + " " + Value(i, series.YBindingPath))));
+                    }
+                    break;
+                case SfBadgeView badge when !string.IsNullOrEmpty(badge.BadgeText):
+                    Add("(" + badge.BadgeText + ")");
+                    Walk(badge.Content);
+                    break;
                 case Layout layout:
                     foreach (Element child in ((ILayoutController)layout).Children)
                     {
@@ -247,6 +262,8 @@ namespace DrameVik.Host
             Add("> " + (text.Length > 0 ? text : Icon(row)), tap);
             lines.AddRange(inner.Where(l => !l.Plain));
         }
+
+        static object Value(object item, string path) => path == null ? null : item?.GetType().GetProperty(path)?.GetValue(item);
 
         // What a control without text shows: its image file.
         static string Icon(Element element)

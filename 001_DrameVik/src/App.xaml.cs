@@ -664,7 +664,8 @@ namespace DrameVik
             myLocation = DependencyService.Get<IGeolocationService>();
             batteryService = DependencyService.Get<IBattery>();
 
-            if (geolocationRule.Value == 1)
+            // The rule is read at start only on a synced device, so the first session has none.
+            if (geolocationRule?.Value == 1)
                 if (myLocation != null)
                 {
                     try
@@ -775,7 +776,8 @@ namespace DrameVik
         public void SetNotification(int iId, string Title, string Desc, DateTime dtNotify, string returningData)
         {
 
-            notificationManager.ScheduleNotification(Title, Desc, dtNotify, returningData);
+            // The first session starts before any sync, when the manager is not yet taken.
+            (notificationManager ?? DependencyService.Get<INotificationManager>()).ScheduleNotification(Title, Desc, dtNotify, returningData);
         }
 
         public void CheckInprogressCondition(int iMinutes = 0, int elapsedMinutes = 60, bool force = false)

@@ -45,6 +45,7 @@ namespace Syncfusion.ListView.XForms
         readonly List<object> selected = new List<object>();
         bool selecting;
         StackLayout swipedRow;
+        readonly Dictionary<DataTemplate, View> swipeViews = new Dictionary<DataTemplate, View>();
 
         public SfListView()
         {
@@ -132,7 +133,11 @@ namespace Syncfusion.ListView.XForms
                 return;
             ResetSwipe(false);
             swipedRow = (StackLayout)Children[index];
-            swipedRow.Children.Add(CreateView(template, item));
+            // One swipe view per template, moved to the swiped row and bound to its item.
+            if (!swipeViews.TryGetValue(template, out View view))
+                swipeViews[template] = view = CreateView(template, item);
+            view.BindingContext = item;
+            swipedRow.Children.Add(view);
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs { ItemIndex = index, ItemData = item, SwipeOffset = toLeft ? -SwipeOffset : SwipeOffset });
         }
 

@@ -1842,7 +1842,6 @@ namespace DrameVik.Repositories
 
             List<SystemMessageDescriptionModel> res2 = new List<SystemMessageDescriptionModel>();
 
-            res2.Add(res.First());
             try
             {
                 res2.Add(res.First());

@@ -7,15 +7,9 @@ using Plugin.Connectivity;
 
 namespace DrameVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MessageListPage : ContentPage
     {
-        public MessageListPage()
-        {
-            InitializeComponent();
-        }
-
-        private DataTemplate CreateRightSwipeTemplate()
+        private DataTemplate CreateMessageRightSwipeTemplate()
         {
             // The factory runs for every swipe view the list creates, so each row gets its own
             // image and its own handler subscription rather than sharing one element.
@@ -53,7 +47,7 @@ namespace DrameVik.Views
             });
         }
 
-        private DataTemplate CreateLeftSwipeTemplate()
+        private DataTemplate CreateMessageLeftSwipeTemplate()
         {
             return new DataTemplate(() =>
             {

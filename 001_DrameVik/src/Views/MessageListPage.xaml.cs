@@ -31,7 +31,10 @@ namespace DrameVik.Views
             // The back button is hidden; OnBackButtonPressed is wired as a plain handler, not the
             // page override.
             NavigationPage.SetHasBackButton(this, false);
-
+            listview1.LeftSwipeTemplate = CreateMessageLeftSwipeTemplate();
+            listview1.RightSwipeTemplate = CreateMessageRightSwipeTemplate();
+            listview2.LeftSwipeTemplate = CreateLeftSwipeTemplate();
+            listview2.RightSwipeTemplate = CreateRightSwipeTemplate();
         }
 
         /// <summary>
@@ -215,8 +218,7 @@ namespace DrameVik.Views
             Mensaje = ll;
             var hola = (App.Current as App).ObtenerMensaje("ID0324");
             Mensaje1 = hola;
-            // Tab 0 is messages and gets the first text; any other index gets the system-notices
-            // text.
+            // Tab 0 (Avisos, the system notices) gets the first text; tab 1 (Mensajes) the second.
             var iii = hh == 0 ? Mensaje : Mensaje1;
             if (await DisplayAlert("Aviso", iii, "Si", "No"))
             {

@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using DrameVik.Repositories;
+using DrameVik.Services;
+using Ninject;
+using Xunit;
+
+namespace DrameVik.Tests.App
+{
+    // Messages, statistics, support, profile, support tools, reminders and the resume checks, typed as the user would.
+    [Collection("App")]
+    public class SupportJobsTests
+    {
+        static void OpenMessages(AppSession s)
+        {
+            s.Tap("<Clientes>");
+            s.Tap("(message.png)");
+        }
+
+        [Fact]
+        public void ReadMessageLeavesTheBadgeAndWaitsForUpload()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            Assert.True(s.Phone.Find("(1)") > 0, s.Screen);
+            s.Tap("(message.png)");
+            s.Tap("[Mensajes]");
+            Assert.Contains("Revisa el plan de visitas", s.Tap("Bienvenida al ciclo 12"));
+            s.Tap("[Cerrar]");
+            s.Tap("(back.png)");
+            Assert.Equal(0, s.Phone.Find("(1)"));
+        }
+
+        // Tab 0 is Avisos (system notices), tab 1 Mensajes: each button acts on its own tab and asks in its words.
+        [Fact]
+        public void DeleteAllOnTheNoticesTabLeavesTheMessages()
+        {
+            var s = AppSession.LoggedIn();
+            s.Phone.Do("sleep");
+            s.Phone.Do("resume");
+            OpenMessages(s);
+            Assert.True(s.Phone.Find("Muestras pendientes por recibir") > 0, s.Screen);
+            Assert.Contains("¿Deseas eliminar todas las notificaciones?", s.Tap("[B]"));
+            s.Phone.Do("answer Si");
+            Assert.Equal(0, s.Phone.Find("Muestras pendientes por recibir"));
+            s.Tap("[Mensajes]");
+            s.Phone.Do("swipe " + s.Line("Bienvenida al ciclo 12") + " left");
+            Assert.Contains("¿Deseas eliminar el mensaje?", s.Tap("(Delete.png)"));
+            s.Phone.Do("answer Aceptar");
+            Assert.Equal(0, s.Phone.Find("Bienvenida al ciclo 12"));
+        }
+
+        [Fact]
+        public void SystemMessageTextComesOnceAndAMissingCodeSaysSo()
+        {
+            var s = AppSession.LoggedIn();
+            var repository = ((DrameVik.App)Xamarin.Forms.Application.Current).Kernel.Get<IDefaultRepository>();
+            Assert.Equal("¿Deseas eliminar el mensaje?", Assert.Single(repository.GetSystemMessage("ID0321")).Description);
+            Assert.Equal("Error: ID9999", Assert.Single(repository.GetSystemMessage("ID9999")).Description);
+        }
+
+        [Fact]
+        public void StatisticsShowCoverageByCustomerType()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("Reportes & Estadísticas");
+            s.Tap("(back.png)");
+            string screen = s.Tap("Reportes & Estadísticas");
+            Assert.Contains("Totales: DCTR 2", screen);
+        }
+
+        [Fact]
+        public void SupportContactOpensWhatsAppAndAboutOpensTheSite()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("> Soporte");
+            Assert.Contains("[Abrir] whatsapp://send/?phone=", s.Tap("Soporte x WhatsApp"));
+            s.Tap("(back.png)");
+            s.Tap("Acerca De");
+            Assert.Contains("[Abrir] ", s.Tap("www."));
+        }
+
+        [Fact]
+        public void ProfileAliasAndPersonalEmailAreSaved()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("(user.png)");
+            s.Type("«Representante médico»", "Ana");
+            s.Phone.Do("type " + (s.Line("Email Personal") + 1) + " ana@correo.example");
+            Assert.Contains("La información se guardó correctamente", s.Tap("[Guardar]"));
+            string profile = s.Tap("(user.png)");
+            Assert.Contains("«Ana»", profile);
+            Assert.Contains("«ana@correo.example»", profile);
+        }
+
+        [Fact]
+        public void SyncLogListsTheSavedProfileAsPending()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("(user.png)");
+            s.Tap("[Guardar]");
+            s.Tap("<Más>");
+            s.Tap("Herramientas de Soporte");
+            string log = s.Tap("Historial Sync");
+            Assert.Contains("> Edición datos de usuario", log);
+        }
+
+        [Fact]
+        public void SleepSchedulesTheUnreadMessageReminder()
+        {
+            var s = AppSession.LoggedIn();
+            string shown = s.Phone.Do("sleep");
+            Assert.Contains("[Notificación programada", shown);
+            Assert.Contains("Tiene 1 Mensaje pendiente por leer", shown);
+        }
+
+        static void SetSleepDate(DateTime date)
+        {
+            var realm = DBService.GetRealmInstance();
+            realm.Write(() => realm.All<DrameVik.Models.KLoginInfo>().Single().LastOnSleepDate = date.ToTimeOffset());
+        }
+
+        [Fact]
+        public void ResumeWithTheClockSetBackAsksToLogInAgain()
+        {
+            var s = AppSession.LoggedIn();
+            s.Phone.Do("sleep");
+            SetSleepDate(DateTime.Now.AddMinutes(1));
+            string shown = s.Phone.Do("resume");
+            Assert.Contains("La hora de tu dispositivo está mal configurada", shown);
+            Assert.True(s.Phone.Find("[Entrar]") > 0, shown);
+        }
+
+        [Fact]
+        public void ResumeOnANewDayClosesTheSession()
+        {
+            var s = AppSession.LoggedIn();
+            s.Phone.Do("sleep");
+            SetSleepDate(DateTime.Now.AddDays(-1));
+            string shown = s.Phone.Do("resume");
+            Assert.Contains("Cerrando sesión", shown);
+            Assert.True(s.Phone.Find("[Entrar]") > 0, shown);
+        }
+    }
+}
