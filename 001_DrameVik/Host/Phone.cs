@@ -177,7 +177,7 @@ namespace DrameVik.Host
         }
 
         // The device's position, as the gps command or DRAMEVIK_GPS sets it.
-        void Position(double latitude, double longitude)
+        internal void Position(double latitude, double longitude)
         {
             Xamarin.Essentials.Geolocation.DeviceLocation = new Xamarin.Essentials.Location(latitude, longitude);
             Gps.Device.Move(latitude, longitude);

@@ -224,7 +224,15 @@ namespace DrameVik.Host
                     for (int i = 0; i < appointments.Count; i++)
                     {
                         int row = i;
-                        Add(schedule.AppointmentText(appointments[i]), () => schedule.TapAppointment(row));
+                        // Typing a date and hour (dd/MM/yyyy HH:mm) on an appointment drags it there.
+                        Add(schedule.AppointmentText(appointments[i]), () => schedule.TapAppointment(row),
+                            t => schedule.DropAppointment(row, DateTime.ParseExact(t, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture)));
+                    }
+                    break;
+                case Xamarin.Forms.GoogleMaps.Map map:
+                    foreach (var pin in map.Pins)
+                    {
+                        Add("* " + pin.Label + " (" + pin.Address + ")");
                     }
                     break;
                 case SfChart chart:

@@ -1,6 +1,7 @@
 // The start, as the phone's platform head does it: Forms' platform, the device classes, the app and its start.
 // Tests start the app through here too.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Acr.UserDialogs;
@@ -52,6 +53,13 @@ namespace DrameVik.Host
             var started = new Phone(ui);
             ((PlatformServices)Device.PlatformServices).Quit = () => started.Closed = true;
             phone = started;
+            // The device has its starting position before the app starts and asks for it.
+            string gps = Environment.GetEnvironmentVariable("DRAMEVIK_GPS");
+            if (gps != null)
+            {
+                string[] at = gps.Split(',');
+                started.Position(double.Parse(at[0], CultureInfo.InvariantCulture), double.Parse(at[1], CultureInfo.InvariantCulture));
+            }
             ui.Send(_ =>
             {
                 while (PopupNavigation.PopupStack.Count > 0)
@@ -60,11 +68,6 @@ namespace DrameVik.Host
                 }
                 make().SendStart();
             }, null);
-            string gps = Environment.GetEnvironmentVariable("DRAMEVIK_GPS");
-            if (gps != null)
-            {
-                started.Do("gps " + gps);
-            }
             started.Refresh();
             return started;
         }

@@ -91,8 +91,16 @@ namespace Syncfusion.SfSchedule.XForms
         // Drags appointment N to the given time; returns false when the handler cancelled the drop.
         public bool DropAppointment(int index, DateTime time)
         {
-            var args = new AppointmentDropEventArgs { Appointment = Appointments[index], DropTime = time };
+            var appointment = Appointments[index];
+            var args = new AppointmentDropEventArgs { Appointment = appointment, DropTime = time };
             AppointmentDrop?.Invoke(this, args);
+            if (!args.Cancel && Read(appointment, AppointmentMapping.StartTimeMapping) is DateTime start
+                && Read(appointment, AppointmentMapping.EndTimeMapping) is DateTime end)
+            {
+                // A drop that goes through moves the appointment, keeping its length.
+                appointment.GetType().GetProperty(AppointmentMapping.StartTimeMapping).SetValue(appointment, time);
+                appointment.GetType().GetProperty(AppointmentMapping.EndTimeMapping).SetValue(appointment, time + (end - start));
+            }
             return !args.Cancel;
         }
 

@@ -370,7 +370,9 @@ namespace DrameVik.Repositories
                 var week = int.TryParse(plan.CallWeek, out w) ? weeks.FirstOrDefault(s => s.Week == w) : null;
                 if (week == null || !week.StartDate.HasValue || !int.TryParse(plan.CallDay, out d) || d < 1)
                     return null;
-                return week.StartDate.Value.LocalDateTime.Date.AddDays(d - 1);
+                // CallDay is the weekday (1 Monday to 7 Sunday) as SaveCustomerPlan stores it.
+                var start = week.StartDate.Value.LocalDateTime.Date;
+                return start.AddDays((d - ((int)start.DayOfWeek == 0 ? 7 : (int)start.DayOfWeek) + 7) % 7);
             });
         }
 
@@ -409,7 +411,7 @@ namespace DrameVik.Repositories
                     continue;
 
                 TimeSpan hour;
-                var planned = date.Value + (TimeSpan.TryParse(plan.CallHour, out hour) ? hour : TimeSpan.Zero);
+                var planned = date.Value + (TimeSpan.TryParseExact(plan.CallHour ?? "", "hhmm", null, out hour) ? hour : TimeSpan.Zero);
                 if (filter.StartSearchDate.HasValue && planned < filter.StartSearchDate.Value)
                     continue;
                 if (filter.EndSearchDate.HasValue && planned > filter.EndSearchDate.Value)

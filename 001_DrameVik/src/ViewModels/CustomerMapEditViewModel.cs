@@ -153,8 +153,8 @@ namespace DrameVik.ViewModels
                         SelectedItem.Interest = CommentInteres.ToCleanString();
                         SelectedItem.OtherInfo = OtherInfo.ToCleanString();
                         _relationRepository.SaveCustomerMap(SelectedItem);
-                        await NavService.GoBack();
                         (NavService.GetLastViewModel() as CustomerRelationMapViewModel)?.LoadData();
+                        await NavService.GoBack();
                     }
                     catch (Exception ex)
                     {

@@ -169,8 +169,8 @@ namespace DrameVik.ViewModels
                         SelectedItem.RelationshipSubType = SelectedSubTypeItem?.Code;
                         SelectedItem.Comments = Comment.ToCleanString();
                         _relationRepository.SaveRelationship(SelectedItem);
-                        await NavService.GoBack();
                         (NavService.GetLastViewModel() as CustomerRelationMapViewModel)?.LoadData();
+                        await NavService.GoBack();
                     }
                     catch (Exception ex)
                     {

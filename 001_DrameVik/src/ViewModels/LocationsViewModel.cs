@@ -70,6 +70,18 @@ namespace DrameVik.ViewModels
             _CloseCommand = new Command<object>(GOBACK);
                   CustomerTypes = new ObservableCollection<CrmConfigModel>();
                   ct = "ALL";
+            LoadGeoData();
+        }
+
+        // LocationsPage filters Global.Default.GeoData by radius while it is built, right after this
+        // view model: the territory's customers with a GPS point and their distance in km from here.
+        void LoadGeoData()
+        {
+            var here = App.LastKnowLocation;
+            var items = _customerRepository.GetCustomers("", "", true).Where(x => x.Latitude != null && x.Longitude != null).ToList();
+            foreach (var x in items)
+                x.Distance = here == null ? 0 : GeoCalculator.GetDistance(here.Latitude, here.Longitude, (double)x.Latitude, (double)x.Longitude, 1, DistanceUnit.Kilometers);
+            Global.Default.GeoData = new GeoData { Items = new ObservableCollection<CustomerGeolocation>(items) };
         }
 
         public override async System.Threading.Tasks.Task Init()
