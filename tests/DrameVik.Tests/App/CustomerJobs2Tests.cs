@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace DrameVik.Tests.App
+{
+    [Collection("App")]
+    public class CustomerJobs2Tests
+    {
+        // Customer map: the territory's customers around the device by radius, all of them with "Todos".
+        [Fact]
+        public void LocationsShowTheCustomersAroundTheDevice()
+        {
+            var s = AppSession.LoggedIn();
+            // The app takes the device's position when it starts, so the phone is restarted at the consultorio.
+            s.Phone.Do("gps 19.3867 -99.1763");
+            s.Restart();
+            s.Login(AppSession.User, AppSession.Password);
+            s.Tap("<Clientes>");
+            Assert.Contains("[Aviso] Clientes encontrados a 0.5 km : 3", s.Tap("(loc.png)"));
+            Assert.Contains("[Aviso] Clientes encontrados: 6", s.Tap("[Todos]"));
+            Assert.Contains("* Hospital Ángeles Norte (Categoría:A", s.Screen);
+        }
+
+        // Plan calendar: a planned customer dragged to another day and hour is replanned and uploaded.
+        [Fact]
+        public void PlanCalendarReplansACustomer()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("(plan.png)");
+            string today = DateTime.Today.ToString("dd/MM/yyyy");
+            s.Type("Juan Pérez", today + " 10:00");
+            Assert.Contains("[Aviso] Planeación del cliente actualizada", s.Tap("[Aceptar]"));
+            Assert.Contains(today + " 10:00-11:00 Juan Pérez", s.Screen);
+            s.Phone.Do("back");
+            s.Tap("<Visitas>");
+            s.Tap("[Sincronizar]");
+
+            var plan = s.Server.Table("CustomerCallPlanArray").Single(p => (string)p["CustomerCallPlanId"] == "CP-002");
+            Assert.Equal("1000", (string)plan["CallHour"]);
+            Assert.Equal(((int)DateTime.Today.DayOfWeek + 6) % 7 + 1, (int)plan["CallDay"]);
+        }
+    }
+}
