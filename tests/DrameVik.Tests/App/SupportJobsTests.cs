@@ -17,18 +17,22 @@ namespace DrameVik.Tests.App
             s.Tap("(message.png)");
         }
 
+        static IDefaultRepository Repository => ((DrameVik.App)Xamarin.Forms.Application.Current).Kernel.Get<IDefaultRepository>();
+
         [Fact]
-        public void ReadMessageLeavesTheBadgeAndWaitsForUpload()
+        public void ReadMessageLowersTheBadge()
         {
             var s = AppSession.LoggedIn();
+            int unread = Repository.GetAllMessages(false).Count;
             s.Tap("<Clientes>");
-            Assert.True(s.Phone.Find("(1)") > 0, s.Screen);
+            Assert.True(s.Phone.Find("(" + unread + ")") > 0, s.Screen);
             s.Tap("(message.png)");
             s.Tap("[Mensajes]");
             Assert.Contains("Revisa el plan de visitas", s.Tap("Bienvenida al ciclo 12"));
             s.Tap("[Cerrar]");
             s.Tap("(back.png)");
-            Assert.Equal(0, s.Phone.Find("(1)"));
+            Assert.Equal(0, s.Phone.Find("(" + unread + ")"));
+            Assert.Equal(unread - 1, Repository.GetAllMessages(false).Count);
         }
 
         // Tab 0 is Avisos (system notices), tab 1 Mensajes: each button acts on its own tab and asks in its words.
@@ -54,7 +58,7 @@ namespace DrameVik.Tests.App
         public void SystemMessageTextComesOnceAndAMissingCodeSaysSo()
         {
             var s = AppSession.LoggedIn();
-            var repository = ((DrameVik.App)Xamarin.Forms.Application.Current).Kernel.Get<IDefaultRepository>();
+            var repository = Repository;
             Assert.Equal("¿Deseas eliminar el mensaje?", Assert.Single(repository.GetSystemMessage("ID0321")).Description);
             Assert.Equal("Error: ID9999", Assert.Single(repository.GetSystemMessage("ID9999")).Description);
         }
@@ -113,9 +117,10 @@ namespace DrameVik.Tests.App
         public void SleepSchedulesTheUnreadMessageReminder()
         {
             var s = AppSession.LoggedIn();
+            int unread = Repository.GetAllMessages(false).Count;
             string shown = s.Phone.Do("sleep");
             Assert.Contains("[Notificación programada", shown);
-            Assert.Contains("Tiene 1 Mensaje pendiente por leer", shown);
+            Assert.Contains("] Aviso: Tiene " + unread, shown);
         }
 
         static void SetSleepDate(DateTime date)
