@@ -12,6 +12,8 @@ namespace DrameVik.Views
             ((App)Xamarin.Forms.Application.Current).MainPageReference.BarBackgroundColor = (Color)Application.Current.Resources["BackgroudHomeColor"];
             NavigationPage.SetHasBackButton(this, false);
             InitializeComponent();
+            // The rows are built by the compiled item template in ToDoListPage.3.
+            listview1.ItemTemplate = new DataTemplate(new ToDoItemTemplate().LoadDataTemplate);
         }
 
         private void Handle_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)

@@ -62,5 +62,86 @@ namespace DrameVik.Tests.App
             Assert.Equal("RECE", (string)Row(s, "ShipmentsMaterialArray", "ShipmentMaterialId", "SM-002")["Status"]);
             Assert.Equal(30, (int)Row(s, "ShipmentMaterialDetailsArray", "ShipmentMaterialDetailId", "SMD-002")["QuantityReceived"]);
         }
+
+        [Fact]
+        public void ExtraActivityRequestedIsUploadedAndShowsItsApproval()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("Fuera de Ruta");
+            s.Tap("(NewCustomer3.png)");
+            Assert.Contains("Escribe el título de la actividad. Escribe la descripción", s.Tap("[Guardar]"));
+            s.Type("Asunto/Título:", "Curso de Cardiovex");
+            s.Type("Escriba su nota aquí:", "Curso en hospital");
+            s.Pick("Tipo:", "Capacitación");
+            s.Pick("Subtipo:", "Curso de producto");
+            s.Tap("[Guardar]");
+            Assert.Contains("> Curso de Cardiovex | Curso en hospital | Capacitación | Curso de producto", s.Screen);
+            s.Phone.Do("back");
+            Sync(s);
+            var row = Row(s, "ExtraActivityArray", "Title", "Curso de Cardiovex");
+            Assert.Equal("PEND", (string)row["Status"]);
+            row["Status"] = "ACPT";
+            s.Server.Save("ExtraActivityArray", row);
+            Sync(s);
+            s.Tap("<Más>");
+            s.Tap("Fuera de Ruta");
+            s.Tap("[Aprobadas]");
+            Assert.Contains("Curso de Cardiovex", s.Screen);
+        }
+
+        [Fact]
+        public void ChangeRequestStatusListShowsTheModifiedCustomer()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("Estatus ABC");
+            s.Tap("[Cambios]");
+            Assert.Contains("> María Hernández | Av. Coyoacán", s.Screen);
+            s.Tap("[Altas]");
+            Assert.DoesNotContain("María Hernández", s.Screen);
+        }
+
+        [Fact]
+        public void ToDoReportedAsDoneIsUploadedAndListedAsDone()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("Tareas");
+            s.Tap("Llamar para confirmar pedido de muestras");
+            s.Tap("[Reportar]");
+            Assert.Contains("Seleccione el resultado de la tarea", s.Tap("[Guardar]"));
+            s.Pick("Resultado Tarea", "Cumplida con el cliente");
+            s.Type("Escriba su nota aquí", "Pedido confirmado");
+            s.Tap("[Guardar]");
+            s.Tap("[Realizadas]");
+            Assert.Contains("Llamar para confirmar pedido de muestras", s.Screen);
+            s.Phone.Do("back");
+            Sync(s);
+            var row = Row(s, "ToDoModuleArray", "ToDoModuleId", "TD-001");
+            Assert.Equal("DONE", (string)row["Status"]);
+            Assert.Equal("CUMP", (string)row["CompletedNoteType"]);
+        }
+
+        [Fact]
+        public void SurveyFilledFromTheRegisteredListIsUploadedAndItsLimitRefusesASecondFilling()
+        {
+            var s = AppSession.LoggedIn();
+            // As the customer detail's survey action (CD05) opens it.
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DrameVik.App.NavReference.NavigateTo<DrameVik.ViewModels.SurveyRegisteredListViewModel, DrameVik.Models.CustomerModel>(new DrameVik.Models.CustomerModel { ID = "C-DCTR-001" }));
+            s.Phone.Do("");
+            s.Tap("[Agregar]");
+            s.Tap("Satisfacción con el producto");
+            s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Muy eficaz");
+            s.Tap("Sí");
+            s.Tap("[Guardar]");
+            Assert.Contains("La encuesta ya alcanzó el número de registros permitidos", s.Tap("Satisfacción con el producto"));
+            s.Phone.Do("back");
+            s.Phone.Do("back");
+            s.Phone.Do("back");
+            Sync(s);
+            Assert.Equal("Muy eficaz", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-001")["Answer"]);
+            Assert.Equal("Sí|", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-002")["Answer"]);
+        }
     }
 }
