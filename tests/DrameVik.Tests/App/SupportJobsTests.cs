@@ -3,6 +3,7 @@ using System.Linq;
 using DrameVik.Repositories;
 using DrameVik.Services;
 using Ninject;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DrameVik.Tests.App
@@ -11,6 +12,9 @@ namespace DrameVik.Tests.App
     [Collection("App")]
     public class SupportJobsTests
     {
+        static JObject ServerRow(AppSession s, string table, string key, object value) =>
+            ((JArray)s.Server.Pull(101, null)[table]).Children<JObject>().Last(r => r[key]?.ToString() == value.ToString());
+
         static void OpenMessages(AppSession s)
         {
             s.Tap("<Clientes>");
@@ -20,7 +24,7 @@ namespace DrameVik.Tests.App
         static IDefaultRepository Repository => ((DrameVik.App)Xamarin.Forms.Application.Current).Kernel.Get<IDefaultRepository>();
 
         [Fact]
-        public void ReadMessageLowersTheBadge()
+        public void ReadMessageLowersTheBadgeAndIsUploadedAsRead()
         {
             var s = AppSession.LoggedIn();
             int unread = Repository.GetAllMessages(false).Count;
@@ -33,6 +37,8 @@ namespace DrameVik.Tests.App
             s.Tap("(back.png)");
             Assert.Equal(0, s.Phone.Find("(" + unread + ")"));
             Assert.Equal(unread - 1, Repository.GetAllMessages(false).Count);
+            s.Tap("(sync.png)");
+            Assert.NotEqual(JTokenType.Null, ServerRow(s, "MessageArray", "MessageId", 1)["ReadDate"].Type);
         }
 
         // Tab 0 is Avisos (system notices), tab 1 Mensajes: each button acts on its own tab and asks in its words.
@@ -87,7 +93,7 @@ namespace DrameVik.Tests.App
         }
 
         [Fact]
-        public void ProfileAliasAndPersonalEmailAreSaved()
+        public void ProfileAliasAndPersonalEmailAreUploaded()
         {
             var s = AppSession.LoggedIn();
             s.Tap("<Clientes>");
@@ -95,9 +101,10 @@ namespace DrameVik.Tests.App
             s.Type("«Representante médico»", "Ana");
             s.Phone.Do("type " + (s.Line("Email Personal") + 1) + " ana@correo.example");
             Assert.Contains("La información se guardó correctamente", s.Tap("[Guardar]"));
-            string profile = s.Tap("(user.png)");
-            Assert.Contains("«Ana»", profile);
-            Assert.Contains("«ana@correo.example»", profile);
+            s.Tap("(sync.png)");
+            var employee = ServerRow(s, "EmployeeArray", "EmployeeId", 1001);
+            Assert.Equal("Ana", (string)employee["Title"]);
+            Assert.Equal("ana@correo.example", (string)employee["Email2"]);
         }
 
         [Fact]
