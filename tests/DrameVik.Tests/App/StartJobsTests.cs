@@ -58,12 +58,14 @@ namespace DrameVik.Tests.App
             Assert.True(s.Phone.Find("<Visitas>") > 0, s.Screen);
         }
 
+        // Empty fields: each one named once; then a wrong password.
         [Fact]
-        public void WrongPasswordIsRefused()
+        public void EmptyFieldsAndAWrongPasswordAreRefused()
         {
             var s = AppSession.NewDevice();
             s.SignIn(AppSession.Email);
 
+            Assert.Contains("Aviso: Escribe tu usuario. Escribe tu contraseña" + Environment.NewLine, s.Tap("[Entrar]"));
             Assert.Contains("Usuario o contraseña incorrectos", s.Login(AppSession.User, "Koala2026"));
             Assert.Equal(0, s.Phone.Find("<Visitas>"));
         }
