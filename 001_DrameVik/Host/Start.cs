@@ -66,7 +66,17 @@ namespace DrameVik.Host
                 {
                     PopupNavigation.PopAsync(false);
                 }
-                make().SendStart();
+                Application app = make();
+                // A page pushed over another appears during the push, before the caller goes on, as on the phone.
+                app.DescendantAdded += (sender, e) =>
+                {
+                    if (e.Element is Page page && page.Parent is NavigationPage nav && nav.RootPage != page)
+                    {
+                        page.IsPlatformEnabled = true;
+                        page.SendAppearing();
+                    }
+                };
+                app.SendStart();
             }, null);
             started.Refresh();
             return started;

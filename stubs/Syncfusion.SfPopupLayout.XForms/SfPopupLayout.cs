@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion's SfPopupLayout and PopupView (Syncfusion.XForms.PopupLayout): the layout shows its
-// Content and, below it while IsOpen, the popup view built from HeaderTemplate and ContentTemplate, with
+// Content and, below it while IsOpen, the popup view built as it opens from HeaderTemplate and ContentTemplate, with
 // accept and decline buttons when ShowFooter is set; either button closes the popup.
 using Xamarin.Forms;
 
@@ -11,7 +11,13 @@ namespace Syncfusion.XForms.PopupLayout
 
     public class PopupView : StackLayout
     {
-        static void Rebuild(BindableObject b, object o, object n) => ((PopupView)b).Rebuild();
+        static void Rebuild(BindableObject b, object o, object n)
+        {
+            ((PopupView)b).stale = true;
+            ((PopupView)b).Rebuild();
+        }
+
+        bool stale = true;
 
         public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(PopupView), null, propertyChanged: Rebuild);
         public static readonly BindableProperty ContentTemplateProperty = BindableProperty.Create(nameof(ContentTemplate), typeof(DataTemplate), typeof(PopupView), null, propertyChanged: Rebuild);
@@ -29,9 +35,13 @@ namespace Syncfusion.XForms.PopupLayout
         public AnimationMode AnimationMode { get => (AnimationMode)GetValue(AnimationModeProperty); set => SetValue(AnimationModeProperty, value); }
         public AutoSizeMode AutoSizeMode { get => (AutoSizeMode)GetValue(AutoSizeModeProperty); set => SetValue(AutoSizeModeProperty, value); }
 
-        // Children: the header, the content, then the footer buttons (a button with no text is left out).
-        void Rebuild()
+        // Children: the header, the content, then the footer buttons (a button with no text is left out); built as the popup
+        // opens and kept while it is closed.
+        internal void Rebuild()
         {
+            if (!stale || !(Parent is SfPopupLayout open && open.IsOpen))
+                return;
+            stale = false;
             Children.Clear();
             foreach (DataTemplate template in new[] { HeaderTemplate, ContentTemplate })
             {
@@ -85,7 +95,10 @@ namespace Syncfusion.XForms.PopupLayout
         void ShowPopup()
         {
             if (PopupView != null)
+            {
                 PopupView.IsVisible = IsOpen;
+                PopupView.Rebuild();
+            }
         }
     }
 }

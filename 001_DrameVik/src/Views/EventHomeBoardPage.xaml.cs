@@ -25,7 +25,7 @@ namespace DrameVik.Views
 
         void Items_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
-            _viewModel?.SelectItemCommand.Execute(e.ItemData);
+            _viewModel?.SelectItemCommand.Execute((e.ItemData as Models.HomeEventModel)?.CustomerType);
         }
     }
 }

@@ -282,7 +282,7 @@ namespace DrameVik.Views
                 AutoFitMode = AutoFitMode.Height,
                 BackgroundColor = Color.White,
                 Margin = new Thickness(0, 1, 0, 0),
-                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None,
+                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Single,
                 IsClippedToBounds = true
             };
             Grid.SetRow(lv, 1);
@@ -334,7 +334,9 @@ namespace DrameVik.Views
                 WidthRequest = 350,
                 HeightRequest = 600,
                 ShowFooter = false,
-                AnimationMode = Syncfusion.XForms.PopupLayout.AnimationMode.SlideOnRight
+                AnimationMode = Syncfusion.XForms.PopupLayout.AnimationMode.SlideOnRight,
+                HeaderTemplate = NoDatosFiltrosDataTemplate,
+                ContentTemplate = FiltrosDataTemplate
             };
 
             Content = popupLayout;
