@@ -124,12 +124,10 @@ namespace DrameVik.Tests.App
         }
 
         [Fact]
-        public void SurveyFilledFromTheRegisteredListIsUploadedAndItsLimitRefusesASecondFilling()
+        public void SurveyFilledEditedAndUploadedWhileItsLimitRefusesASecondFilling()
         {
             var s = AppSession.LoggedIn();
-            // As the customer detail's survey action (CD05) opens it.
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DrameVik.App.NavReference.NavigateTo<DrameVik.ViewModels.SurveyRegisteredListViewModel, DrameVik.Models.CustomerModel>(new DrameVik.Models.CustomerModel { ID = "C-DCTR-001" }));
-            s.Phone.Do("");
+            OpenSurveys(s);
             s.Tap("[Agregar]");
             s.Tap("Satisfacción con el producto");
             s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Muy eficaz");
@@ -138,10 +136,22 @@ namespace DrameVik.Tests.App
             Assert.Contains("La encuesta ya alcanzó el número de registros permitidos", s.Tap("Satisfacción con el producto"));
             s.Phone.Do("back");
             s.Phone.Do("back");
+            OpenSurveys(s);
+            s.Tap("Satisfacción con el producto");
+            Assert.Contains("«Muy eficaz»", s.Screen);
+            s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Eficaz");
+            s.Tap("[Guardar]");
             s.Phone.Do("back");
             Sync(s);
-            Assert.Equal("Muy eficaz", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-001")["Answer"]);
+            Assert.Equal("Eficaz", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-001")["Answer"]);
             Assert.Equal("Sí|", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-002")["Answer"]);
+        }
+
+        // As the customer detail's survey action (CD05) opens them.
+        static void OpenSurveys(AppSession s)
+        {
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DrameVik.App.NavReference.NavigateTo<DrameVik.ViewModels.SurveyRegisteredListViewModel, DrameVik.Models.CustomerModel>(new DrameVik.Models.CustomerModel { ID = "C-DCTR-001" }));
+            s.Phone.Do("");
         }
     }
 }
