@@ -41,7 +41,6 @@ namespace DrameVik.Host
         readonly List<Line> lines = new List<Line>();
         readonly List<Question> questions = new List<Question>();
         List<Page> shown = new List<Page>();
-        readonly HashSet<NavigationPage> hooked = new HashSet<NavigationPage>();
 
         // Builds the screen on the main thread; pages that came into sight appear, those gone disappear.
         IReadOnlyList<string> Render()
@@ -101,16 +100,6 @@ namespace DrameVik.Host
             switch (page)
             {
                 case NavigationPage nav:
-                    // As on the phone, a pushed page appears before PushAsync returns (before its view model's Init).
-                    if (hooked.Add(nav))
-                    {
-                        nav.Pushed += (s, e) =>
-                        {
-                            e.Page.IsPlatformEnabled = true;
-                            e.Page.SendAppearing();
-                            shown.Add(e.Page);
-                        };
-                    }
                     WalkPage(nav.CurrentPage, now);
                     return;
                 case TabbedPage tabs:
