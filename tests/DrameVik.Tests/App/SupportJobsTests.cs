@@ -121,6 +121,18 @@ namespace DrameVik.Tests.App
         }
 
         [Fact]
+        public void DateRepairRecomputesTheStoredDates()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("Herramientas de Soporte");
+            s.Tap("Reiniciar configuración de fechas");
+            string shown = s.Tap("Ejecutar configuración de fechas");
+            Assert.DoesNotContain("[Error]", shown);
+            Assert.All(DBService.GetRealmInstance().All<DrameVik.Models.KShipments>(), k => Assert.NotNull(k.UtcStatusChangeDate));
+        }
+
+        [Fact]
         public void SleepSchedulesTheUnreadMessageReminder()
         {
             var s = AppSession.LoggedIn();
