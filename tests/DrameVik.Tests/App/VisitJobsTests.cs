@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace DrameVik.Tests.App
@@ -33,6 +34,23 @@ namespace DrameVik.Tests.App
             s.Tap("[Aplicar]");
             Assert.Equal("1", s.Phone.Lines[s.Line("Total:")].Substring(4));
             Assert.Contains("N.Vis", s.Screen);
+        }
+    
+        // Preview and register a planned visit: check-in, the planned product, save; the sync uploads it as done.
+        [Fact]
+        public void PlannedVisitIsRegisteredAndUploaded()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            Assert.Contains("Cardiovex 10 mg", s.Screen);
+            s.Tap("[Check-In]");
+            s.Tap("[Guardar]");
+            Assert.Contains("registró correctamente", s.Phone.Do("answer Si"));
+            Assert.Contains("Regis. 1", s.Tap("[Sincronizar]"));
+            var visit = s.Server.Table("EventeArray").Single(e => (string)e["EventId"] == "E-001");
+            Assert.Equal("DONE", (string)visit["Status"]);
+            Assert.Contains(s.Server.Table("EventProductArray"), p => (string)p["EventId"] == "E-001");
         }
     }
 }
