@@ -50,11 +50,11 @@ namespace DrameVik.Repositories
             var geographyAreas = _realm.All<KGeographyArea>();
 
             var onlyOne = customerTerrytory.SelectMany(ct => cust, (ct, c) => new { ct, c })
-                           .SelectMany(a => doctor, (a, doc) => new { a, doc })
-                           .SelectMany(a => pharmacy, (a, phar) => new { a, phar })
-                           .SelectMany(a => institution, (a, inst) => new { a, inst })
-                           .SelectMany(a => distributor, (a, dist) => new { a, dist })
-                           .SelectMany(a => noPrescriber, (a, pres) => new { ct = a.a.a.a.a.ct, c = a.a.a.a.a.c, doc = a.a.a.a.doc, phar = a.a.a.phar, inst = a.a.inst, dist = a.dist, pres = pres })
+                           .SelectMany(a => doctor.DefaultIfEmpty(), (a, doc) => new { a, doc })
+                           .SelectMany(a => pharmacy.DefaultIfEmpty(), (a, phar) => new { a, phar })
+                           .SelectMany(a => institution.DefaultIfEmpty(), (a, inst) => new { a, inst })
+                           .SelectMany(a => distributor.DefaultIfEmpty(), (a, dist) => new { a, dist })
+                           .SelectMany(a => noPrescriber.DefaultIfEmpty(), (a, pres) => new { ct = a.a.a.a.a.ct, c = a.a.a.a.a.c, doc = a.a.a.a.doc, phar = a.a.a.phar, inst = a.a.inst, dist = a.dist, pres = pres })
                            .ToList();
 
             // Loaded once and filtered in memory by CatalogRole for every lookup in this method.
@@ -232,8 +232,7 @@ namespace DrameVik.Repositories
 
                 var sCustomerType = cust[0].CustomerType;
 
-                // Inside the loop item.phar, item.inst and item.dist are never null, because the
-                // join only produces rows when each of their lists is non-empty.
+                // Each customer has the detail row of its own type only; the others are null.
                 switch (sCustomerType)
                 {
                     case "PHAR":

@@ -241,16 +241,14 @@ namespace DrameVik.Templates
     public class OptionTemplate : ContentView
     {
         public double MinWidth { get; set; }
-    }
-}
 
-namespace DrameVik.Theme
-{
-    /// <summary>
-    /// Binding context of the customer detail's account band.
-    /// </summary>
-    public class BeforeThemeMain
-    {
+        // The action's icon (its Description is the image file).
+        public OptionTemplate()
+        {
+            var icon = new Image { HeightRequest = 35 };
+            icon.SetBinding(Image.SourceProperty, "Description");
+            Content = icon;
+        }
     }
 }
 
