@@ -52,5 +52,23 @@ namespace DrameVik.Tests.App
             Assert.Equal("DONE", (string)visit["Status"]);
             Assert.Contains(s.Server.Table("EventProductArray"), p => (string)p["EventId"] == "E-001");
         }
+    
+        // Not visited: the reason chosen on the preview's not-visited button; the sync uploads it.
+        [Fact]
+        public void NotVisitedReasonIsUploaded()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("> Médicos");
+            s.Tap("> María Hernández");
+            s.Tap("> nvis.png");
+            s.Pick("Comentario No Visitado:", "Consultorio cerrado");
+            Assert.Contains("Escribe un comentario", s.Tap("[Guardar]"));
+            s.Type("Escriba su nota aquí:", "Cerrado por remodelación");
+            Assert.Contains("registró como no realizada", s.Tap("[Guardar]"));
+            s.Tap("[Sincronizar]");
+            var visit = s.Server.Table("EventeArray").Single(e => (string)e["EventId"] == "E-002");
+            Assert.Equal("NVIS", (string)visit["Status"]);
+            Assert.Equal("CERR", (string)visit["NotRegisterReason"]);
+        }
     }
 }
