@@ -41,5 +41,53 @@ namespace DrameVik.Tests.App
             Assert.Equal("1000", (string)plan["CallHour"]);
             Assert.Equal(((int)DateTime.Today.DayOfWeek + 6) % 7 + 1, (int)plan["CallDay"]);
         }
+        // Juan Pérez's detail, reached as the user does: Clientes, Médicos, his row.
+        static AppSession JuanPerez()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("Médicos |");
+            s.Tap("> Juan Pérez");
+            return s;
+        }
+
+        static void SyncFromHome(AppSession s)
+        {
+            while (s.Phone.Find("<Visitas>") == 0)
+            {
+                s.Phone.Do("back");
+            }
+            s.Tap("<Visitas>");
+            s.Tap("[Sincronizar]");
+        }
+
+        // Relations and influence map: a related pharmacy and a key contact are added, listed and uploaded.
+        [Fact]
+        public void RelationAndInfluenceMapEntryAreAddedAndUploaded()
+        {
+            var s = JuanPerez();
+            s.Tap("(relAF.png)");
+            s.Tap("[Agregar]");
+            s.Type(": «", "farmacia");
+            s.Tap("[Buscar]");
+            s.Tap("C-PHAR-001");
+            s.Pick("Tipo de Relación:", "Labora en");
+            s.Tap("[Guardar]");
+            Assert.Contains("> Farmacias | Farmacia San Pablo", s.Screen);
+            s.Tap("[Red y Vínculos]");
+            s.Tap("[Agregar]");
+            Assert.Contains("Capture el nombre.", s.Tap("[Guardar]"));
+            s.Type(": «", "Carmen Ruiz");
+            s.Pick("Puesto:", "Director médico");
+            s.Tap("[Guardar]");
+            Assert.Contains("> Carmen Ruiz | Director médico", s.Screen);
+            SyncFromHome(s);
+
+            var relation = s.Server.Table("CustomerRelationArray").Single(r => (string)r["ChildCustomerId"] == "C-PHAR-001");
+            Assert.Equal("C-DCTR-001", (string)relation["ParentCustomerId"]);
+            Assert.Equal("LAB", (string)relation["RelationSubtype"]);
+            var contact = s.Server.Table("CustomerPoliticalMapArray").Single();
+            Assert.Equal("DIR", (string)contact["Position"]);
+        }
     }
 }
