@@ -89,5 +89,23 @@ namespace DrameVik.Tests.App
             var contact = s.Server.Table("CustomerPoliticalMapArray").Single();
             Assert.Equal("DIR", (string)contact["Position"]);
         }
+        // Promotional census: the consent for e-mail with the privacy notice, signed, reaches the server.
+        [Fact]
+        public void CensusConsentIsRegisteredWithItsSignature()
+        {
+            var s = JuanPerez();
+            s.Tap("(Censo.png)");
+            s.Tap("[Registrar Censo]");
+            s.Tap("[ ] Correo electrónico");
+            s.Tap("[ ] Aviso de Privacidad");
+            s.Tap("[Firma]");
+            s.Tap("[Firmar]");
+            Assert.Contains("El consentimiento se registró correctamente.", s.Tap("[Guardar]"));
+
+            // The e-mail consent and the accepted privacy notice (AVP) go up as two rows.
+            var consents = s.Server.Table("CustomerPromotionalCensusArray");
+            Assert.Equal(new[] { "AVP", "MAIL" }, consents.Select(c => (string)c["ContactType"]).OrderBy(c => c));
+            Assert.All(consents, c => Assert.Equal("C-DCTR-001", (string)c["CustomerId"]));
+        }
     }
 }
