@@ -6,7 +6,7 @@ namespace DrameVik.Repositories
     /// <summary>
     /// Shipment members match ISampleRepository, but GetList here takes no status argument.
     /// </summary>
-    public interface IPromoMaterialRepository
+    public interface IPromoMaterialRepository : IShipmentRepository
     {
         List<MaterialEntryModel> GetPromotionalMaterialData();
         List<ShipmentHistoryModel> GetList();

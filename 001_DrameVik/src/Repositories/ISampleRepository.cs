@@ -3,7 +3,7 @@ using DrameVik.Models;
 
 namespace DrameVik.Repositories
 {
-    public interface ISampleRepository
+    public interface ISampleRepository : IShipmentRepository
     {
         List<SampleEntryModel> GetSampleList();
         List<SampleEntryModel> GetSamplesData();

@@ -1,101 +1,18 @@
-using System;
-using System.Threading.Tasks;
-using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
-using Xamarin.Forms;
 
 namespace DrameVik.ViewModels
 {
     /// <summary>
     /// One product of a promotional material shipment: records the quantity actually received.
     /// </summary>
-    public class ShipmentMaterialDetailViewModel : BaseViewModel<ShipmentDetailModel, bool>
+    public class ShipmentMaterialDetailViewModel : ShipmentDetailViewModel
     {
-        private readonly IPromoMaterialRepository _materialRepository;
-        private string _received;
-        private Command _CloseCommand;
-        private Command _CancelCommand;
-        private Command _HomeButon;
-        private Command _SaveCommand;
-
-        public ShipmentDetailModel SelectedItem { get; private set; }
-
-        public string Received
-        {
-            get => _received;
-            set
-            {
-                _received = value;
-                OnPropertyChanged();
-            }
-        }
-
         public ShipmentMaterialDetailViewModel(INavService navService,
             IAnalyticsService analyticsService,
-            IPromoMaterialRepository materialRepository)
-            : base(navService, analyticsService)
+            IPromoMaterialRepository repository)
+            : base(navService, analyticsService, repository, "Registrar material recibido")
         {
-            _materialRepository = materialRepository;
         }
-
-        /// <summary>
-        /// editable is true while the shipment is still pending.
-        /// </summary>
-        public override async Task Init(ShipmentDetailModel item, bool editable)
-        {
-            SelectedItem = item;
-            OnPropertyChanged(nameof(SelectedItem));
-            IsEditable = editable && item != null;
-            Received = (item?.QuantityReceived ?? item?.QuantityShipped)?.ToString();
-        }
-
-        public Command SaveCommand => _SaveCommand
-            ?? (_SaveCommand = new Command(async () =>
-            {
-                if (IsBusy || !IsEditable) return;
-                int received;
-                if (!int.TryParse(Received, out received) || received < 0)
-                {
-                    await Dialogs.AlertAsync("Capture una cantidad recibida válida", "Aviso");
-                    return;
-                }
-                IsBusy = true;
-                try
-                {
-                    _materialRepository.SaveShipmentDetail(SelectedItem.ID, received);
-                }
-                catch (Exception ex)
-                {
-                    AnalyticsService.TrackError(ex, GetKeyValuePairs("Registrar material recibido"));
-                    await Dialogs.AlertAsync("Incidencia:" + ex.Message);
-                    IsBusy = false;
-                    return;
-                }
-                IsBusy = false;
-                var list = NavService.GetLastViewModel() as ShipmentMaterialListViewModel;
-                await NavService.GoBack();
-                list?.LoadData();
-            }));
-
-        public Command CancelCommand => _CancelCommand
-            ?? (_CancelCommand = new Command(async () =>
-            {
-                await NavService.GoBack();
-            }));
-
-        public Command HomeButon => _HomeButon
-            ?? (_HomeButon = new Command(async () =>
-            {
-                await ((EventsPageModel)(App.Current as App).evPage.BindingContext).Init();
-                await (App.Current as App).MainPageReference.PopToRootAsync(false);
-                (App.Current as App).gotohomeevent(0);
-            }));
-
-        public Command CloseCommand => _CloseCommand
-            ?? (_CloseCommand = new Command(async () =>
-            {
-                await NavService.GoBack();
-            }));
     }
 }
