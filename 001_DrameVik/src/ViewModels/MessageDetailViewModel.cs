@@ -12,7 +12,7 @@ namespace DrameVik.ViewModels
     /// </summary>
     public class MessageDetailViewModel : BaseViewModel<MessageModel>
     {
-        private readonly IDefaultRepository _defaultRepository;
+        protected readonly IDefaultRepository _defaultRepository;
         private Command _saveCommand;
         private Command _CloseCommand;
 
@@ -32,24 +32,29 @@ namespace DrameVik.ViewModels
             OnPropertyChanged(nameof(SelectedItem));
             if (message != null && message.ReadDate == null)
             {
-                _defaultRepository.SaveStatusMessage(message.ID, true);
+                SaveStatus(message, true);
             }
         }
 
         public Command SaveCommand => _saveCommand
             ?? (_saveCommand = new Command(async () =>
             {
-                _defaultRepository.SaveStatusMessage(SelectedItem.ID, false);
+                SaveStatus(SelectedItem, false);
                 await Close();
             }));
 
         public Command CloseCommand => _CloseCommand
             ?? (_CloseCommand = new Command(async () => await Close()));
 
+        protected virtual void SaveStatus(MessageModel message, bool read)
+        {
+            _defaultRepository.SaveStatusMessage(message.ID, read);
+        }
+
         /// <summary>
         /// Goes back and reloads the list so the read state shows.
         /// </summary>
-        private async Task Close()
+        protected async Task Close()
         {
             var list = NavService.GetLastViewModel() as MessageListViewModel;
             await NavService.GoBack();
