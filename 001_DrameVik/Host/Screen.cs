@@ -203,6 +203,10 @@ namespace DrameVik.Host
                         Row(list.Children[i], () => list.TapItem(row));
                         lines[at].Swipe = toLeft => list.SwipeItem(row, toLeft);
                     }
+                    if (list.LoadMoreOption == LoadMoreOption.AutoOnScroll)
+                    {
+                        Add("> (desplazar al final)", list.ScrollToEnd);
+                    }
                     break;
                 case SfAutoComplete auto:
                     Walk(auto.Children[0]);

@@ -141,6 +141,13 @@ namespace Syncfusion.ListView.XForms
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs { ItemIndex = index, ItemData = item, SwipeOffset = toLeft ? -SwipeOffset : SwipeOffset });
         }
 
+        // The finger scrolls to the end of the list: with AutoOnScroll the list asks for more items.
+        public void ScrollToEnd()
+        {
+            if (LoadMoreOption == LoadMoreOption.AutoOnScroll && LoadMoreCommand != null && LoadMoreCommand.CanExecute(LoadMoreCommandParameter))
+                LoadMoreCommand.Execute(LoadMoreCommandParameter);
+        }
+
         public void ResetSwipe(bool animate = true)
         {
             if (swipedRow != null && swipedRow.Children.Count > 1)

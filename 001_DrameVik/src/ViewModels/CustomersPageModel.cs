@@ -316,7 +316,7 @@ namespace DrameVik.ViewModels
             try
             {
                 FilterSearchItem.Desc = Desc;
-                FilterSearchItem.NameSearch = SearchText;
+                FilterSearchItem.NameSearch = SearchText?.ToLower();
                 // An empty ID means no single customer is picked. The trailing "---" entry carries
                 // code "0", which is non-empty and so is passed as the ID.
                 FilterSearchItem.ID = SelectedName != null && !string.IsNullOrEmpty(SelectedName.Code) ? SelectedName.Code : "";

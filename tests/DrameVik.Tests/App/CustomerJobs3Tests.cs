@@ -1,0 +1,88 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DrameVik.Tests.App
+{
+    [Collection("App")]
+    public class CustomerJobs3Tests
+    {
+        static string[] Rows(AppSession s) => s.Phone.Lines.Where(l => l.Contains("| Del Valle |")).ToArray();
+
+        static AppSession Doctors(AppSession s)
+        {
+            s.Tap("<Clientes>");
+            s.Tap("Médicos |");
+            return s;
+        }
+
+        // Customer list: nine more doctors make a second page; sorted by category María (B) is last, on it, and
+        // first once the order flips; the category filter and a search in capitals narrow the list.
+        [Fact]
+        public void CustomerListPagesSortsFiltersAndSearches()
+        {
+            var s = AppSession.LoggedIn();
+            var customer = (JObject)s.Server.Table("CustomerArray")[0];
+            var territory = (JObject)s.Server.Table("CustomerTerritoryArray")[0];
+            for (int i = 0; i < 9; i++)
+            {
+                customer["CustomerId"] = territory["CustomerId"] = "C-DCTR-34" + i;
+                territory["CustomerTerritoryId"] = "CT-34" + i;
+                customer["Name1"] = "Pedro";
+                s.Server.Save("CustomerArray", customer);
+                s.Server.Save("CustomerTerritoryArray", territory);
+            }
+            s.Tap("[Sincronizar]");
+            Doctors(s).Tap("(fab.png)");
+            s.Tap("[Categoría]");
+            Assert.Equal(10, Rows(s).Length);
+            s.Tap("(desplazar al final)");
+            Assert.Contains("María Hernández", Rows(s)[10]);
+            s.Tap("[Categoría]");
+            Assert.Contains("María Hernández", Rows(s)[0]);
+
+            s.Tap("(filterorange.png)");
+            s.Pick("Categoría:", "Categoría A");
+            s.Tap("[Filtrar]");
+            Assert.Equal(10, Rows(s).Length);
+            s.Type("Buscar:", "JUAN");
+            s.Phone.Do("tap " + (s.Line("Buscar:") + 1));
+            Assert.Contains("Juan Pérez", Rows(s).Single());
+        }
+
+        // Deactivation: refused without a reason, then requested (a pending INAC change request goes up with
+        // CINA); once the server applies it the customer is inactive, and his reactivation request goes up too.
+        [Fact]
+        public void CustomerIsDeactivatedThenReactivated()
+        {
+            var s = Doctors(AppSession.LoggedIn());
+            s.Tap("> Juan Pérez");
+            s.Tap("[Inactivar]");
+            Assert.Contains("Seleccione un motivo.", s.Tap("[Inactivar]"));
+            s.Pick("Motivo de Inactivación:", "Jubilado");
+            s.Type("Escriba su nota", "Cerró el consultorio");
+            Assert.Contains("La solicitud de inactivación se guardó", s.Tap("[Inactivar]"));
+            Assert.Contains("validaciones pendientes", s.Tap("[Inactivar]"));
+            s.Phone.Do("back");
+            s.Phone.Do("back");
+            s.Tap("(sync.png)");
+            var request = s.Server.Table("ValidationEventArray").Single(v => (string)v["CustomerId"] == "C-DCTR-001");
+            Assert.Equal("INAC", (string)request["ValidationCode"]);
+            Assert.Equal("PEND", (string)request["ValidationStatus"]);
+            Assert.Equal("JUB Cerró el consultorio", (string)request["Notes"]);
+
+            s.Server.Save("CustomerTerritoryArray", new JObject { ["CustomerTerritoryId"] = "CT-001", ["Status"] = "INAC" });
+            s.Tap("(sync.png)");
+            s.Tap("[Inactivos]");
+            s.Tap("Médicos |");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Reactivar]");
+            s.Pick("Motivo de Reactivación:", "Retomó la consulta");
+            Assert.Contains("La solicitud de reactivación se guardó", s.Tap("[Reactivar]"));
+            s.Phone.Do("back");
+            s.Phone.Do("back");
+            s.Tap("(sync.png)");
+            Assert.Contains(s.Server.Table("ValidationEventArray"), v => (string)v["NewValue"] == "REAC" && (string)v["Notes"] == "RET");
+        }
+    }
+}
