@@ -15,7 +15,7 @@ namespace DrameVik.Host
 {
     public sealed partial class Phone
     {
-        public const string Help = "Órdenes: tap N | type N TEXTO | pick N VALOR | swipe N left|right | answer TEXTO | back | gps LAT LON | sleep | resume | quit";
+        public const string Help = "Órdenes: tap N | type N TEXTO | pick N VALOR | swipe N left|right | answer TEXTO | back | gps LAT LON | gps off|on | sleep | resume | quit";
 
         readonly UiThread ui;
         readonly List<string> messages = new List<string>();
@@ -128,6 +128,9 @@ namespace DrameVik.Host
                     break;
                 case "back":
                     Back();
+                    break;
+                case "gps" when rest == "off" || rest == "on":
+                    Xamarin.Essentials.Geolocation.Enabled = rest == "on";
                     break;
                 case "gps":
                     string[] at = rest.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);

@@ -53,7 +53,8 @@ namespace DrameVik.Host
             var started = new Phone(ui);
             ((PlatformServices)Device.PlatformServices).Quit = () => started.Closed = true;
             phone = started;
-            // The device has its starting position before the app starts and asks for it.
+            // The device has its location on and its starting position before the app starts and asks for it.
+            Xamarin.Essentials.Geolocation.Enabled = true;
             string gps = Environment.GetEnvironmentVariable("DRAMEVIK_GPS");
             if (gps != null)
             {

@@ -153,9 +153,23 @@ namespace Xamarin.Essentials
         // The device's position, set by the host; null while the device has none.
         public static Location DeviceLocation { get; set; }
 
+        // The device's location switch; while off, reads fail as on a phone with location turned off.
+        public static bool Enabled { get; set; } = true;
+
         public static Task<Location> GetLastKnownLocationAsync()
         {
+            if (!Enabled)
+            {
+                throw new FeatureNotEnabledException("Location services are not enabled on device.");
+            }
             return Task.FromResult(DeviceLocation);
+        }
+    }
+
+    public class FeatureNotEnabledException : InvalidOperationException
+    {
+        public FeatureNotEnabledException(string message) : base(message)
+        {
         }
     }
 
