@@ -93,7 +93,6 @@ namespace DrameVik.ViewModels
                 await Dialogs.AlertAsync("Encuesta guardada", "Aviso");
                 var last = NavService.GetLastViewModel();
                 await NavService.GoBack();
-                (last as SurveyRegisteredListViewModel)?.LoadData();
                 (last as SurveyListViewModel)?.LoadData();
             }));
 

@@ -40,7 +40,7 @@ namespace DrameVik.ViewModels
 
         public void LoadData()
         {
-            if (IsBusy) return;
+            if (IsBusy || _customer == null) return;
             IsBusy = true;
             Items.Clear();
             Dialogs.ShowLoading("Cargando Información", MaskType.Clear);

@@ -54,8 +54,6 @@ namespace DrameVik.Tests.App
             s.Tap("[Aceptar Envío]");
             s.Tap("[Si]");
             s.Phone.Do("back");
-            s.Phone.Do("back");
-            s.Tap("Material Promo.");
             Assert.Equal("30", s.Phone.Lines[s.Line("Recetario Pedialin") + 1].Split('.').Last().Trim());
             s.Phone.Do("back");
             Sync(s);
@@ -135,8 +133,6 @@ namespace DrameVik.Tests.App
             s.Tap("[Guardar]");
             Assert.Contains("La encuesta ya alcanzó el número de registros permitidos", s.Tap("Satisfacción con el producto"));
             s.Phone.Do("back");
-            s.Phone.Do("back");
-            OpenSurveys(s);
             s.Tap("Satisfacción con el producto");
             Assert.Contains("«Muy eficaz»", s.Screen);
             s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Eficaz");
