@@ -167,7 +167,7 @@ namespace DrameVik.Host
                     });
                     break;
                 case Picker picker:
-                    Add((picker.Title ?? "Lista") + ": " + (picker.SelectedItem ?? "") + " (" + string.Join(" / ", picker.Items) + ")", null, null,
+                    Add((picker.Title ?? "Lista") + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "") + " (" + string.Join(" / ", picker.Items) + ")", null, null,
                         t => picker.SelectedIndex = Choose(picker.Items, t));
                     break;
                 case DatePicker date:

@@ -20,6 +20,8 @@ namespace DrameVik.Host
         // starts it against the CRM server at crmUrl (null: DRAMEVIK_CRM_URL, else the addresses in Constants).
         public static Phone App(string crmUrl = null)
         {
+            // The head gives the app its version (About shows it, the sync status sends it).
+            DrameVik.App.Version = typeof(DrameVik.App).Assembly.GetName().Version.ToString(3);
             return Run(() => new DrameVik.App(), crmUrl);
         }
 
