@@ -77,7 +77,7 @@ namespace DrameVik.Repositories
                     LineAddress2 = address?.Line2Address,
                     LineAddress3 = address?.Line3Address,
                     Title = cfg != null ? cfg.Description : v.FieldTable,
-                    ChangeDesription = cfg != null ? cfg.Description : v.FieldTable,
+                    DetailDescription = cfg != null ? cfg.Description : v.FieldTable,
                     Note = v.Notes,
                     OldValue = v.OldValue,
                     NewValue = v.NewValue,

@@ -84,5 +84,31 @@ namespace DrameVik.Tests.App
             s.Tap("(sync.png)");
             Assert.Contains(s.Server.Table("ValidationEventArray"), v => (string)v["NewValue"] == "REAC" && (string)v["Notes"] == "RET");
         }
+
+        // Historial ABC: María's accepted e-mail change is listed under [Aprobado] with the model's members, none pending.
+        [Fact]
+        public void ChangeHistoryListsTheRequestsOfEachStatus()
+        {
+            var s = Doctors(AppSession.LoggedIn());
+            s.Tap("> María Hernández");
+            Assert.DoesNotContain("Hernández Soto", s.Tap("(statusABM2.png)"));
+            Assert.Contains("> María  Hernández Soto | Av. Coyoacán 1435 Piso 2 |", s.Tap("[Aprobado]"));
+            Assert.EndsWith("| Email", s.Phone.Lines.Last());
+        }
+
+        // Visit history with each visit's status; the pending one's preview and its id popup, sent by e-mail; notes history.
+        [Fact]
+        public void VisitHistoryIdPopupAndNotesHistory()
+        {
+            var s = Doctors(AppSession.LoggedIn());
+            s.Tap("> Juan Pérez");
+            Assert.Contains("| Realizada", s.Tap("(hv.png)"));
+            s.Tap("| Pendiente");
+            Assert.Contains("ID Visita:  E-001", s.Tap("[Id]"));
+            Assert.Contains("[Abrir] mailto:soporte@support.example", s.Tap("[Enviar]"));
+            s.Tap("[Cerrar]");
+            s.Phone.Do("back");
+            Assert.Contains("| Pide estudios de Cardiovex en adultos mayores | General | CVX10", s.Tap("(hn.png)"));
+        }
     }
 }
