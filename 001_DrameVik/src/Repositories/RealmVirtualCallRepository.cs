@@ -289,7 +289,7 @@ namespace DrameVik.Repositories
                 }
                 else if (evemt.EventType == "VAP")
                 {
-
+                    visitType = "VAP";
                     EventId = EventEntity.ID;
                     evemt.ContactIn = EventEntity.ContactIn;
                     evemt.EventRegisterType = EventEntity.ERegisterType;

@@ -16,7 +16,8 @@ namespace DrameVik.ViewModels
     /// Completion of a virtual visit once the virtual-visit server reports it: the duration, the
     /// resources shown, media events and poll answers come from the report; the representative adds
     /// comments, objectives, notes and inventory. SaveCommand stores it through
-    /// IVirtualCallRepository.SaveEvent (EKVR sync log row) and marks it finished.
+    /// IVirtualCallRepository.SaveEvent (EKVR sync log row): the visit is done (the preview marked it
+    /// finished, VFNS, when the report said Completed).
     /// </summary>
     public class EventVirtualCallViewModel : BaseViewModel<EventVirtualModel>
     {
@@ -161,7 +162,6 @@ namespace DrameVik.ViewModels
                 _virtualCallRepository.SaveEvent(item.ID, Guid.NewGuid().ToString(), item.PromotionalSpecitalty, item,
                     EventProductCollection.ToList(), EventNoteCollection.ToList(), EventInventoryCollection.ToList(),
                     _result.Presented, _result.MediaEvents, _result.SurveyResult);
-                _virtualCallRepository.SaveVirtualEventFinished(item.ID, _result);
                 await ((EventsPageModel)((App)Application.Current).evPage.BindingContext).Init();
             }
             catch (Exception ex)

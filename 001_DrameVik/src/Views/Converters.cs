@@ -68,7 +68,7 @@ namespace DrameVik
 
         private static object Resource(string key) => Application.Current.Resources[key];
 
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing; // EventVirtualCallPage binds it TwoWay: nothing goes back to SelectedItem.
     }
 
     /// <summary>

@@ -29,6 +29,8 @@ namespace DrameVik.Tests.App
             string home = Path.Combine(Path.GetTempPath(), "drvk-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             Environment.SetEnvironmentVariable("HOME", home);
+            // The functions server stand-in every virtual call of the run goes to (RESTClient reads its address once).
+            new DrameVik.Tests.VisitaVirtual.FunctionsServerFixture();
             var app = global::CrmServer.Server.Start("http://127.0.0.1:0");
             Url = app.Urls.First();
             Server = (global::CrmServer.Store)app.Services.GetService(typeof(global::CrmServer.Store));

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DrameVik.Tests.App
+{
+    // Virtual call, express and additional visits, typed as a user would after login (issue 11).
+    [Collection("App")]
+    public class VisitJobs3Tests
+    {
+        // Virtual call: each visit turned virtual is published to the functions stand-in. Today's is in progress, so its
+        // join address opens; one of two days ago is over (start + 24 h), so the report opens the completion form;
+        // saved, the sync uploads it to EventVirtual/Postvc.
+        [Fact]
+        public void VirtualCallIsPublishedJoinedAndCompleted()
+        {
+            var s = AppSession.NewDevice();
+            var day = new DateTimeOffset(DateTime.Today.AddDays(-2).AddHours(10));
+            s.Server.Save("EventeArray", JObject.FromObject(new { EventId = "E-VC", CustomerId = "C-DCTR-001", AddressId = "A-001", EmployeeId = 1001, TerritoryId = 101,
+                TerritoryId2 = 101, EventType = "VP", PlannedDate = day, UtcPlannedDate = day, Status = "PEND", PromotionSpecialty = "CARD", EventValue = 1, Uploaded = true }));
+            s.SignIn(AppSession.Email);
+            s.Login(AppSession.User, AppSession.Password);
+            s.Tap("> Médicos");
+            s.Tap("[Pendientes]");
+            Func<string, string> start = visit =>
+            {
+                s.Tap(visit);
+                s.Tap("VC.png");
+                Assert.Contains("se envió correctamente", s.Phone.Do("answer Si"));
+                s.Tap("VC.png");
+                return s.Phone.Do("answer Aceptar");
+            };
+            Assert.Contains("[Abrir] https://vc.dramevik.example/#/join?sessionId=E-001", start("09:30 | /"));
+            s.Phone.Do("back");
+            start("10:00 | /");
+            s.Tap("[Guardar]");
+            Assert.Contains("se registró correctamente", s.Phone.Do("answer Si"));
+            s.Tap("[Sincronizar]");
+
+            var visits = s.Server.Table("EventeArray");
+            Assert.Equal("VIRT", (string)visits.Single(e => (string)e["EventId"] == "E-001")["EventType"]);
+            var done = visits.Single(e => (string)e["EventId"] == "E-VC");
+            Assert.Equal("DONE", (string)done["Status"]);
+            Assert.Equal("VAP", (string)done["EventType"]);
+            Assert.Equal("VCP-1", (string)s.Server.Table("EventVirtualCallDetail").Single()["PromotionalVirtualCallPlanId"]);
+        }
+    }
+}
