@@ -155,8 +155,10 @@ namespace DrameVik.Host
                 case Entry entry:
                     Add(entry.Placeholder + ": «" + (entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text) + "»", null, t =>
                     {
+                        Focus(entry, true);
                         entry.Text = t;
                         entry.SendCompleted();
+                        Focus(entry, false);
                     });
                     break;
                 case Editor editor:
@@ -167,8 +169,12 @@ namespace DrameVik.Host
                     });
                     break;
                 case Picker picker:
-                    Add((picker.Title ?? "Lista") + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "") + " (" + string.Join(" / ", picker.Items) + ")", null, null,
-                        t => picker.SelectedIndex = Choose(picker.Items, t));
+                    Add((picker.Title ?? "Lista") + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "") + " (" + string.Join(" / ", picker.Items) + ")", null, null, t =>
+                    {
+                        Focus(picker, true);
+                        picker.SelectedIndex = Choose(picker.Items, t);
+                        Focus(picker, false);
+                    });
                     break;
                 case DatePicker date:
                     Add("Fecha: " + date.Date.ToString("dd/MM/yyyy"), null, null,
@@ -293,6 +299,12 @@ namespace DrameVik.Host
             {
                 lines.Add(new Line { Text = text ?? "", Tap = tap, Type = type, Pick = pick });
             }
+        }
+
+        // As on the phone, typing or picking takes the focus and leaving gives it back.
+        static void Focus(VisualElement element, bool focused)
+        {
+            ((IVisualElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
         }
 
         static int Choose(IList<string> choices, string value)

@@ -41,10 +41,12 @@ namespace Syncfusion.XForms.TextInputLayout
         readonly StackLayout stack = new StackLayout { Spacing = 0 };
         readonly Label hintLabel = new Label { IsVisible = false };
         readonly Label errorLabel = new Label { IsVisible = false, TextColor = Color.Red };
+        readonly ContentView holder = new ContentView();
 
         public SfTextInputLayout()
         {
             stack.Children.Add(hintLabel);
+            stack.Children.Add(holder);
             stack.Children.Add(errorLabel);
             Content = stack;
         }
@@ -68,13 +70,10 @@ namespace Syncfusion.XForms.TextInputLayout
         public ViewPosition LeadingViewPosition { get => (ViewPosition)GetValue(LeadingViewPositionProperty); set => SetValue(LeadingViewPositionProperty, value); }
         public double OutlineCornerRadius { get => (double)GetValue(OutlineCornerRadiusProperty); set => SetValue(OutlineCornerRadiusProperty, value); }
 
-        // The input view sits between the hint and the error label.
+        // The input view sits between the hint and the error label, three levels below the layout as callers expect.
         void Place(View old, View now)
         {
-            if (old != null)
-                stack.Children.Remove(old);
-            if (now != null)
-                stack.Children.Insert(1, now);
+            holder.Content = now;
         }
 
         void Refresh()

@@ -335,6 +335,7 @@ namespace DrameVik.Repositories
                     customer_relation_id = relation.CustomerRelationId,
                     addrtype = a.AddressType,
                     TipoDescripcion = CatalogDescription(addressTypes, a.AddressType),
+                    AddressTypeDescription = CatalogDescription(addressTypes, a.AddressType),
                     Line1 = a.Line1Address,
                     Line2 = a.Line2Address,
                     Line3 = a.Line3Address,
@@ -357,6 +358,7 @@ namespace DrameVik.Repositories
                     status = relation.Status
                 };
                 model.EsPrincipal = territory != null && territory.CallAddressId == a.AddressId;
+                model.AddressDescription = model.FullDescripcion;
                 result.Add(model);
             }
             return result;
@@ -377,7 +379,7 @@ namespace DrameVik.Repositories
                     extension = p.Extension,
                     notes = p.Notes,
                     status = p.Status
-                }).ToList();
+                }).Select(p => { p.PhoneDescription = p.Line1; return p; }).ToList();
         }
 
         /// <summary>
@@ -391,6 +393,7 @@ namespace DrameVik.Repositories
             var plans = realm.All<KCustomerCallPlan>().Where(s => s.CustomerId == customerId && s.TerritoryId == territoryId).ToList();
             if (!string.IsNullOrEmpty(status))
                 plans = plans.Where(s => s.Status == status).ToList();
+            Func<string, string, string> desc = (role, code) => GetSystemCatalog(role).Where(s => s.Code == code).Select(s => s.Description).FirstOrDefault();
             return plans.Select(p => new CustomerPlanModel
             {
                 ID = p.CustomerCallPlanId,
@@ -398,11 +401,14 @@ namespace DrameVik.Repositories
                 call_week = p.CallWeek,
                 call_day = p.CallDay,
                 call_hour = p.CallHour,
+                Semana = desc(Constants.CAT_CALLWEEK, p.CallWeek),
+                Dia = desc(Constants.CAT_CALLDAY, p.CallDay),
+                Hora = desc(Constants.CAT_CALLHOUR, p.CallHour),
                 event_contact = p.EventContact,
                 PlanDay = p.PlanDay.ToString(),
                 PlanVirtualCall = p.VirtualCall,
                 status = p.Status
-            }).ToList();
+            }).Select(p => { p.LineDescription = p.Line1; p.LineDescription2 = p.Line2; return p; }).ToList();
         }
 
         public List<CustomerParameterModel> GetCustomerParameters(string customerId, string customerType)

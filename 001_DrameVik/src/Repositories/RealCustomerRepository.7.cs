@@ -38,7 +38,7 @@ namespace DrameVik.Repositories
                 if (item.IsNew && item.Deleted)
                     continue;
 
-                string addressId = item.IsNew ? Guid.NewGuid().ToString() : item.Address_id;
+                string addressId = item.IsNew ? item.InternalId : item.Address_id;
                 var address = _realm.All<KAddress>().Where(s => s.AddressId == addressId).FirstOrDefault() ?? new KAddress { AddressId = addressId };
                 string before = address.Line1Address + " " + address.Line2Address + " " + address.Line3Address;
                 address.AddressType = item.addrtype;

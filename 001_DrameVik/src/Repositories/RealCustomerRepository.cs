@@ -208,12 +208,12 @@ namespace DrameVik.Repositories
                 var subespecialidad = new List<UserCatalogInfo>();
                 var estiloSocial = new List<UserCatalogInfo>();
                 var marketing = new List<UserCatalogInfo>();
-                especialidad = CustomerTypes.Where(w => w.CatalogRole == "doctors_type").ToList();
+                especialidad = CustomerTypes.Where(w => w.CatalogRole == Constants.CAT_ESPECIALIDAD).ToList();
                 subespecialidad = CustomerTypes.Where(w => w.CatalogRole == "doctors_subtype").ToList();
                 estiloSocial = CustomerTypes.Where(w => w.CatalogRole == "social_style").ToList();
                 marketing = CustomerTypes.Where(w => w.CatalogRole == "doctors_promotion_specialty").ToList();
 
-                var spTypeCat = especialidad.Where(w => w.Code == item.ct.PrescriberType).Take(1).SingleOrDefault();
+                var spTypeCat = especialidad.Where(w => w.Code == item.c.Specialty1).Take(1).SingleOrDefault();
                 doctorCatalogIDName = spTypeCat != null ? spTypeCat.Description : string.Empty;
 
                 var spSubTypeCat = subespecialidad.Where(w => w.Code == item.ct.PrescriberSubtype).Take(1).SingleOrDefault();

@@ -465,6 +465,7 @@ namespace DrameVik.ViewModels
             phone.notes = PhoneNote.ToCleanString();
             phone.phone_type = SelectedPhoneType.Code;
             phone.TipoDescripcion = SelectedPhoneType.Description;
+            phone.PhoneDescription = phone.Line1;
             phone.IsEdited = !phone.IsNew;
             if (!PhoneCollection.Contains(phone))
             {
