@@ -86,5 +86,27 @@ namespace DrameVik.Tests.App
             Assert.Contains(s.Server.Table("DoctorArray"), r => (string)r["CustomerId"] == id);
             Assert.True((bool)s.Server.Table("ValidationEventArray").Single(r => (string)r["CustomerId"] == id)["posibleDuplicate"]);
         }
+        // Rx: the prescription figures pulled with the sync, per period and market, in the detail's
+        // Rx popup; the market charts and table once the Rx data is downloaded from the support tools.
+        [Fact]
+        public void RxPopupAndChartsShowTheCustomersPrescriptions()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("Herramientas de Soporte");
+            s.Tap("Exp-Sincronizar Customer Rx");
+            s.Phone.Do("back");
+            s.Tap("<Clientes>");
+            s.Tap("Médicos |");
+            s.Tap("> Juan Pérez");
+            string rx = s.Tap("(rx1.png)");
+            Assert.Contains("Antihipertensivos   Q2", rx);
+            Assert.Contains("29.1%", rx);
+            Assert.Contains("27.7%", s.Tap("[202603]"));
+            s.Tap("[Cerrar]");
+            s.Tap("(btnmas.png)");
+            Assert.Contains(": 2026-1 35, 2026-2 37, 2026-3 38", s.Pick("Titulo de la Grafica", "Antihipertensivos"));
+            Assert.Contains("Cardiovex", s.Screen);
+        }
     }
 }
