@@ -45,5 +45,36 @@ namespace DrameVik.Tests.App
             Assert.Equal("VAP", (string)done["EventType"]);
             Assert.Equal("VCP-1", (string)s.Server.Table("EventVirtualCallDetail").Single()["PromotionalVirtualCallPlanId"]);
         }
+
+        // Express and additional visits from the customer detail: an express one with its comment, then an additional
+        // one reported now with a promoted product (an empty pick is refused); the sync uploads both as EventEntry.
+        [Fact]
+        public void ExpressAndAdditionalVisitsAreRegisteredAndUploaded()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Visita express]");
+            s.Type("Comentario de la visita:", "Entrega de folletos");
+            s.Tap("[Guardar]");
+            Assert.Contains("registró correctamente", s.Phone.Do("answer Si"));
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Visita adicional]");
+            s.Phone.Do("answer Reportar");
+            s.Tap("[Agregar]");
+            Assert.Contains("Seleccione un producto", s.Tap("[Guardar]"));
+            s.Pick("Producto:", "Pedialin jarabe");
+            s.Tap("[Guardar]");
+            s.Tap("[Guardar]");
+            Assert.Contains("registró correctamente", s.Phone.Do("answer Si"));
+            s.Tap("(sync.png)");
+
+            var visits = s.Server.Table("EventeArray");
+            Assert.Equal("Entrega de folletos", (string)visits.Single(e => (string)e["EventType"] == "EXPR")["EventComment2"]);
+            var vap = visits.Single(e => (string)e["EventType"] == "VAP" && (string)e["Status"] == "DONE");
+            Assert.Equal(3, (int)s.Server.Table("EventProductArray").Single(p => (string)p["EventId"] == (string)vap["EventId"])["ProductId"]);
+        }
     }
 }
