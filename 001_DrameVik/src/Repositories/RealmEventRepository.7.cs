@@ -54,9 +54,7 @@ namespace DrameVik.Repositories
                             if (DrameVik.Global.Default.ForceTimeZone == true)
                             {
                                 Event.TimeZoneHour = DrameVik.Global.Default.LocalZoneHour;
-                                // Uses Destino with its own time, so every moved visit gets the
-                                // same UTC value regardless of its planned hour.
-                                Event.UtcReprogramDate = Destino.ToUniversalTime();
+                                Event.UtcReprogramDate = Event.ReprogramDate.ToUniversalTime();
                             }
                             _realm.Add(Event, true);
 
@@ -119,7 +117,7 @@ namespace DrameVik.Repositories
                             if (DrameVik.Global.Default.ForceTimeZone == true)
                             {
                                 Event.TimeZoneHour = DrameVik.Global.Default.LocalZoneHour;
-                                Event.UtcReprogramDate = FechaDestino.ToUniversalTime();
+                                Event.UtcReprogramDate = Event.ReprogramDate.ToUniversalTime();
                             }
                             _realm.Add(Event, true);
 
@@ -158,8 +156,7 @@ namespace DrameVik.Repositories
                             if (DrameVik.Global.Default.ForceTimeZone == true)
                             {
                                 Event.TimeZoneHour = DrameVik.Global.Default.LocalZoneHour;
-                                // Takes inicio with its time, mirroring the first pass.
-                                Event.UtcReprogramDate = inicio.ToUniversalTime();
+                                Event.UtcReprogramDate = Event.ReprogramDate.ToUniversalTime();
                             }
                             _realm.Add(Event, true);
 

@@ -94,7 +94,7 @@ namespace DrameVik.ViewModels
             bool rlt = false;
             try
             {
-                _eventRepository.SaveNewPlanDateReagendar(Fechainicio, Destino);
+                rlt = _eventRepository.SaveNewPlanDateReagendar(Fechainicio, Destino);
             }
             catch (Exception eForm)
             {
@@ -110,7 +110,7 @@ namespace DrameVik.ViewModels
             bool rlt = false;
             try
             {
-                _eventRepository.SaveNewPlanInvertir(Fechainicio, FechaDestino);
+                rlt = _eventRepository.SaveNewPlanInvertir(Fechainicio, FechaDestino);
             }
             catch (Exception eForm)
             {
