@@ -76,5 +76,44 @@ namespace DrameVik.Tests.App
             var vap = visits.Single(e => (string)e["EventType"] == "VAP" && (string)e["Status"] == "DONE");
             Assert.Equal(3, (int)s.Server.Table("EventProductArray").Single(p => (string)p["EventId"] == (string)vap["EventId"])["ProductId"]);
         }
+
+        // Additional visit scheduled from the customer detail: refused with no type (and the time not yet later than now)
+        // and at an hour already taken; then in person and virtual (published to the functions stand-in) for tomorrow,
+        // both uploaded by the sync as pending additional visits.
+        [Fact]
+        public void AdditionalVisitIsScheduledInPersonAndVirtual()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Visita adicional]");
+            s.Phone.Do("answer Agendar");
+            Assert.Contains("Selecciona si la visita es presencial o virtual", s.Tap("[Agendar]"));
+            Func<string, string, string> schedule = (type, hour) =>
+            {
+                if (s.Phone.Find("Fecha:") <= 0)
+                    s.Phone.Do("tap " + (s.Line("Fecha") + 1));
+                s.Pick("Fecha:", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy"));
+                s.Pick("Hora:", hour);
+                s.Phone.Do("tap " + (s.Line(type) - 1));
+                return s.Tap("[Agendar]");
+            };
+            Assert.Contains("Ya tienes una visita agendada en ese horario", schedule("Presencial", "10:00"));
+            Assert.Contains("se agendó correctamente", schedule("Virtual", "16:00"));
+            s.Tap("[Visita adicional]");
+            s.Phone.Do("answer Agendar");
+            Assert.Contains("se agendó correctamente", schedule("Presencial", "12:30"));
+            s.Tap("(ic_lone_back_arrow)");
+            s.Tap("(back.png)");
+            s.Tap("(sync.png)");
+
+            var vaps = s.Server.Table("EventeArray").Where(e => (string)e["EventType"] == "VAP" && (string)e["Status"] == "PEND").ToList();
+            Assert.Equal(2, vaps.Count);
+            var virt = vaps.Single(v => (string)v["EventRegisterType"] == "VIRT");
+            var report = new DrameVik.Services.VirtualCallService().GetStatus(new DrameVik.Models.VirtualCallRequest { EventId = (string)virt["EventId"], CustomerId = "C-DCTR-001" }).Result;
+            Assert.False(report.Error);
+            Assert.Equal(DrameVik.Services.Enum.VisitStatus.Scheduled, report.Status);
+        }
     }
 }
