@@ -179,6 +179,17 @@ namespace DrameVik.Host
             }
         }
 
+        // A new start ends this run: its open questions are closed, so the code awaiting them ends and the
+        // main thread goes idle again.
+        internal void Abandon()
+        {
+            lock (questions)
+            {
+                questions.ToList().ForEach(q => Reply(q, null));
+            }
+            Settle();
+        }
+
         // The device's position, as the gps command or DRAMEVIK_GPS sets it.
         internal void Position(double latitude, double longitude)
         {

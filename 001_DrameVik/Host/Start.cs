@@ -52,6 +52,7 @@ namespace DrameVik.Host
                 });
             }
             PointAt(crmUrl ?? Environment.GetEnvironmentVariable("DRAMEVIK_CRM_URL"));
+            phone?.Abandon();
             var started = new Phone(ui);
             ((PlatformServices)Device.PlatformServices).Quit = () => started.Closed = true;
             phone = started;

@@ -124,7 +124,6 @@ namespace DrameVik.Tests.App
             var s = Calendar();
             s.Tap("[Reagendar]");
             Assert.Contains("Selecciona los días a intercambiar.", s.Tap("[Invertir]"));
-            s.Tap("[Cerrar]");
         }
     }
 }
