@@ -15,7 +15,7 @@ namespace DrameVik.Host
 {
     public sealed partial class Phone
     {
-        public const string Help = "Órdenes: tap N | type N TEXTO | pick N VALOR | swipe N left|right | answer TEXTO | back | gps LAT LON | gps off|on | sleep | resume | quit";
+        public const string Help = "Órdenes: tap N | type N TEXTO | pick N VALOR | swipe N left|right | answer TEXTO | back | gps LAT LON | gps off|on | photo ARCHIVO | sleep | resume | quit";
 
         readonly UiThread ui;
         readonly List<string> messages = new List<string>();
@@ -63,7 +63,7 @@ namespace DrameVik.Host
         {
             string[] words = (command ?? "quit").Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = words.Length > 0 ? words[0] : "";
-            string rest = string.Join(" ", words.Skip(verb == "answer" || verb == "gps" ? 1 : 2));
+            string rest = string.Join(" ", words.Skip(verb == "answer" || verb == "gps" || verb == "photo" ? 1 : 2));
             try
             {
                 ui.Send(_ => Act(verb, words, rest), null);
@@ -135,6 +135,10 @@ namespace DrameVik.Host
                 case "gps":
                     string[] at = rest.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
                     Position(double.Parse(at[0], CultureInfo.InvariantCulture), double.Parse(at[1], CultureInfo.InvariantCulture));
+                    break;
+                case "photo":
+                    // The camera's next photo is this image file.
+                    Xamarin.Essentials.MediaPicker.DevicePhotoPath = rest;
                     break;
                 case "sleep":
                     Application.Current.SendSleep();

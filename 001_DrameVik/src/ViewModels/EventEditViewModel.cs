@@ -26,6 +26,9 @@ namespace DrameVik.ViewModels
         private readonly IEventRepository _eventRepository;
         private readonly IDefaultRepository _defaultRepository;
         private readonly ICustomerRelationRepository _customerRelationRepository;
+        private readonly ISampleRepository _sampleRepository;
+        private readonly IPromoMaterialRepository _materialRepository;
+        private readonly IEventInventoryRepository _inventoryRepository;
         private readonly List<EventPromoHelperLog> _promoLogs = new List<EventPromoHelperLog>();
         private List<EventProductModel> _dbProducts = new List<EventProductModel>();
         private List<EventSampleModel> _dbSamples = new List<EventSampleModel>();
@@ -36,9 +39,13 @@ namespace DrameVik.ViewModels
         private bool _validNote;
         private bool _validImage;
 
-        public EventEditViewModel(INavService navService, IAnalyticsService analyticsService, IEventRepository eventRepository, IDefaultRepository defaultRepository, ICustomerRelationRepository customerRelationRepository)
+        public EventEditViewModel(INavService navService, IAnalyticsService analyticsService, IEventRepository eventRepository, IDefaultRepository defaultRepository, ICustomerRelationRepository customerRelationRepository,
+            ISampleRepository sampleRepository, IPromoMaterialRepository materialRepository, IEventInventoryRepository inventoryRepository)
             : base(navService, analyticsService)
         {
+            _sampleRepository = sampleRepository;
+            _materialRepository = materialRepository;
+            _inventoryRepository = inventoryRepository;
             _eventRepository = eventRepository;
             _defaultRepository = defaultRepository;
             _customerRelationRepository = customerRelationRepository;
@@ -153,6 +160,11 @@ namespace DrameVik.ViewModels
             ProductCollectionOptions = _eventRepository.GetProductsList("PROM", sesion.SalesForceId, type);
             SampleCollectionOptions = _eventRepository.GetSamplesList(sesion.SalesForceId, type);
             MaterialCollectionOptions = _eventRepository.GetMaterialList(sesion.SalesForceId, type);
+            // The options carry the representative's stock (KSampleInfo, KMaterialInfo).
+            var sampleStock = _sampleRepository.GetSamplesData();
+            SampleCollectionOptions.ForEach(o => o.Available = sampleStock.Where(s => s.ProductId == o.ProductId).Sum(s => s.Available));
+            var materialStock = _materialRepository.GetPromotionalMaterialData();
+            MaterialCollectionOptions.ForEach(o => o.Available = materialStock.Where(s => s.ProductId == o.ProductId).Sum(s => s.Available));
             ImageTypeCollection = _eventRepository.GetEventImageTypeCatalog(type);
             Fill(NoteTypeCollection, _eventRepository.GetEventNoteTypeCatalog(type));
             Fill(NoteProductCollection, ProductCollectionOptions);
@@ -209,6 +221,8 @@ namespace DrameVik.ViewModels
                 sample.IsEditableScreen = true;
             }
             Fill(EventInventoryCollection, _eventRepository.GetEventInventoryConfiguration(sesion.TerritoryID, sesion.SalesForceId, item.CustomerID, item.ID ?? ""));
+            foreach (var product in EventInventoryCollection)
+                product.Mandatory = _inventoryRepository.GetInventoryRulesMandatory(product.ProductId, item.PromotionalSpecitalty);
 
             Fill(CustomerRelations, _customerRelationRepository.GetCustomerRelationships(item.CustomerID).Select(r => new CustomerRelationshipMultiple
             {
@@ -842,6 +856,8 @@ namespace DrameVik.ViewModels
         {
             StartEditImage = false;
             BeginEditImage = true;
+            // The camera frame (tempImage) shows while a photo can be taken; tapping it opens the camera.
+            CanSubmitPhoto = true;
         }));
 
         public Command AddingImage => _addingImage ?? (_addingImage = new Command(async () =>
@@ -1118,7 +1134,7 @@ namespace DrameVik.ViewModels
                 {
                     var stored = DBEventMultiple.FirstOrDefault(s => s.RelationId == relation.RelationId);
                     if (stored == null && relation.Checked)
-                        multiples.Add(new CustomerRelationshipMultiple { ID = Guid.NewGuid().ToString(), RelationId = relation.RelationId, CustomerId = relation.CustomerId, MultipleType = relation.MultipleType, Checked = true, IsNew = true });
+                        multiples.Add(new CustomerRelationshipMultiple { ID = Guid.NewGuid().ToString(), RelationId = relation.RelationId, CustomerId = relation.RelationId, MultipleType = relation.MultipleType, Checked = true, IsNew = true });
                     else if (stored != null && !relation.Checked)
                         multiples.Add(new CustomerRelationshipMultiple { ID = stored.ID, RelationId = stored.RelationId, Deleted = true });
                 }

@@ -70,7 +70,7 @@ namespace DrameVik.Views.Templates
                     };
                     checkBox.StateChanged += CheckBox_StateChanged;
                     checkBox.SetBinding(SfCheckBox.TextProperty, new Binding() { Source = model, Path = "Description", Mode = BindingMode.OneWay });
-                    checkBox.SetBinding(SfCheckBox.IsCheckedProperty, new Binding() { Source = model, Path = "Checked", Mode = BindingMode.OneWay });
+                    checkBox.SetBinding(SfCheckBox.IsCheckedProperty, new Binding() { Source = model, Path = "Checked", Mode = BindingMode.TwoWay });
 
                     stacklayout.Children.Add(checkBox);
 

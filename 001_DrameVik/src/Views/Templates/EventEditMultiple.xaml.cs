@@ -82,7 +82,7 @@ namespace DrameVik.Views.Templates
                         {
                             Source = relation,
                             Path = nameof(relation.Checked),
-                            Mode = BindingMode.OneWay
+                            Mode = BindingMode.TwoWay
                         });
                         stack.Children.Add(checkbox);
                     }

@@ -1,0 +1,129 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace DrameVik.Tests.App
+{
+    // Register sections beyond the defaults, the completed-visit viewers and the visual aids (issue 11).
+    [Collection("App")]
+    public class VisitJobs4Tests
+    {
+        // Taps the first line holding the text below the line holding the section.
+        static string TapIn(AppSession s, string section, string text) => s.Phone.Do("tap " + After(s, section, text));
+
+        static int After(AppSession s, string section, string text)
+        {
+            int from = s.Line(section);
+            int n = s.Phone.Lines.Skip(from).ToList().FindIndex(l => l.Contains(text));
+            Assert.True(n >= 0, "No «" + text + "» below «" + section + "»:\n" + s.Screen);
+            return from + n + 1;
+        }
+
+        // Juan Pérez's planned visit opened on the register page, after a sync that brings the sample stock.
+        static AppSession Register(string customer = "> Médicos", string visit = "> Juan Pérez")
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("[Sincronizar]");
+            s.Tap(customer);
+            s.Tap(visit);
+            s.Tap("[Check-In]");
+            return s;
+        }
+
+        static void AddSample(AppSession s, string quantity)
+        {
+            s.Tap("> Muestras");
+            TapIn(s, "> Muestras", "[Agregar]");
+            s.Pick("Producto:", "Pedialin jarabe (muestra)");
+            TapIn(s, "Producto:", "[Guardar]");
+            s.Phone.Do("type " + (s.Line("Pedialin jarabe (muestra) | Disponible:10") + 2) + " " + quantity);
+        }
+
+        // The page's own [Guardar], below all the sections' ones.
+        static string TapSave(AppSession s) => s.Phone.Do("tap " + s.Phone.Lines.Select((l, i) => l.Contains("[Guardar]") ? i + 1 : 0).Max());
+
+        static string Save(AppSession s)
+        {
+            TapSave(s);
+            return s.Phone.Do("answer Si");
+        }
+
+        // Every section the seed turns on for a doctor: saved, the sample stock moved, and all of it uploaded by the sync.
+        [Fact]
+        public void VisitWithEverySectionIsSavedAndUploaded()
+        {
+            var s = Register();
+            s.Pick("Objetivo:", "Presentar producto");
+            s.Pick("Duración:", "30 minutos");
+            AddSample(s, "3");
+            s.Tap("> Material promocional");
+            TapIn(s, "> Material promocional", "[Agregar]");
+            s.Pick("Producto:", "Folleto Cardiovex");
+            TapIn(s, "Producto:", "[Guardar]");
+            s.Tap("> Notas");
+            TapIn(s, "> Notas", "[Agregar]");
+            s.Pick("Tipo:", "General");
+            s.Type("Escriba su nota aquí:", "Pide estudio de dosis");
+            TapIn(s, "Escriba su nota aquí:", "[Guardar]");
+            TapIn(s, "Firma", "(btnmas.png)");
+            s.Phone.Do("answer Firmar");
+            s.Tap("> Fotos");
+            TapIn(s, "> Fotos", "[Agregar]");
+            string photo = Path.Combine(Path.GetTempPath(), "drvk-foto.png");
+            File.WriteAllBytes(photo, new byte[] { 137, 80, 78, 71 });
+            s.Phone.Do("photo " + photo);
+            s.Phone.Do("tap " + (s.Line("> Fotos") + 1));
+            s.Pick("Tipo:", "Consultorio");
+            TapIn(s, "Tipo:", "[Guardar]");
+            s.Tap("> Contactos");
+            s.Tap("[ ] Hospital Ángeles");
+            s.Tap("> Acompañantes");
+            s.Tap("[ ] Gerente de distrito");
+            Assert.Contains("registró correctamente", Save(s));
+
+            s.Tap("<Muestras>");
+            Assert.Contains("Pedialin jarabe (muestra) | 3 | 7", s.Screen);
+            s.Tap("<Visitas>");
+            s.Tap("[Sincronizar]");
+            bool Visit(Newtonsoft.Json.Linq.JToken r) => (string)r["EventId"] == "E-001";
+            var visit = s.Server.Table("EventeArray").Single(Visit);
+            Assert.Equal("PRES", (string)visit["EventObjectives"]);
+            Assert.True((bool)visit["SendMail"]);
+            Assert.NotNull((string)visit["SignatureImage"]);
+            Assert.Equal(3, (int)s.Server.Table("EventSampleArray").Single(r => Visit(r) && (int)r["ProductId"] == 4)["RealQuantity"]);
+            Assert.Single(s.Server.Table("EventMaterialArray"), r => Visit(r) && (int)r["ProductId"] == 5);
+            Assert.Single(s.Server.Table("EventNoteArray"), r => Visit(r) && (string)r["Note"] == "Pide estudio de dosis");
+            Assert.Single(s.Server.Table("EventImagesArray"), r => Visit(r) && (string)r["ImageType"] == "CONS");
+            Assert.Single(s.Server.Table("EventMultipleArray"), r => Visit(r) && (string)r["RelationId"] == "C-INST-001");
+            Assert.Single(s.Server.Table("EventAccompaniedByArray"), r => Visit(r) && (string)r["AccompaniedByValue"] == "GTE");
+        }
+
+        // Stock limit: more samples than in stock are refused on save.
+        [Fact]
+        public void SamplesBeyondStockAreRefused()
+        {
+            var s = Register();
+            AddSample(s, "12");
+            Assert.Contains("Cantidad no válida de Pedialin jarabe (muestra).", TapSave(s));
+            s.Tap("(home2.png)");
+            s.Phone.Do("answer Si");
+        }
+
+        // Mandatory inventory: the pharmacy's visit is refused until its mandatory product is counted; then it is uploaded.
+        [Fact]
+        public void MandatoryInventoryMustBeCaptured()
+        {
+            var s = Register("> Farmacia", "> Farmacia San Pablo");
+            Assert.Contains("Capture el inventario de los productos obligatorios.", TapSave(s));
+            Assert.Contains("[Obligatorio]", TapIn(s, "Inventario", "(btnmas.png)"));
+            s.Tap("> Producto | CVX10C");
+            s.Type("---: «", "12");
+            s.Tap("[Guardar]");
+            s.Tap("(back.png)");
+            Assert.Contains("registró correctamente", Save(s));
+            s.Tap("[Sincronizar]");
+            var row = s.Server.Table("EventInventoryArray").Single(r => (string)r["event_id"] == "E-003");
+            Assert.Equal(12m, (decimal)row["inventory"]);
+        }
+    }
+}
