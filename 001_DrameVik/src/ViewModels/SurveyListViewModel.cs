@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
@@ -10,19 +11,17 @@ using Xamarin.Forms;
 namespace DrameVik.ViewModels
 {
     /// <summary>
-    /// The surveys in force for one customer; a tapped survey opens a new filling while its
-    /// limit of fillings allows it.
+    /// A customer's survey list: Items holds what Read gives each time LoadData runs.
     /// </summary>
-    public class SurveyListViewModel : BaseViewModel<CustomerModel>
+    public abstract class SurveyListBaseViewModel : BaseViewModel<CustomerModel>
     {
-        private readonly ISurveyRepository _surveyRepository;
-        private CustomerModel _customer;
-        private SurveyModel _selectedSurveyModel;
+        protected readonly ISurveyRepository _surveyRepository;
+        protected CustomerModel _customer;
         private Command _CloseCommand;
 
         public ObservableCollection<SurveyModel> Items { get; private set; }
 
-        public SurveyListViewModel(INavService navService,
+        protected SurveyListBaseViewModel(INavService navService,
             IAnalyticsService analyticsService,
             ISurveyRepository surveyRepository)
             : base(navService, analyticsService)
@@ -30,6 +29,8 @@ namespace DrameVik.ViewModels
             _surveyRepository = surveyRepository;
             Items = new ObservableCollection<SurveyModel>();
         }
+
+        protected abstract List<SurveyModel> Read();
 
         public override async Task Init(CustomerModel customer)
         {
@@ -39,13 +40,13 @@ namespace DrameVik.ViewModels
 
         public void LoadData()
         {
-            if (IsBusy) return;
+            if (IsBusy || _customer == null) return;
             IsBusy = true;
             Items.Clear();
             Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
             try
             {
-                foreach (var item in _surveyRepository.GetSurveyList(_customer.ID))
+                foreach (var item in Read())
                 {
                     Items.Add(item);
                 }
@@ -57,6 +58,30 @@ namespace DrameVik.ViewModels
             Dialogs.HideLoading();
             IsBusy = false;
         }
+
+        public Command CloseCommand => _CloseCommand
+            ?? (_CloseCommand = new Command(async () =>
+            {
+                await NavService.GoBack();
+            }));
+    }
+
+    /// <summary>
+    /// The surveys in force for one customer; a tapped survey opens a new filling while its
+    /// limit of fillings allows it.
+    /// </summary>
+    public class SurveyListViewModel : SurveyListBaseViewModel
+    {
+        private SurveyModel _selectedSurveyModel;
+
+        public SurveyListViewModel(INavService navService,
+            IAnalyticsService analyticsService,
+            ISurveyRepository surveyRepository)
+            : base(navService, analyticsService, surveyRepository)
+        {
+        }
+
+        protected override List<SurveyModel> Read() => _surveyRepository.GetSurveyList(_customer.ID);
 
         public SurveyModel SelectedSurveyModel
         {
@@ -85,10 +110,5 @@ namespace DrameVik.ViewModels
             }
         }
 
-        public Command CloseCommand => _CloseCommand
-            ?? (_CloseCommand = new Command(async () =>
-            {
-                await NavService.GoBack();
-            }));
     }
 }

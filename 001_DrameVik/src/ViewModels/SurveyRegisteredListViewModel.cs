@@ -1,7 +1,4 @@
-using System;
-using System.Collections.ObjectModel;
-using System.Threading.Tasks;
-using Acr.UserDialogs;
+using System.Collections.Generic;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
@@ -13,51 +10,19 @@ namespace DrameVik.ViewModels
     /// The surveys already filled for one customer, one row per filling. A tapped row opens
     /// the filling; AddCommand lists the surveys that can be filled.
     /// </summary>
-    public class SurveyRegisteredListViewModel : BaseViewModel<CustomerModel>
+    public class SurveyRegisteredListViewModel : SurveyListBaseViewModel
     {
-        private readonly ISurveyRepository _surveyRepository;
-        private CustomerModel _customer;
         private SurveyModel _selectedSurveyModel;
-        private Command _CloseCommand;
         private Command _AddCommand;
-
-        public ObservableCollection<SurveyModel> Items { get; private set; }
 
         public SurveyRegisteredListViewModel(INavService navService,
             IAnalyticsService analyticsService,
             ISurveyRepository surveyRepository)
-            : base(navService, analyticsService)
+            : base(navService, analyticsService, surveyRepository)
         {
-            _surveyRepository = surveyRepository;
-            Items = new ObservableCollection<SurveyModel>();
         }
 
-        public override async Task Init(CustomerModel customer)
-        {
-            _customer = customer;
-            LoadData();
-        }
-
-        public void LoadData()
-        {
-            if (IsBusy || _customer == null) return;
-            IsBusy = true;
-            Items.Clear();
-            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
-            try
-            {
-                foreach (var item in _surveyRepository.GetRegisteredSurveyList(_customer.ID))
-                {
-                    Items.Add(item);
-                }
-            }
-            catch (Exception ex)
-            {
-                Dialogs.Alert("Incidencia:" + ex.Message);
-            }
-            Dialogs.HideLoading();
-            IsBusy = false;
-        }
+        protected override List<SurveyModel> Read() => _surveyRepository.GetRegisteredSurveyList(_customer.ID);
 
         public SurveyModel SelectedSurveyModel
         {
@@ -78,12 +43,6 @@ namespace DrameVik.ViewModels
             ?? (_AddCommand = new Command(async () =>
             {
                 await NavService.NavigateTo<SurveyListViewModel, CustomerModel>(_customer);
-            }));
-
-        public Command CloseCommand => _CloseCommand
-            ?? (_CloseCommand = new Command(async () =>
-            {
-                await NavService.GoBack();
             }));
     }
 }
