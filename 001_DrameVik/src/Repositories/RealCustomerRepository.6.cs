@@ -180,10 +180,7 @@ namespace DrameVik.Repositories
                 change("UPDBIRTH", "doctor", BirthText(d.BirthYear, d.BirthMonth, d.BirthDay), BirthText(year, month, day), () => { d.BirthYear = year; d.BirthMonth = month; d.BirthDay = day; });
                 d.Gender = customer.Gender;
                 d.PrefixCode = customer.Prefix;
-                d.LastUpdated = now;
-                d.ClientLastUpdated = now;
-                d.Uploaded = false;
-                _realm.Add(d, update: true);
+                Store(d, now);
             }
             else
             {
@@ -192,10 +189,7 @@ namespace DrameVik.Repositories
                 change("UPDBIRTH", "no_prescriber", BirthText(d.BirthYear, d.BirthMonth, d.BirthDay), BirthText(year, month, day), () => { d.BirthYear = year; d.BirthMonth = month; d.BirthDay = day; });
                 d.Gender = customer.Gender;
                 d.PrefixCode = customer.Prefix;
-                d.LastUpdated = now;
-                d.ClientLastUpdated = now;
-                d.Uploaded = false;
-                _realm.Add(d, update: true);
+                Store(d, now);
             }
         }
 
@@ -219,19 +213,19 @@ namespace DrameVik.Repositories
                     var p = _realm.All<KPharmacy>().Where(s => s.CustomerId == customerId).FirstOrDefault() ?? new KPharmacy { CustomerId = customerId };
                     table = "pharmacy";
                     old = new[] { p.PharmacyType, p.PharmacySubtype, p.CompanyId, p.Url, p.Social };
-                    set = (t, st, c, u, so) => { p.PharmacyType = t; p.PharmacySubtype = st; p.CompanyId = c; p.Url = u; p.Social = so; p.LastUpdated = now; p.ClientLastUpdated = now; p.Uploaded = false; _realm.Add(p, update: true); };
+                    set = (t, st, c, u, so) => { p.PharmacyType = t; p.PharmacySubtype = st; p.CompanyId = c; p.Url = u; p.Social = so; Store(p, now); };
                     break;
                 case Constants.INST_CODE:
                     var i = _realm.All<KInstitution>().Where(s => s.CustomerId == customerId).FirstOrDefault() ?? new KInstitution { CustomerId = customerId };
                     table = "institution";
                     old = new[] { i.InstitutionType, i.InstitutionSubtype, i.CompanyId, i.Url, i.Social };
-                    set = (t, st, c, u, so) => { i.InstitutionType = t; i.InstitutionSubtype = st; i.CompanyId = c; i.Url = u; i.Social = so; i.LastUpdated = now; i.ClientLastUpdated = now; i.Uploaded = false; _realm.Add(i, update: true); };
+                    set = (t, st, c, u, so) => { i.InstitutionType = t; i.InstitutionSubtype = st; i.CompanyId = c; i.Url = u; i.Social = so; Store(i, now); };
                     break;
                 default:
                     var d = _realm.All<KDistributor>().Where(s => s.CustomerId == customerId).FirstOrDefault() ?? new KDistributor { CustomerId = customerId };
                     table = "distributor";
                     old = new[] { d.DistributorType, d.DistributorSubtype, d.CompanyId, d.Url, d.Social };
-                    set = (t, st, c, u, so) => { d.DistributorType = t; d.DistributorSubtype = st; d.CompanyId = c; d.Url = u; d.Social = so; d.LastUpdated = now; d.ClientLastUpdated = now; d.Uploaded = false; _realm.Add(d, update: true); };
+                    set = (t, st, c, u, so) => { d.DistributorType = t; d.DistributorSubtype = st; d.CompanyId = c; d.Url = u; d.Social = so; Store(d, now); };
                     break;
             }
             var value = (string[])old.Clone();

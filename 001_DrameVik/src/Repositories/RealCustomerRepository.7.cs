@@ -16,6 +16,29 @@ namespace DrameVik.Repositories
             return int.TryParse(value, out i) && i != 0 ? i : (int?)null;
         }
 
+        /// <summary>
+        /// Stamps a row as changed here and not yet uploaded, and stores it. The rows are of
+        /// different Realm classes with the same change fields, hence dynamic.
+        /// </summary>
+        private void Store(dynamic row, DateTimeOffset now)
+        {
+            row.LastUpdated = now;
+            row.ClientLastUpdated = now;
+            row.Uploaded = false;
+            _realm.Add(row, update: true);
+        }
+
+        /// <summary>
+        /// The same for a detail row that a deletion makes INAC.
+        /// </summary>
+        private void Store(dynamic row, DateTimeOffset now, bool deleted)
+        {
+            row.Status = deleted ? Constants.STATUS_INAC : Constants.STATUS_ACT;
+            if (deleted)
+                row.Deleted = now;
+            Store(row, now);
+        }
+
         private void AddValidation(List<string> validationIds, string customerId, string code, string table, string oldValue, string newValue)
         {
             var v = CreateValidation(" ", " ", oldValue ?? "", newValue ?? "", false, customerId, code, "", table, Constants.VAL_APPLY_STANDARD, oldValue ?? "", newValue ?? "");
@@ -54,20 +77,11 @@ namespace DrameVik.Repositories
                 address.PostalCodeId = ToNullableInt(item.cp_id);
                 address.BrickId = ToNullableInt(item.brick_id);
                 address.ExternalId1 = item.external_id_1;
-                address.LastUpdated = now;
-                address.ClientLastUpdated = now;
-                address.Uploaded = false;
-                _realm.Add(address, update: true);
+                Store(address, now);
 
                 var relation = _realm.All<KCustomerRelation>().Where(s => s.ParentCustomerId == customerId && s.AddressId == addressId && s.RelationType == "ADDR").FirstOrDefault()
                     ?? new KCustomerRelation { CustomerRelationId = Guid.NewGuid().ToString(), ParentCustomerId = customerId, AddressId = addressId, RelationType = "ADDR", CreatorTerritoryId = territoryId };
-                relation.Status = item.Deleted ? Constants.STATUS_INAC : Constants.STATUS_ACT;
-                relation.LastUpdated = now;
-                relation.ClientLastUpdated = now;
-                relation.Uploaded = false;
-                if (item.Deleted)
-                    relation.Deleted = now;
-                _realm.Add(relation, update: true);
+                Store(relation, now, item.Deleted);
 
                 if (item.EsPrincipal && !item.Deleted)
                     ct.CallAddressId = addressId;
@@ -90,13 +104,7 @@ namespace DrameVik.Repositories
                 phone.Number = item.Number;
                 phone.Extension = item.extension;
                 phone.Notes = item.notes;
-                phone.Status = item.Deleted ? Constants.STATUS_INAC : Constants.STATUS_ACT;
-                if (item.Deleted)
-                    phone.Deleted = now;
-                phone.LastUpdated = now;
-                phone.ClientLastUpdated = now;
-                phone.Uploaded = false;
-                _realm.Add(phone, update: true);
+                Store(phone, now, item.Deleted);
             }
         }
 
@@ -123,13 +131,7 @@ namespace DrameVik.Repositories
                 int day;
                 if (int.TryParse(item.PlanDay, out day))
                     plan.PlanDay = day;
-                plan.Status = item.Deleted ? Constants.STATUS_INAC : Constants.STATUS_ACT;
-                if (item.Deleted)
-                    plan.Deleted = now;
-                plan.LastUpdated = now;
-                plan.ClientLastUpdated = now;
-                plan.Uploaded = false;
-                _realm.Add(plan, update: true);
+                Store(plan, now, item.Deleted);
 
                 if (!isNew)
                 {
@@ -152,13 +154,7 @@ namespace DrameVik.Repositories
                 string before = item.IsNew ? "" : value.ParameterValueId.ToSafeStringOrEmpty();
                 value.ParameterId = ToNullableInt(item.Parameterid);
                 value.ParameterValueId = ToNullableInt(item.Parametervalueid);
-                value.Status = item.Deleted ? Constants.STATUS_INAC : Constants.STATUS_ACT;
-                if (item.Deleted)
-                    value.Deleted = now;
-                value.LastUpdated = now;
-                value.ClientLastUpdated = now;
-                value.Uploaded = false;
-                _realm.Add(value, update: true);
+                Store(value, now, item.Deleted);
 
                 if (!isNew)
                 {
@@ -188,10 +184,7 @@ namespace DrameVik.Repositories
                 schedule.EndTime = item.EndTime;
                 if (item.Deleted)
                     schedule.Deleted = now;
-                schedule.LastUpdated = now;
-                schedule.ClientLastUpdated = now;
-                schedule.Uploaded = false;
-                _realm.Add(schedule, update: true);
+                Store(schedule, now);
             }
         }
 
@@ -216,13 +209,7 @@ namespace DrameVik.Repositories
                 note.Note = item.Note;
                 note.NoteType = item.Type;
                 note.NoteSubtype = item.SubType;
-                note.Status = item.Deleted ? Constants.STATUS_INAC : Constants.STATUS_ACT;
-                if (item.Deleted)
-                    note.Deleted = now;
-                note.LastUpdated = now;
-                note.ClientLastUpdated = now;
-                note.Uploaded = false;
-                _realm.Add(note, update: true);
+                Store(note, now, item.Deleted);
             }
         }
 
@@ -265,10 +252,7 @@ namespace DrameVik.Repositories
                     return false;
                 ct.GeoLatitude = latitude;
                 ct.GeoLongitud = longitude;
-                ct.LastUpdated = now;
-                ct.ClientLastUpdated = now;
-                ct.Uploaded = false;
-                _realm.Add(ct, update: true);
+                Store(ct, now);
                 _realm.Add(CreateEntityLog(Constants.SYNC_GPS_CLIENTE, CustomerTypeOf(customerId), customerId));
                 transaction.Commit();
             }
@@ -302,10 +286,7 @@ namespace DrameVik.Repositories
                 string note = string.IsNullOrEmpty(text) ? reason : reason + " " + text;
                 var v = CreateValidation(" ", " ", ct.Status, newStatus, false, customerId, type + code, note, "customer_territory", Constants.VAL_APPLY_STANDARD, ct.Status, reason);
                 _realm.Add(v);
-                ct.LastUpdated = now;
-                ct.ClientLastUpdated = now;
-                ct.Uploaded = false;
-                _realm.Add(ct, update: true);
+                Store(ct, now);
                 _realm.Add(CreateEntityLog(syncType, type, customerId, new List<string> { v.ValidationEventId }));
                 transaction.Commit();
             }
@@ -336,10 +317,7 @@ namespace DrameVik.Repositories
                 plan.CallWeek = callWeek;
                 plan.CallDay = callDay;
                 plan.CallHour = info.call_hour;
-                plan.LastUpdated = now;
-                plan.ClientLastUpdated = now;
-                plan.Uploaded = false;
-                _realm.Add(plan, update: true);
+                Store(plan, now);
 
                 string after = string.Format("Semana:{0},Día:{1},Hora:{2}", callWeek, callDay, info.call_hour);
                 var v = CreateValidation(" ", " ", before, after, false, info.CustomerId, type + (before == "" ? "UPDNEW" : "UPDAUTMPLN"), "", "customer_call_plan", Constants.VAL_APPLY_STANDARD, before, after);
