@@ -490,6 +490,34 @@ namespace DrameVik.ViewModels
         }
 
 		/// <summary>
+		/// Fills items with what read gives, under the loading dialog; a failure is shown as an
+		/// incidence. False when busy or when read failed.
+		/// </summary>
+		protected bool LoadItems<T>(ICollection<T> items, Func<IEnumerable<T>> read)
+		{
+			if (IsBusy) return false;
+			IsBusy = true;
+			items.Clear();
+			Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
+			bool loaded = false;
+			try
+			{
+				foreach (var item in read())
+				{
+					items.Add(item);
+				}
+				loaded = true;
+			}
+			catch (Exception ex)
+			{
+				Dialogs.Alert("Incidencia:" + ex.Message);
+			}
+			Dialogs.HideLoading();
+			IsBusy = false;
+			return loaded;
+		}
+
+		/// <summary>
 		/// Runs a full sync in a fixed order: push every pending log row, push GPS points, pull
 		/// fresh data, refresh statistics when due, then record and push the sync history. Any step
 		/// that throws stops the rest, and its exception message starts with a numeric code and a

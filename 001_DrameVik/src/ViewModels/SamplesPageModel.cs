@@ -1,7 +1,5 @@
-using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
@@ -38,23 +36,7 @@ namespace DrameVik.ViewModels
         /// </summary>
         public void LoadData()
         {
-            if (IsBusy) return;
-            IsBusy = true;
-            Items.Clear();
-            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
-            try
-            {
-                foreach (var item in _sampleRepository.GetSamplesData())
-                {
-                    Items.Add(item);
-                }
-            }
-            catch (Exception ex)
-            {
-                Dialogs.Alert("Incidencia:" + ex.Message);
-            }
-            Dialogs.HideLoading();
-            IsBusy = false;
+            LoadItems(Items, _sampleRepository.GetSamplesData);
         }
 
         public Command NextCommand => _nextCommand

@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
@@ -39,23 +37,7 @@ namespace DrameVik.ViewModels
 
         public void LoadData()
         {
-            if (IsBusy) return;
-            IsBusy = true;
-            Items.Clear();
-            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
-            try
-            {
-                foreach (var item in _sampleRepository.GetList())
-                {
-                    Items.Add(item);
-                }
-            }
-            catch (Exception ex)
-            {
-                Dialogs.Alert("Incidencia:" + ex.Message);
-            }
-            Dialogs.HideLoading();
-            IsBusy = false;
+            LoadItems(Items, () => _sampleRepository.GetList());
         }
 
         public ShipmentHistoryModel SelectedItem

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
@@ -40,23 +39,7 @@ namespace DrameVik.ViewModels
 
         public void LoadData()
         {
-            if (IsBusy || _customer == null) return;
-            IsBusy = true;
-            Items.Clear();
-            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
-            try
-            {
-                foreach (var item in Read())
-                {
-                    Items.Add(item);
-                }
-            }
-            catch (Exception ex)
-            {
-                Dialogs.Alert("Incidencia:" + ex.Message);
-            }
-            Dialogs.HideLoading();
-            IsBusy = false;
+            if (_customer != null) LoadItems(Items, Read);
         }
 
         public Command CloseCommand => _CloseCommand

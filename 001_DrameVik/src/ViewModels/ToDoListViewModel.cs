@@ -1,7 +1,5 @@
-using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
@@ -56,25 +54,12 @@ namespace DrameVik.ViewModels
 
         public void LoadData()
         {
-            if (IsBusy) return;
-            IsBusy = true;
-            Items.Clear();
-            Dialogs.ShowLoading("Cargando Información", MaskType.Clear);
-            try
+            if (LoadItems(Items, () =>
             {
                 FilterSearchItem.Desc = Desc;
-                foreach (var item in _todoRepository.GetToDoList(FilterSearchItem, Sort))
-                {
-                    Items.Add(item);
-                }
+                return _todoRepository.GetToDoList(FilterSearchItem, Sort);
+            }))
                 Total = Items.Count;
-            }
-            catch (Exception ex)
-            {
-                Dialogs.Alert("Incidencia:" + ex.Message);
-            }
-            Dialogs.HideLoading();
-            IsBusy = false;
         }
 
         /// <summary>
