@@ -518,6 +518,33 @@ namespace DrameVik.ViewModels
 		}
 
 		/// <summary>
+		/// The home screens' sync button: one sync at a time, its failure shown and kept in
+		/// CompleteWithError/SyncMessageError, then the screen read again.
+		/// </summary>
+		protected async Task SyncAndInit()
+		{
+			if (IsBusySync)
+				return;
+			IsBusySync = true;
+			CompleteWithError = false;
+			try
+			{
+				await SyncDataToServer(this);
+			}
+			catch (Exception ex)
+			{
+				CompleteWithError = true;
+				SyncMessageError = ex.Message;
+				await Dialogs.AlertAsync(ex.Message, "Aviso");
+			}
+			finally
+			{
+				IsBusySync = false;
+			}
+			await Init();
+		}
+
+		/// <summary>
 		/// Runs a full sync in a fixed order: push every pending log row, push GPS points, pull
 		/// fresh data, refresh statistics when due, then record and push the sync history. Any step
 		/// that throws stops the rest, and its exception message starts with a numeric code and a

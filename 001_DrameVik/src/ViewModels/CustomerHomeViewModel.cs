@@ -239,28 +239,7 @@ namespace DrameVik.ViewModels
 
         public Command TapCommand_img_plan => _planCommand ?? (_planCommand = new Command(async () => await NavService.NavigateTo<CustomerCalendarViewModel>()));
 
-        public Command TapCommand_img_ultima => _syncCommand ?? (_syncCommand = new Command(async () =>
-        {
-            if (IsBusySync)
-                return;
-            IsBusySync = true;
-            CompleteWithError = false;
-            try
-            {
-                await SyncDataToServer(this);
-            }
-            catch (Exception ex)
-            {
-                CompleteWithError = true;
-                SyncMessageError = ex.Message;
-                await Dialogs.AlertAsync(ex.Message, "Aviso");
-            }
-            finally
-            {
-                IsBusySync = false;
-            }
-            await Init();
-        }));
+        public Command TapCommand_img_ultima => _syncCommand ?? (_syncCommand = new Command(async () => await SyncAndInit()));
 
         /// <summary>
         /// Nuevo Cliente: choose the customer type, then the duplicate search opens.

@@ -128,27 +128,6 @@ namespace DrameVik.ViewModels
 
         public Command TapUser => _profileCommand ?? (_profileCommand = new Command(async () => await NavService.NavigateTo<ProfileViewModel>()));
 
-        public Command TapCommand_img_ultima => _syncCommand ?? (_syncCommand = new Command(async () =>
-        {
-            if (IsBusySync)
-                return;
-            IsBusySync = true;
-            CompleteWithError = false;
-            try
-            {
-                await SyncDataToServer(this);
-            }
-            catch (Exception ex)
-            {
-                CompleteWithError = true;
-                SyncMessageError = ex.Message;
-                await Dialogs.AlertAsync(ex.Message, "Aviso");
-            }
-            finally
-            {
-                IsBusySync = false;
-            }
-            await Init();
-        }));
+        public Command TapCommand_img_ultima => _syncCommand ?? (_syncCommand = new Command(async () => await SyncAndInit()));
     }
 }
