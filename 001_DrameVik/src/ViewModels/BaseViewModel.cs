@@ -518,6 +518,18 @@ namespace DrameVik.ViewModels
 		}
 
 		/// <summary>
+		/// A list's tapped row: unless busy, open runs with it and the selection is cleared.
+		/// </summary>
+		protected void OpenSelected<T>(ref T selected, T value, Action<T> open) where T : class
+		{
+			if (selected == value) return;
+			selected = value;
+			if (selected == null || IsBusy) return;
+			open(selected);
+			selected = null;
+		}
+
+		/// <summary>
 		/// The home screens' sync button: one sync at a time, its failure shown and kept in
 		/// CompleteWithError/SyncMessageError, then the screen read again.
 		/// </summary>

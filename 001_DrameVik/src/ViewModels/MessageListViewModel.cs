@@ -122,31 +122,13 @@ namespace DrameVik.ViewModels
         public MessageModel SelectedItem
         {
             get => _selectedItem;
-            set
-            {
-                if (_selectedItem != value)
-                {
-                    _selectedItem = value;
-                    if (_selectedItem == null || IsBusy) return;
-                    NavService.NavigateTo<MessageDetailViewModel, MessageModel>(_selectedItem);
-                    _selectedItem = null;
-                }
-            }
+            set => OpenSelected(ref _selectedItem, value, m => NavService.NavigateTo<MessageDetailViewModel, MessageModel>(m));
         }
 
         public MessageModel SelectedItem2
         {
             get => _selectedItem2;
-            set
-            {
-                if (_selectedItem2 != value)
-                {
-                    _selectedItem2 = value;
-                    if (_selectedItem2 == null || IsBusy) return;
-                    NavService.NavigateTo<SystemMessageDetailViewModel, MessageModel>(_selectedItem2);
-                    _selectedItem2 = null;
-                }
-            }
+            set => OpenSelected(ref _selectedItem2, value, m => NavService.NavigateTo<SystemMessageDetailViewModel, MessageModel>(m));
         }
 
         /// <summary>

@@ -43,21 +43,13 @@ namespace DrameVik.ViewModels
         public ShipmentHistoryModel SelectedItem
         {
             get => _selectedItem;
-            set
+            set => OpenSelected(ref _selectedItem, value, h =>
             {
-                if (_selectedItem != value)
-                {
-                    _selectedItem = value;
-                    if (_selectedItem == null || IsBusy) return;
-                    IsBusy = true;
-
-                    var shipmentDetailList = _sampleRepository.GetShipmentDetailList(_selectedItem.ID);
-                    NavService.NavigateTo<ShipmentSampleListViewModel, List<ShipmentDetailModel>>(shipmentDetailList);
-
-                    _selectedItem = null;
-                    IsBusy = false;
-                }
-            }
+                IsBusy = true;
+                var shipmentDetailList = _sampleRepository.GetShipmentDetailList(h.ID);
+                NavService.NavigateTo<ShipmentSampleListViewModel, List<ShipmentDetailModel>>(shipmentDetailList);
+                IsBusy = false;
+            });
         }
 
         public Command CloseCommand => _CloseCommand

@@ -27,16 +27,7 @@ namespace DrameVik.ViewModels
         public SurveyModel SelectedSurveyModel
         {
             get => _selectedSurveyModel;
-            set
-            {
-                if (_selectedSurveyModel != value)
-                {
-                    _selectedSurveyModel = value;
-                    if (_selectedSurveyModel == null || IsBusy) return;
-                    NavService.NavigateTo<SurveyEditViewModel, SurveyModel>(_selectedSurveyModel);
-                    _selectedSurveyModel = null;
-                }
-            }
+            set => OpenSelected(ref _selectedSurveyModel, value, s => NavService.NavigateTo<SurveyEditViewModel, SurveyModel>(s));
         }
 
         public Command AddCommand => _AddCommand

@@ -79,23 +79,17 @@ namespace DrameVik.ViewModels
         public ToDoModel SelectedItem
         {
             get => _selectedItem;
-            set
+            set => OpenSelected(ref _selectedItem, value, t =>
             {
-                if (_selectedItem != value)
+                if (t.IsPend)
                 {
-                    _selectedItem = value;
-                    if (_selectedItem == null || IsBusy) return;
-                    if (_selectedItem.IsPend)
-                    {
-                        NavService.NavigateTo<ToDoPreviewViewModel, ToDoModel>(_selectedItem);
-                    }
-                    else
-                    {
-                        NavService.NavigateTo<ToDoDetailViewModel, ToDoModel>(_selectedItem);
-                    }
-                    _selectedItem = null;
+                    NavService.NavigateTo<ToDoPreviewViewModel, ToDoModel>(t);
                 }
-            }
+                else
+                {
+                    NavService.NavigateTo<ToDoDetailViewModel, ToDoModel>(t);
+                }
+            });
         }
 
         public Command CloseCommand => _CloseCommand
