@@ -145,6 +145,10 @@ namespace DrameVik.Host
                 case ImageButton image:
                     Add("[" + Icon(image) + "]", image.SendClicked);
                     break;
+                case Image photo when photo.Source is StreamImageSource:
+                    // An image from bytes (a photo): its file name is unknown.
+                    Add("(foto)");
+                    break;
                 case SearchBar search:
                     Add("Buscar " + search.Placeholder + ": «" + search.Text + "»", null, t =>
                     {

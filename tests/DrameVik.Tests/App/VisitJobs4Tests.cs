@@ -39,6 +39,19 @@ namespace DrameVik.Tests.App
             s.Phone.Do("type " + (s.Line("Pedialin jarabe (muestra) | Disponible:10") + 2) + " " + quantity);
         }
 
+        // A photo from the camera (the host's photo file), of type Consultorio.
+        static void AddPhoto(AppSession s)
+        {
+            s.Tap("> Fotos");
+            TapIn(s, "> Fotos", "[Agregar]");
+            string photo = Path.Combine(Path.GetTempPath(), "drvk-foto.png");
+            File.WriteAllBytes(photo, new byte[] { 137, 80, 78, 71 });
+            s.Phone.Do("photo " + photo);
+            s.Phone.Do("tap " + (s.Line("> Fotos") + 1));
+            s.Pick("Tipo:", "Consultorio");
+            TapIn(s, "Tipo:", "[Guardar]");
+        }
+
         // The page's own [Guardar], below all the sections' ones.
         static string TapSave(AppSession s) => s.Phone.Do("tap " + s.Phone.Lines.Select((l, i) => l.Contains("[Guardar]") ? i + 1 : 0).Max());
 
@@ -67,14 +80,7 @@ namespace DrameVik.Tests.App
             TapIn(s, "Escriba su nota aquí:", "[Guardar]");
             TapIn(s, "Firma", "(btnmas.png)");
             s.Phone.Do("answer Firmar");
-            s.Tap("> Fotos");
-            TapIn(s, "> Fotos", "[Agregar]");
-            string photo = Path.Combine(Path.GetTempPath(), "drvk-foto.png");
-            File.WriteAllBytes(photo, new byte[] { 137, 80, 78, 71 });
-            s.Phone.Do("photo " + photo);
-            s.Phone.Do("tap " + (s.Line("> Fotos") + 1));
-            s.Pick("Tipo:", "Consultorio");
-            TapIn(s, "Tipo:", "[Guardar]");
+            AddPhoto(s);
             s.Tap("> Contactos");
             s.Tap("[ ] Hospital Ángeles");
             s.Tap("> Acompañantes");
@@ -96,6 +102,32 @@ namespace DrameVik.Tests.App
             Assert.Single(s.Server.Table("EventImagesArray"), r => Visit(r) && (string)r["ImageType"] == "CONS");
             Assert.Single(s.Server.Table("EventMultipleArray"), r => Visit(r) && (string)r["RelationId"] == "C-INST-001");
             Assert.Single(s.Server.Table("EventAccompaniedByArray"), r => Visit(r) && (string)r["AccompaniedByValue"] == "GTE");
+        }
+
+        // Completed visit: its detail, its photo full size, and a clarification note that the sync uploads.
+        [Fact]
+        public void CompletedVisitShowsItsPhotoAndTakesAClarification()
+        {
+            var s = Register();
+            s.Pick("Objetivo:", "Presentar producto");
+            AddPhoto(s);
+            Save(s);
+            s.Tap("> Médicos");
+            Assert.Contains("Presentar producto", s.Tap("Realizada"));
+            s.Tap("> Fotos");
+            Assert.Contains(" 1. (foto)", TapIn(s, "> Fotos", "Consultorio"));
+            s.Phone.Do("back");
+            s.Tap("> Aclaraciones");
+            TapIn(s, "> Aclaraciones", "[Agregar]");
+            s.Pick("Tipo:", "Aclaración");
+            s.Type("Escriba su nota aquí:", "La dosis es de 10 mg");
+            TapIn(s, "Escriba su nota aquí:", "[Guardar]");
+            Assert.Contains("La aclaración se guardó correctamente.", TapSave(s));
+            s.Tap("(back.png)");
+            s.Tap("[Sincronizar]");
+            var note = s.Server.Table("EventNoteClarificationArray").Single(r => (string)r["EventId"] == "E-001");
+            Assert.Equal("La dosis es de 10 mg", (string)note["Note"]);
+            Assert.Equal("ACL", (string)note["NoteType"]);
         }
 
         // Stock limit: more samples than in stock are refused on save.
@@ -124,6 +156,10 @@ namespace DrameVik.Tests.App
             s.Tap("[Sincronizar]");
             var row = s.Server.Table("EventInventoryArray").Single(r => (string)r["event_id"] == "E-003");
             Assert.Equal(12m, (decimal)row["inventory"]);
+            // The completed visit's inventory viewer (EventInventoryPage).
+            s.Tap("> Farmacia");
+            s.Tap("Realizada");
+            Assert.Contains("CVX10C | 12 |", TapIn(s, "Inventario", "(btnmas.png)"));
         }
     }
 }

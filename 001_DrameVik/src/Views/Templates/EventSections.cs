@@ -10,7 +10,7 @@ namespace DrameVik.Views.Templates
     /// </summary>
     public class EventSection : ContentView
     {
-        private readonly StackLayout _body = new StackLayout { Spacing = 10 };
+        protected readonly StackLayout _body = new StackLayout { Spacing = 10 };
 
         public EventSection(CrmConfigModel model)
         {
@@ -74,7 +74,7 @@ namespace DrameVik.Views.Templates
             AddLabel("SelectedItem.RegisterDateTimeDescription");
             AddLabel("SelectedItem.ERegisterTypeDescription");
             AddLabel("SelectedItem.ContactInDescription");
-            AddLabel("SelectedItem.Objectives");
+            AddLabel("SelectedItem.Objective");
             AddLabel("SelectedItem.Comments");
         }
     }
@@ -108,6 +108,12 @@ namespace DrameVik.Views.Templates
         public EventDetInventory(CrmConfigModel model) : base(model)
         {
             AddList("EventInventoryCollection", "ProductDescription", "Inventory");
+            // Tapping opens the inventory viewer (EventInventoryPage).
+            var open = new TapGestureRecognizer();
+            open.SetBinding(TapGestureRecognizer.CommandProperty, "TapEventInventory");
+            var image = new Image { Source = "btnmas.png" };
+            image.GestureRecognizers.Add(open);
+            _body.Children.Add(image);
         }
     }
 
