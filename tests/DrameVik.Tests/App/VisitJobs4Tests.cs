@@ -130,6 +130,30 @@ namespace DrameVik.Tests.App
             Assert.Equal("ACL", (string)note["NoteType"]);
         }
 
+        // Visual aids: downloaded from Más, then opened during the visit from the promoted product's swipe;
+        // the viewing is uploaded with the visit.
+        [Fact]
+        public void VisualAidIsDownloadedAndShownDuringTheVisit()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Más>");
+            s.Tap("> Ayudas Visuales");
+            Assert.Contains("Sincronización exitosa", s.Tap("[Sincronizar Ayudas]"));
+            s.Phone.Do("back");
+            s.Tap("<Visitas>");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Check-In]");
+            s.Phone.Do("swipe " + s.Line("★ Cardiovex 10 mg") + " right");
+            Assert.Contains("Ayuda Visual", s.Tap("(Favorites.png)"));
+            s.Tap("(back.png)");
+            Save(s);
+            s.Tap("[Sincronizar]");
+            var log = s.Server.Table("PromoHelperLogArray").Single(r => (string)r["EventId"] == "E-001");
+            Assert.Equal("PH-1", (string)log["PromoHelperId"]);
+            Assert.NotNull((string)log["EndDate"]);
+        }
+
         // Stock limit: more samples than in stock are refused on save.
         [Fact]
         public void SamplesBeyondStockAreRefused()
