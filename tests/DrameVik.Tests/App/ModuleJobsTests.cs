@@ -113,7 +113,8 @@ namespace DrameVik.Tests.App
             s.Type("Escriba su nota aquí", "Pedido confirmado");
             s.Tap("[Guardar]");
             s.Tap("[Realizadas]");
-            Assert.Contains("Llamar para confirmar pedido de muestras", s.Screen);
+            Assert.Contains("Cumplida con el cliente", s.Tap("Llamar para confirmar pedido de muestras"));
+            s.Phone.Do("back");
             s.Phone.Do("back");
             Sync(s);
             var row = Row(s, "ToDoModuleArray", "ToDoModuleId", "TD-001");
