@@ -239,9 +239,10 @@ namespace DrameVik.ViewModels
                 EventId = item.ID
             }));
 
-            Comment = CommentsCollection.FirstOrDefault(s => s.Code == item.Comments);
-            Objective = ObjectiveCollection.FirstOrDefault(s => s.Code == item.Objective);
-            AccompaniedBy = AccompaniedByCollection.FirstOrDefault(s => s.Code == item.AccompaniedBy);
+            // A stored visit comes with the catalogs' descriptions (GetEventModelById).
+            Comment = CommentsCollection.FirstOrDefault(s => s.Description == item.Comments);
+            Objective = ObjectiveCollection.FirstOrDefault(s => s.Description == item.Objective);
+            AccompaniedBy = AccompaniedByCollection.FirstOrDefault(s => s.Description == item.AccompaniedBy);
             AccompaniedToggle = item.AccompaniedByManager;
             MinutesDuration = DurationCollection.FirstOrDefault(s => s.Code == item.MinutesDuration.ToString());
             ERegisterType = EventRegisterTypeColeccion.FirstOrDefault(s => s.Code == item.ERegisterType);

@@ -154,6 +154,21 @@ namespace DrameVik.Tests.App
             Assert.NotNull((string)log["EndDate"]);
         }
 
+        // A stored visit (its objective, comment and companion kept at the server) opens again with them picked.
+        [Fact]
+        public void StoredVisitOpensWithItsGeneralInformation()
+        {
+            var s = AppSession.LoggedIn();
+            s.Server.Save("EventeArray", new Newtonsoft.Json.Linq.JObject { ["EventId"] = "E-001", ["EventObjectives"] = "PRES", ["EventComments"] = "INT", ["AccompaniedBy"] = "GTE", ["AccompaniedByManager"] = true });
+            s.Tap("[Sincronizar]");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            string shown = s.Tap("[Check-In]");
+            Assert.Contains("Objetivo: Presentar producto (", shown);
+            Assert.Contains("Comentarios: Médico interesado (", shown);
+            Assert.Contains("Acompañado por: Gerente de distrito (", shown);
+        }
+
         // Stock limit: more samples than in stock are refused on save.
         [Fact]
         public void SamplesBeyondStockAreRefused()
