@@ -21,9 +21,8 @@ namespace DrameVik.ViewModels
     /// SaveCommand stores it through IEventRepository.SaveOrUpdateEvent, which writes its EDON sync
     /// log row.
     /// </summary>
-    public class EventEditViewModel : BaseViewModel<EventModel>
+    public class EventEditViewModel : EventNotesViewModel<EventModel>
     {
-        private readonly IEventRepository _eventRepository;
         private readonly IDefaultRepository _defaultRepository;
         private readonly ICustomerRelationRepository _customerRelationRepository;
         private readonly ISampleRepository _sampleRepository;
@@ -36,52 +35,35 @@ namespace DrameVik.ViewModels
         private List<EventNoteModel> _dbNotes = new List<EventNoteModel>();
         private List<EventImage> _dbImages = new List<EventImage>();
         private byte[] _tempPhotoBytes;
-        private bool _validNote;
         private bool _validImage;
 
         public EventEditViewModel(INavService navService, IAnalyticsService analyticsService, IEventRepository eventRepository, IDefaultRepository defaultRepository, ICustomerRelationRepository customerRelationRepository,
             ISampleRepository sampleRepository, IPromoMaterialRepository materialRepository, IEventInventoryRepository inventoryRepository)
-            : base(navService, analyticsService)
+            : base(navService, analyticsService, eventRepository)
         {
             _sampleRepository = sampleRepository;
             _materialRepository = materialRepository;
             _inventoryRepository = inventoryRepository;
-            _eventRepository = eventRepository;
             _defaultRepository = defaultRepository;
             _customerRelationRepository = customerRelationRepository;
             EventProductCollection = new ObservableCollection<EventProductModel>();
             EventSampleCollection = new ObservableCollection<EventSampleModel>();
             EventMaterialCollection = new ObservableCollection<EventMaterialModel>();
-            EventNoteCollection = new ObservableCollection<EventNoteModel>();
             EventImageCollection = new ObservableCollection<EventImage>();
             EventInventoryCollection = new ObservableCollection<EventInventoryModel>();
             CustomerRelations = new ObservableCollection<CustomerRelationshipMultiple>();
             AccompaniedByMultipleCollection = new ObservableCollection<EventAccompaniedMultipleModel>();
-            NoteTypeCollection = new ObservableCollection<UserCatalogInfo>();
-            NoteSubTypeCollection = new ObservableCollection<UserCatalogInfo>();
-            NoteProductCollection = new ObservableCollection<EventProductModel>();
             TTitle = "Tipo";
             STTitle = "Subtipo";
             PTitle = "Producto";
             NTitle = "Escriba su nota aquí";
         }
 
-        private bool Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return false;
-            field = value;
-            OnPropertyChanged(name);
-            return true;
-        }
-
         #region Visit
 
-        private EventModel _selectedItem;
         private bool? _isLoaded;
         private bool _plannedEvent, _vapEvent, _expressEvent, _checkInEvent, _inProgressEvent, _infoModifed;
 
-        public EventModel SelectedItem { get => _selectedItem; set => Set(ref _selectedItem, value); }
         public List<CrmConfigModel> CrmConfig { get; set; }
         public bool? IsLoaded { get => _isLoaded; set => Set(ref _isLoaded, value); }
         public bool PlannedEvent { get => _plannedEvent; set => Set(ref _plannedEvent, value); }
@@ -260,13 +242,6 @@ namespace DrameVik.ViewModels
             SetSignatureState(item.WithoutSignature == true);
             OnPropertyChanged(nameof(Messagerule));
             OnPropertyChanged(nameof(EnableRegisterDateTime));
-        }
-
-        private static void Fill<T>(ObservableCollection<T> target, IEnumerable<T> items)
-        {
-            target.Clear();
-            foreach (var i in items)
-                target.Add(i);
         }
 
         /// <summary>
@@ -554,31 +529,8 @@ namespace DrameVik.ViewModels
 
         public Command SaveSample => _saveSample ?? (_saveSample = new Command(async () =>
         {
-            var option = SelectedSampleItem;
-            if (option == null)
-            {
-                await Dialogs.AlertAsync("Seleccione una muestra", "Aviso");
+            if (!await AddOption(SelectedSampleItem, EventSampleCollection, "Seleccione una muestra", "No tiene existencia de la muestra seleccionada", "La muestra ya está registrada"))
                 return;
-            }
-            if (option.Available <= 0)
-            {
-                await Dialogs.AlertAsync("No tiene existencia de la muestra seleccionada", "Aviso");
-                return;
-            }
-            if (EventSampleCollection.Any(s => s.ProductId == option.ProductId))
-            {
-                await Dialogs.AlertAsync("La muestra ya está registrada", "Aviso");
-                return;
-            }
-            EventSampleCollection.Add(new EventSampleModel
-            {
-                ProductId = option.ProductId,
-                ProductName = option.ProductName,
-                Quantity = 1,
-                Quantity2 = "1",
-                Available = option.Available,
-                IsEditableScreen = true
-            });
             SampleItWasEdited = true;
             OnPropertyChanged(nameof(HeightLW));
             CancelSample.Execute(null);
@@ -606,51 +558,37 @@ namespace DrameVik.ViewModels
 
         public Command SaveMaterial => _saveMaterial ?? (_saveMaterial = new Command(async () =>
         {
-            var option = SelectedMaterialItem;
-            if (option == null)
-            {
-                await Dialogs.AlertAsync("Seleccione un material", "Aviso");
+            if (!await AddOption(SelectedMaterialItem, EventMaterialCollection, "Seleccione un material", "No tiene existencia del material seleccionado", "El material ya está registrado"))
                 return;
-            }
-            if (option.Available <= 0)
-            {
-                await Dialogs.AlertAsync("No tiene existencia del material seleccionado", "Aviso");
-                return;
-            }
-            if (EventMaterialCollection.Any(s => s.ProductId == option.ProductId))
-            {
-                await Dialogs.AlertAsync("El material ya está registrado", "Aviso");
-                return;
-            }
-            EventMaterialCollection.Add(new EventMaterialModel
-            {
-                ProductId = option.ProductId,
-                ProductName = option.ProductName,
-                Quantity = 1,
-                Quantity2 = "1",
-                Available = option.Available,
-                IsEditableScreen = true
-            });
             MaterialItWasEdited = true;
             CancelMaterial.Execute(null);
         }));
+
+        /// <summary>
+        /// Adds the chosen sample or material with quantity 1; refused with the given notice when none is chosen,
+        /// it has no stock or it is already in the visit.
+        /// </summary>
+        private async Task<bool> AddOption<T>(T option, ObservableCollection<T> list, string noOption, string noStock, string already) where T : EventSampleModel, new()
+        {
+            string refused = option == null ? noOption : option.Available <= 0 ? noStock : list.Any(s => s.ProductId == option.ProductId) ? already : null;
+            if (refused != null)
+            {
+                await Dialogs.AlertAsync(refused, "Aviso");
+                return false;
+            }
+            list.Add(new T { ProductId = option.ProductId, ProductName = option.ProductName, Quantity = 1, Quantity2 = "1", Available = option.Available, IsEditableScreen = true });
+            return true;
+        }
 
         #endregion
 
         #region Notes
 
-        private UserCatalogInfo _noteType, _noteSubType;
-        private EventProductModel _noteProduct;
-        private EventNoteModel _selectedNoteModel, _selectedNoteItem;
-        private string _note, _tTitle, _stTitle, _pTitle, _nTitle;
-        private bool _tVisible = true, _stVisible = true, _pVisible = true, _startEditNote = true, _beginEditNote, _noteItWasEdited;
-        private Command _addNote, _saveNote, _cancelNote;
+        private EventNoteModel _selectedNoteItem;
+        private string _tTitle, _stTitle, _pTitle, _nTitle;
+        private bool _tVisible = true, _stVisible = true, _pVisible = true;
         private ICommand _tapEventNote;
 
-        public ObservableCollection<EventNoteModel> EventNoteCollection { get; private set; }
-        public ObservableCollection<UserCatalogInfo> NoteTypeCollection { get; private set; }
-        public ObservableCollection<UserCatalogInfo> NoteSubTypeCollection { get; private set; }
-        public ObservableCollection<EventProductModel> NoteProductCollection { get; private set; }
         public string TTitle { get => _tTitle; set => Set(ref _tTitle, value); }
         public string STTitle { get => _stTitle; set => Set(ref _stTitle, value); }
         public string PTitle { get => _pTitle; set => Set(ref _pTitle, value); }
@@ -658,26 +596,7 @@ namespace DrameVik.ViewModels
         public bool TVisible { get => _tVisible; set => Set(ref _tVisible, value); }
         public bool STVisible { get => _stVisible; set => Set(ref _stVisible, value); }
         public bool PVisible { get => _pVisible; set => Set(ref _pVisible, value); }
-        public bool StartEditNote { get => _startEditNote; set => Set(ref _startEditNote, value); }
-        public bool BeginEditNote { get => _beginEditNote; set => Set(ref _beginEditNote, value); }
-        public string Note { get => _note; set => Set(ref _note, value); }
-        public EventProductModel NoteSelectedProductItem { get => _noteProduct; set => Set(ref _noteProduct, value); }
-        public UserCatalogInfo NoteSelectedSubTypeItem { get => _noteSubType; set => Set(ref _noteSubType, value); }
-
-        /// <summary>
-        /// Set by EventNoteViewModel when a note was written on the note page.
-        /// </summary>
-        public bool NoteItWasEdited { get => _noteItWasEdited; set => Set(ref _noteItWasEdited, value); }
-
-        public UserCatalogInfo NoteSelectedTypeItem
-        {
-            get => _noteType;
-            set
-            {
-                if (Set(ref _noteType, value))
-                    Fill(NoteSubTypeCollection, value == null ? new List<UserCatalogInfo>() : _eventRepository.GetEventNoteSubType(value.Code, SelectedItem.CustomerType));
-            }
-        }
+        protected override bool NoteTypeRequired => TVisible;
 
         /// <summary>
         /// Labels and visibility of the note fields from the EVNOT configuration rows.
@@ -707,82 +626,6 @@ namespace DrameVik.ViewModels
         {
             SelectedItem.SendMail = true;
             SetNote();
-        }
-
-        /// <summary>
-        /// Reports (once) that the last note was saved, so the notes section can close.
-        /// </summary>
-        public bool ValidateNoteG()
-        {
-            var valid = _validNote;
-            _validNote = false;
-            return valid;
-        }
-
-        public Command AddNote => _addNote ?? (_addNote = new Command(() =>
-        {
-            SelectedNoteModel = null;
-            StartEditNote = false;
-            BeginEditNote = true;
-        }));
-
-        public Command CancelNote => _cancelNote ?? (_cancelNote = new Command(ClearNote));
-
-        private void ClearNote()
-        {
-            StartEditNote = true;
-            BeginEditNote = false;
-            NoteSelectedTypeItem = null;
-            NoteSelectedSubTypeItem = null;
-            NoteSelectedProductItem = null;
-            Note = "";
-            _selectedNoteModel = null;
-        }
-
-        public Command SaveNote => _saveNote ?? (_saveNote = new Command(async () =>
-        {
-            if (string.IsNullOrWhiteSpace(Note) || (TVisible && NoteSelectedTypeItem == null))
-            {
-                await Dialogs.AlertAsync("Capture el tipo y el texto de la nota", "Aviso");
-                return;
-            }
-            var note = SelectedNoteModel ?? new EventNoteModel { ID = Guid.NewGuid().ToString(), EventId = SelectedItem.ID };
-            note.Type = NoteSelectedTypeItem?.Code ?? "";
-            note.TypeDescription = NoteSelectedTypeItem?.Description ?? "";
-            note.SubType = NoteSelectedSubTypeItem?.Code ?? "";
-            note.SubTypeDescription = NoteSelectedSubTypeItem?.Description ?? "";
-            note.ProductId = NoteSelectedProductItem?.ProductId ?? 0;
-            note.ProductName = NoteSelectedProductItem?.ProductName;
-            note.Note = Note.ToCleanString();
-            note.EventDate = DateTime.Now;
-            note.TDescription = note.TypeSubTypeDescription;
-            note.IsEditable = false;
-            if (SelectedNoteModel == null)
-                EventNoteCollection.Add(note);
-            else
-                note.IsEdited = true;
-            NoteItWasEdited = true;
-            _validNote = true;
-            ClearNote();
-        }));
-
-        /// <summary>
-        /// Choosing a note in the list opens it for editing.
-        /// </summary>
-        public EventNoteModel SelectedNoteModel
-        {
-            get => _selectedNoteModel;
-            set
-            {
-                if (!Set(ref _selectedNoteModel, value) || value == null)
-                    return;
-                StartEditNote = false;
-                BeginEditNote = true;
-                NoteSelectedTypeItem = NoteTypeCollection.FirstOrDefault(s => s.Code == value.Type);
-                NoteSelectedSubTypeItem = NoteSubTypeCollection.FirstOrDefault(s => s.Code == value.SubType);
-                NoteSelectedProductItem = NoteProductCollection.FirstOrDefault(s => s.ProductId == value.ProductId);
-                Note = value.Note;
-            }
         }
 
         /// <summary>

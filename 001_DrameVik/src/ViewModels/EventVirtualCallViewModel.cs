@@ -19,54 +19,29 @@ namespace DrameVik.ViewModels
     /// IVirtualCallRepository.SaveEvent (EKVR sync log row): the visit is done (the preview marked it
     /// finished, VFNS, when the report said Completed).
     /// </summary>
-    public class EventVirtualCallViewModel : BaseViewModel<EventVirtualModel>
+    public class EventVirtualCallViewModel : EventNotesViewModel<EventVirtualModel>
     {
-        private readonly IEventRepository _eventRepository;
         private readonly IDefaultRepository _defaultRepository;
         private readonly IVirtualCallRepository _virtualCallRepository;
         private VirtualCallResponse _result;
-        private bool _validNote;
 
         public EventVirtualCallViewModel(INavService navService, IAnalyticsService analyticsService, IEventRepository eventRepository, IDefaultRepository defaultRepository, IVirtualCallRepository virtualCallRepository)
-            : base(navService, analyticsService)
+            : base(navService, analyticsService, eventRepository)
         {
-            _eventRepository = eventRepository;
             _defaultRepository = defaultRepository;
             _virtualCallRepository = virtualCallRepository;
             EventProductCollection = new ObservableCollection<EventProductModel>();
-            EventNoteCollection = new ObservableCollection<EventNoteModel>();
             EventInventoryCollection = new ObservableCollection<EventInventoryModel>();
-            NoteTypeCollection = new ObservableCollection<UserCatalogInfo>();
-            NoteSubTypeCollection = new ObservableCollection<UserCatalogInfo>();
-            NoteProductCollection = new ObservableCollection<EventProductModel>();
             PrefFP = PrefFrec = PrefESP = PrefAUD = PrefUV = "";
-        }
-
-        private bool Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return false;
-            field = value;
-            OnPropertyChanged(name);
-            return true;
-        }
-
-        private static void Fill<T>(ObservableCollection<T> target, IEnumerable<T> items)
-        {
-            target.Clear();
-            foreach (var i in items)
-                target.Add(i);
         }
 
         #region Visit
 
-        private EventModel _selectedItem;
         private bool? _isLoaded;
         private List<UserCatalogInfo> _comments, _objectives;
         private UserCatalogInfo _comment, _objective;
         private Command _saveCommand;
 
-        public EventModel SelectedItem { get => _selectedItem; set => Set(ref _selectedItem, value); }
         public List<CrmConfigModel> CrmConfig { get; private set; }
         public bool? IsLoaded { get => _isLoaded; set => Set(ref _isLoaded, value); }
         public bool VirtualCallEvent => true;
@@ -177,110 +152,6 @@ namespace DrameVik.ViewModels
             await Dialogs.AlertAsync("La visita se registró correctamente", "Información");
             await HomeButton();
         }
-
-        #endregion
-
-        #region Notes
-
-        private UserCatalogInfo _noteType, _noteSubType;
-        private EventProductModel _noteProduct;
-        private EventNoteModel _selectedNoteModel;
-        private string _note;
-        private bool _startEditNote = true, _beginEditNote, _noteItWasEdited;
-        private Command _addNote, _saveNote, _cancelNote;
-
-        public ObservableCollection<EventNoteModel> EventNoteCollection { get; private set; }
-        public ObservableCollection<UserCatalogInfo> NoteTypeCollection { get; private set; }
-        public ObservableCollection<UserCatalogInfo> NoteSubTypeCollection { get; private set; }
-        public ObservableCollection<EventProductModel> NoteProductCollection { get; private set; }
-        public bool StartEditNote { get => _startEditNote; set => Set(ref _startEditNote, value); }
-        public bool BeginEditNote { get => _beginEditNote; set => Set(ref _beginEditNote, value); }
-        public bool NoteItWasEdited { get => _noteItWasEdited; set => Set(ref _noteItWasEdited, value); }
-        public string Note { get => _note; set => Set(ref _note, value); }
-        public EventProductModel NoteSelectedProductItem { get => _noteProduct; set => Set(ref _noteProduct, value); }
-        public UserCatalogInfo NoteSelectedSubTypeItem { get => _noteSubType; set => Set(ref _noteSubType, value); }
-
-        public UserCatalogInfo NoteSelectedTypeItem
-        {
-            get => _noteType;
-            set
-            {
-                if (Set(ref _noteType, value))
-                    Fill(NoteSubTypeCollection, value == null ? new List<UserCatalogInfo>() : _eventRepository.GetEventNoteSubType(value.Code, SelectedItem.CustomerType));
-            }
-        }
-
-        public EventNoteModel SelectedNoteModel
-        {
-            get => _selectedNoteModel;
-            set
-            {
-                if (!Set(ref _selectedNoteModel, value) || value == null)
-                    return;
-                StartEditNote = false;
-                BeginEditNote = true;
-                NoteSelectedTypeItem = NoteTypeCollection.FirstOrDefault(s => s.Code == value.Type);
-                NoteSelectedSubTypeItem = NoteSubTypeCollection.FirstOrDefault(s => s.Code == value.SubType);
-                NoteSelectedProductItem = NoteProductCollection.FirstOrDefault(s => s.ProductId == value.ProductId);
-                Note = value.Note;
-            }
-        }
-
-        /// <summary>
-        /// Reports (once) that the last note was saved, so the notes section can close.
-        /// </summary>
-        public bool ValidateNoteG()
-        {
-            var valid = _validNote;
-            _validNote = false;
-            return valid;
-        }
-
-        public Command AddNote => _addNote ?? (_addNote = new Command(() =>
-        {
-            SelectedNoteModel = null;
-            StartEditNote = false;
-            BeginEditNote = true;
-        }));
-
-        public Command CancelNote => _cancelNote ?? (_cancelNote = new Command(ClearNote));
-
-        private void ClearNote()
-        {
-            StartEditNote = true;
-            BeginEditNote = false;
-            NoteSelectedTypeItem = null;
-            NoteSelectedSubTypeItem = null;
-            NoteSelectedProductItem = null;
-            Note = "";
-            _selectedNoteModel = null;
-        }
-
-        public Command SaveNote => _saveNote ?? (_saveNote = new Command(async () =>
-        {
-            if (string.IsNullOrWhiteSpace(Note) || NoteSelectedTypeItem == null)
-            {
-                await Dialogs.AlertAsync("Capture el tipo y el texto de la nota", "Aviso");
-                return;
-            }
-            var note = SelectedNoteModel ?? new EventNoteModel { ID = Guid.NewGuid().ToString(), EventId = SelectedItem.ID };
-            note.Type = NoteSelectedTypeItem.Code;
-            note.TypeDescription = NoteSelectedTypeItem.Description;
-            note.SubType = NoteSelectedSubTypeItem?.Code ?? "";
-            note.SubTypeDescription = NoteSelectedSubTypeItem?.Description ?? "";
-            note.ProductId = NoteSelectedProductItem?.ProductId ?? 0;
-            note.ProductName = NoteSelectedProductItem?.ProductName;
-            note.Note = Note.ToCleanString();
-            note.EventDate = DateTime.Now;
-            note.TDescription = note.TypeSubTypeDescription;
-            if (SelectedNoteModel == null)
-                EventNoteCollection.Add(note);
-            else
-                note.IsEdited = true;
-            NoteItWasEdited = true;
-            _validNote = true;
-            ClearNote();
-        }));
 
         #endregion
 
