@@ -79,14 +79,15 @@ namespace DrameVik.ViewModels
         }
 
         /// <summary>
-        /// Choosing a note in the list opens it for editing.
+        /// Choosing a note in the list opens it for editing. The list clears its selection at once,
+        /// which leaves the note under edit as it is.
         /// </summary>
         public EventNoteModel SelectedNoteModel
         {
             get => _selectedNoteModel;
             set
             {
-                if (!Set(ref _selectedNoteModel, value) || value == null)
+                if (value == null || !Set(ref _selectedNoteModel, value))
                     return;
                 StartEditNote = false;
                 BeginEditNote = true;
@@ -109,7 +110,7 @@ namespace DrameVik.ViewModels
 
         public Command AddNote => _addNote ?? (_addNote = new Command(() =>
         {
-            SelectedNoteModel = null;
+            _selectedNoteModel = null;
             StartEditNote = false;
             BeginEditNote = true;
         }));

@@ -76,6 +76,9 @@ namespace DrameVik.Tests.App
             s.Tap("> Notas");
             TapIn(s, "> Notas", "[Agregar]");
             s.Pick("Tipo:", "General");
+            s.Type("Escriba su nota aquí:", "Pide estudio");
+            TapIn(s, "Escriba su nota aquí:", "[Guardar]");
+            TapIn(s, "> Notas", "Pide estudio");
             s.Type("Escriba su nota aquí:", "Pide estudio de dosis");
             TapIn(s, "Escriba su nota aquí:", "[Guardar]");
             TapIn(s, "Firma", "(btnmas.png)");
@@ -98,7 +101,7 @@ namespace DrameVik.Tests.App
             Assert.NotNull((string)visit["SignatureImage"]);
             Assert.Equal(3, (int)s.Server.Table("EventSampleArray").Single(r => Visit(r) && (int)r["ProductId"] == 4)["RealQuantity"]);
             Assert.Single(s.Server.Table("EventMaterialArray"), r => Visit(r) && (int)r["ProductId"] == 5);
-            Assert.Single(s.Server.Table("EventNoteArray"), r => Visit(r) && (string)r["Note"] == "Pide estudio de dosis");
+            Assert.Equal("Pide estudio de dosis", (string)Assert.Single(s.Server.Table("EventNoteArray"), Visit)["Note"]);
             Assert.Single(s.Server.Table("EventImagesArray"), r => Visit(r) && (string)r["ImageType"] == "CONS");
             Assert.Single(s.Server.Table("EventMultipleArray"), r => Visit(r) && (string)r["RelationId"] == "C-INST-001");
             Assert.Single(s.Server.Table("EventAccompaniedByArray"), r => Visit(r) && (string)r["AccompaniedByValue"] == "GTE");
