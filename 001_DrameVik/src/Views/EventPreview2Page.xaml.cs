@@ -104,12 +104,14 @@ namespace DrameVik.Views
         }
         private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
-            // Every EventInfoItem change adds another statistics page to StkSec and closes the
-            // loading dialog shown in the constructor.
+            // The first EventInfoItem change adds the statistics page to StkSec; every change
+            // closes the loading dialog shown in the constructor.
             if (args.PropertyName == "EventInfoItem")
             {
                 UpdateMap();
                 UserDialogs.Instance.HideLoading();
+                if (StkSec.Children.Count > 0)
+                    return;
                 EventStaticsRxPage _eventStaticsRxPage = new EventStaticsRxPage(_viewModel);
                 _eventStaticsRxPage.BindingContext = _viewModel;
                 StkSec.Children.Add(_eventStaticsRxPage);

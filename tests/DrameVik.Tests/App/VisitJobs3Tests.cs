@@ -28,6 +28,7 @@ namespace DrameVik.Tests.App
                 s.Tap(visit);
                 s.Tap("VC.png");
                 Assert.Contains("se envió correctamente", s.Phone.Do("answer Si"));
+                Assert.Single(s.Phone.Lines, l => l.Contains("(btnmas.png)"));
                 s.Tap("VC.png");
                 return s.Phone.Do("answer Aceptar");
             };
