@@ -10,6 +10,7 @@ namespace DrameVik.ViewModels
 	using Realms;
 	using System;
 	using System.Collections.Generic;
+	using System.Collections.ObjectModel;
 	using System.ComponentModel;
 	using System.Linq;
 	using System.Net.Http;
@@ -488,6 +489,30 @@ namespace DrameVik.ViewModels
                 }
         	}
         }
+
+		/// <summary>
+		/// Sets a property's field and tells the view, unless the value is the same.
+		/// </summary>
+		protected bool Set<T>(ref T field, T value, [CallerMemberName] string name = null)
+		{
+			if (EqualityComparer<T>.Default.Equals(field, value))
+				return false;
+			field = value;
+			OnPropertyChanged(name);
+			return true;
+		}
+
+		/// <summary>
+		/// Replaces a bound collection's items.
+		/// </summary>
+		protected static void Fill<T>(ObservableCollection<T> target, IEnumerable<T> items)
+		{
+			target.Clear();
+			foreach (var item in items)
+			{
+				target.Add(item);
+			}
+		}
 
 		/// <summary>
 		/// Fills items with what read gives, under the loading dialog; a failure is shown as an

@@ -111,15 +111,6 @@ namespace DrameVik.ViewModels
             return Task.CompletedTask;
         }
 
-        private static void Fill(ObservableCollection<UserCatalogInfo> target, System.Collections.Generic.List<UserCatalogInfo> items)
-        {
-            target.Clear();
-            foreach (var item in items)
-            {
-                target.Add(item);
-            }
-        }
-
         public Command CancelCommand
         {
             get

@@ -84,16 +84,8 @@ namespace DrameVik.ViewModels
         public override Task Init(CustomerRelationshipModel relation)
         {
             SelectedItem = relation;
-            InfluenceCollection.Clear();
-            foreach (var item in _relationRepository.GetRelationinfluenceCatalog())
-            {
-                InfluenceCollection.Add(item);
-            }
-            SubTypeCollection.Clear();
-            foreach (var item in _relationRepository.GetRelationSubTypeCatalog())
-            {
-                SubTypeCollection.Add(item);
-            }
+            Fill(InfluenceCollection, _relationRepository.GetRelationinfluenceCatalog());
+            Fill(SubTypeCollection, _relationRepository.GetRelationSubTypeCatalog());
             SelectedSubTypeItem = SubTypeCollection.FirstOrDefault(s => s.Code == relation.RelationshipSubType);
             Comment = relation.Comments;
             BeginEdit = relation.IsNew;

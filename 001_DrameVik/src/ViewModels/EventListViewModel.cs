@@ -50,15 +50,6 @@ namespace DrameVik.ViewModels
             ClearAdvanced();
         }
 
-        private bool Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return false;
-            field = value;
-            OnPropertyChanged(name);
-            return true;
-        }
-
         #region List
 
         private EventModel _selectedItem;

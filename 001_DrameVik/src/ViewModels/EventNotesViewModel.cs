@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using DrameVik.Models;
 using DrameVik.Repositories;
 using DrameVik.Services;
@@ -29,22 +28,6 @@ namespace DrameVik.ViewModels
             : base(navService, analyticsService)
         {
             _eventRepository = eventRepository;
-        }
-
-        protected bool Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return false;
-            field = value;
-            OnPropertyChanged(name);
-            return true;
-        }
-
-        protected static void Fill<T>(ObservableCollection<T> target, IEnumerable<T> items)
-        {
-            target.Clear();
-            foreach (var i in items)
-                target.Add(i);
         }
 
         public EventModel SelectedItem { get => _selectedItem; set => Set(ref _selectedItem, value); }
