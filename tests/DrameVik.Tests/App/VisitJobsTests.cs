@@ -70,5 +70,16 @@ namespace DrameVik.Tests.App
             Assert.Equal("NVIS", (string)visit["Status"]);
             Assert.Equal("CERR", (string)visit["NotRegisterReason"]);
         }
+
+        // Last inventory: the pharmacy's preview lists what its last visit counted.
+        [Fact]
+        public void PreviewShowsTheLastInventory()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("> Farmacia");
+            s.Tap("> Farmacia San Pablo");
+            s.Tap("[Último inventario]");
+            Assert.Equal("8", s.Phone.Lines[s.Line("CVX10C") + 1].Substring(4));
+        }
     }
 }
