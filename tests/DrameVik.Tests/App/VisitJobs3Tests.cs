@@ -35,6 +35,7 @@ namespace DrameVik.Tests.App
             Assert.Contains("[Abrir] https://vc.dramevik.example/#/join?sessionId=E-001", start("09:30 | /"));
             s.Phone.Do("back");
             start("10:00 | /");
+            s.Pick("Objetivo:", "Presentar producto por videollamada");
             s.Tap("[Guardar]");
             Assert.Contains("se registró correctamente", s.Phone.Do("answer Si"));
             s.Tap("[Sincronizar]");
@@ -44,6 +45,7 @@ namespace DrameVik.Tests.App
             var done = visits.Single(e => (string)e["EventId"] == "E-VC");
             Assert.Equal("DONE", (string)done["Status"]);
             Assert.Equal("VAP", (string)done["EventType"]);
+            Assert.Equal("PVIR", (string)done["EventObjectives"]);
             Assert.Equal("VCP-1", (string)s.Server.Table("EventVirtualCallDetail").Single()["PromotionalVirtualCallPlanId"]);
         }
 
