@@ -74,6 +74,10 @@ namespace DrameVik.Tests.App
             s.Pick("Tipo de Relación:", "Labora en");
             s.Tap("[Guardar]");
             Assert.Contains("> Farmacias | Farmacia San Pablo", s.Screen);
+            s.Phone.Do("swipe " + s.Line("> Farmacias | Farmacia San Pablo") + " right");
+            Assert.Contains("¿Deseas editar la relación?", s.Tap("(editCustomer.png)"));
+            s.Phone.Do("answer Aceptar");
+            s.Tap("[Cancelar]");
             s.Tap("[Red y Vínculos]");
             s.Tap("[Agregar]");
             Assert.Contains("Capture el nombre.", s.Tap("[Guardar]"));
