@@ -77,6 +77,7 @@ namespace DrameVik.Tests.App
             s.Phone.Do("swipe " + s.Line("> Farmacias | Farmacia San Pablo") + " right");
             Assert.Contains("¿Deseas editar la relación?", s.Tap("(editCustomer.png)"));
             s.Phone.Do("answer Aceptar");
+            Assert.Contains("Tipo de Relación: Labora en", s.Screen);
             s.Tap("[Cancelar]");
             s.Tap("[Red y Vínculos]");
             s.Tap("[Agregar]");
