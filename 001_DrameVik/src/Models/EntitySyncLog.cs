@@ -14,5 +14,8 @@ namespace DrameVik.Models
         public DateTime SavedDate { get; set; }
         public DateTime? UploadDate { get; set; }
         public bool IsUpload { get; set; }
+        public bool IsLocal => !IsUpload;
+        public string SavedDateDescription => SavedDate.ToString(Global.Default.DateFormat + " HH:mm");
+        public string UploadDateDescription => UploadDate.HasValue ? UploadDate.Value.ToString(Global.Default.DateFormat + " HH:mm") : "";
     }
 }

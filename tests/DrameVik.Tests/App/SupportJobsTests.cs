@@ -117,7 +117,7 @@ namespace DrameVik.Tests.App
             s.Tap("<Más>");
             s.Tap("Herramientas de Soporte");
             string log = s.Tap("Historial Sync");
-            Assert.Contains("> Edición datos de usuario", log);
+            Assert.Contains("> Edición datos de usuario | No | F.Registro | " + DateTime.Now.ToString(DrameVik.Global.Default.DateFormat), log);
         }
 
         [Fact]
