@@ -18,11 +18,11 @@ namespace DrameVik.Repositories
             // Null or empty CustomerId lists entries for every customer.
             if (string.IsNullOrEmpty(CustomerId))
             {
-                info = _realm.All<KCustomerInOut>().Where(s => s.CheckIn != null || s.CheckOut == null).ToList();
+                info = _realm.All<KCustomerInOut>().Where(s => s.CheckIn != null && s.CheckOut == null).ToList();
             }
             else
             {
-                info = _realm.All<KCustomerInOut>().Where(s => s.CustomerId == CustomerId && (s.CheckIn != null || s.CheckOut == null)).ToList();
+                info = _realm.All<KCustomerInOut>().Where(s => s.CustomerId == CustomerId && s.CheckIn != null && s.CheckOut == null).ToList();
             }
 
 

@@ -68,6 +68,8 @@ namespace DrameVik.Tests.App
             s.Tap("[OK]");
             Assert.Contains("[Entrada]", s.Screen);
             s.Tap("(ic_lone_back_arrow)");
+            Assert.Contains("[Entrada]", s.Tap("Juan Pérez"));
+            s.Tap("(ic_lone_back_arrow)");
             s.Phone.Do("back");
             s.Tap("(sync.png)");
             Assert.Equal(2, s.Server.Table("CustomerContactLogArray").Count(r => (string)r["CustomerId"] == "C-DCTR-001"));
