@@ -285,6 +285,7 @@ namespace DrameVik.Repositories
                 string type = CustomerTypeOf(customerId);
                 string note = string.IsNullOrEmpty(text) ? reason : reason + " " + text;
                 var v = CreateValidation(" ", " ", ct.Status, newStatus, false, customerId, type + code, note, "customer_territory", Constants.VAL_APPLY_STANDARD, ct.Status, reason);
+                v.Type = v.ValidationCode = newStatus;
                 _realm.Add(v);
                 Store(ct, now);
                 _realm.Add(CreateEntityLog(syncType, type, customerId, new List<string> { v.ValidationEventId }));

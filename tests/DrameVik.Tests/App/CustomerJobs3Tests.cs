@@ -79,6 +79,7 @@ namespace DrameVik.Tests.App
             s.Tap("[Reactivar]");
             s.Pick("Motivo de Reactivación:", "Retomó la consulta");
             Assert.Contains("La solicitud de reactivación se guardó", s.Tap("[Reactivar]"));
+            Assert.Contains("El cliente tiene validaciones pendientes.", s.Tap("[Reactivar]"));
             s.Phone.Do("back");
             s.Phone.Do("back");
             s.Tap("(sync.png)");
