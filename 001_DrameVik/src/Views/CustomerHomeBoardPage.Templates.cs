@@ -20,7 +20,7 @@ namespace DrameVik.Views
             var name = new Label { HorizontalTextAlignment = TextAlignment.Center };
             name.SetBinding(Label.TextProperty, "Name");
             var count = new Label { HorizontalTextAlignment = TextAlignment.Center };
-            count.SetBinding(Label.TextProperty, "ActvText");
+            count.SetBinding(Label.TextProperty, "Count");
             var tile = new StackLayout { Padding = 5, Children = { image, name, count } };
             var tap = new TapGestureRecognizer();
             tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.SelectItemCommand", source: this));

@@ -12,10 +12,12 @@ namespace DrameVik.Tests.App
         {
             var s = AppSession.LoggedIn();
             s.Tap("<Clientes>");
-            Assert.Contains("Médicos | 2 actv.", s.Screen);
-            Assert.Contains("Farmacias | 1 actv.", s.Screen);
+            Assert.Contains("Médicos | 2", s.Screen);
+            Assert.Contains("Farmacias | 1", s.Screen);
+            s.Server.Save("CustomerTerritoryArray", new Newtonsoft.Json.Linq.JObject { ["CustomerTerritoryId"] = "CT-003", ["Status"] = "INAC" });
+            s.Tap("(sync.png)");
             s.Tap("[Inactivos]");
-            Assert.Contains("Médicos | 0 actv.", s.Screen);
+            Assert.Contains("Farmacias | 1", s.Screen);
             s.Tap("[Activos]");
             s.Tap("Médicos |");
             Assert.Contains("Juan Pérez", s.Screen);
