@@ -72,7 +72,7 @@ namespace DrameVik.ViewModels
                 CommentsCollection = _eventRepository.GetEventVirtualCommentsCatalog(item.CustomerType);
                 ObjectiveCollection = _eventRepository.GetEventVirtualObjectivesCatalog(item.CustomerType);
                 var products = _eventRepository.GetProductsList("PROM", sesion.SalesForceId, item.CustomerType);
-                var shown = (_result.Presented ?? new ResourceUse[0]).Select(r => r.resourceId).ToList();
+                var shown = (_result.Presented ?? new ResourceUse[0]).Join(_virtualCallRepository.GetPromotionalList(item.CustomerType, item.PromotionalSpecitalty, null), r => r.resourceId, v => v.ID, (r, v) => v.ProductId.ToString()).ToList();
                 Fill(EventProductCollection, products.Where(p => shown.Contains(p.ProductId.ToString())).Select(p => new EventProductModel
                 {
                     ProductId = p.ProductId,

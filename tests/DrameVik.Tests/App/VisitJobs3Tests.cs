@@ -45,6 +45,7 @@ namespace DrameVik.Tests.App
             Assert.Equal("DONE", (string)done["Status"]);
             Assert.Equal("VAP", (string)done["EventType"]);
             Assert.Equal("VCP-1", (string)s.Server.Table("EventVirtualCallDetail").Single()["PromotionalVirtualCallPlanId"]);
+            Assert.Equal(1, (int)s.Server.Table("EventProductArray").Single(p => (string)p["EventId"] == "E-VC")["ProductId"]);
         }
 
         // Express and additional visits from the customer detail: an express one with its comment, then an additional
