@@ -813,7 +813,7 @@ namespace DrameVik.ViewModels
 
         #region Inventory
 
-        private bool _enableInventory = true, _enableResetInventory, _inventoryItWasEdited, _withoutInventory, _withInventoryRegistered, _withOutInventoryRegistered, _withoutInventoryIsVisble = true;
+        private bool _enableInventory = true, _enableResetInventory, _inventoryItWasEdited, _withoutInventory, _withInventoryRegistered, _withOutInventoryRegistered, _withoutInventoryIsVisble;
         private string _withoutInventoryLabel = "Sin inventario";
         private Command _resetInventory, _withoutInventoryCommand;
 

@@ -79,6 +79,19 @@ namespace DrameVik.Tests.App
             Assert.Equal(3, (int)s.Server.Table("EventProductArray").Single(p => (string)p["EventId"] == (string)vap["EventId"])["ProductId"]);
         }
 
+        // Express visit for a pharmacy: its form shows no inventory section, so its mandatory product isn't asked.
+        [Fact]
+        public void PharmacyExpressVisitIsSavedWithoutInventory()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Farmacias");
+            s.Tap("> Farmacia San Pablo");
+            s.Tap("[Visita express]");
+            s.Tap("[Guardar]");
+            Assert.Contains("registró correctamente", s.Phone.Do("answer Si"));
+        }
+
         // Additional visit scheduled from the customer detail: refused with no type (and the time not yet later than now)
         // and at an hour already taken; then in person and virtual (published to the functions stand-in) for tomorrow,
         // both uploaded by the sync as pending additional visits.

@@ -67,6 +67,7 @@ namespace DrameVik.Views.Templates
             // Needs a bound EventEditViewModel with a SelectedItem, or this throws. Matching
             // entries are applied in Sort order, so when several match, the last one sets the
             // label.
+            _viewModel.WithoutInventoryIsVisble = true;
             foreach (var item in _viewModel.CrmConfig.Where(s => s.CrmType == Constants.CRM_BUTTON && s.CrmSection == Constants.CRM_INVENTORY_SECTION && s.Visible && (s.CustomerType == _viewModel.SelectedItem.CustomerType || s.CustomerType == "ALL")).OrderBy(o => o.Sort).ToList())
             {
                 if (item.CrmField == Constants.CRM_INVENTORY_WITHOUT)
