@@ -1,13 +1,12 @@
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using DrameVik.Services;
 using Xamarin.Forms;
 
 namespace DrameVik.ViewModels
 {
     /// <summary>
-    /// Statistics home ("ESTA" tile): on opening, refreshes from the server the coverage, the
-    /// coverage by customer and by category that its charts read (each call is skipped offline).
+    /// Statistics home ("ESTA" tile): its charts read the coverage, the coverage by customer and
+    /// by category that the sync stored (SyncDataToServer fetches them when due).
     /// </summary>
     public class StatisticsHomeViewModel : BaseViewModel
     {
@@ -17,19 +16,9 @@ namespace DrameVik.ViewModels
         {
         }
 
-        public override async Task Init()
+        public override Task Init()
         {
-            Dialogs.ShowLoading("Actualizando estadísticas", MaskType.Clear);
-            try
-            {
-                await GetEventCoverage();
-                await GetSaveCoberturaClientes();
-                await GetSaveCoberturaByCategoria();
-            }
-            finally
-            {
-                Dialogs.HideLoading();
-            }
+            return Task.CompletedTask;
         }
 
         public Command CloseCommand => _closeCommand ?? (_closeCommand = new Command(async () => await NavService.GoBack()));

@@ -69,6 +69,7 @@ namespace DrameVik.Tests.App
             Assert.Equal("Error: ID9999", Assert.Single(repository.GetSystemMessage("ID9999")).Description);
         }
 
+        // The page shows what the sync stored, and opening it fetches nothing: none before the sync, then the sync's.
         [Fact]
         public void StatisticsShowCoverageByCustomerType()
         {
@@ -76,6 +77,11 @@ namespace DrameVik.Tests.App
             s.Tap("<Más>");
             s.Tap("Reportes & Estadísticas");
             s.Tap("(back.png)");
+            Assert.DoesNotContain("Totales: DCTR 2", s.Tap("Reportes & Estadísticas"));
+            s.Tap("(back.png)");
+            s.Tap("<Visitas>");
+            s.Tap("[Sincronizar]");
+            s.Tap("<Más>");
             string screen = s.Tap("Reportes & Estadísticas");
             Assert.Contains("Totales: DCTR 2", screen);
         }
