@@ -18,6 +18,9 @@ namespace FunctionsServer
 {
     public static class Server
     {
+        // While set (by a test), every call is cut off unanswered, as when the server can't be reached.
+        public static bool Unreachable;
+
         public static void Main(string[] args)
         {
             int i = Array.IndexOf(args, "--urls");
@@ -33,6 +36,13 @@ namespace FunctionsServer
             var builder = WebApplication.CreateBuilder();
             builder.WebHost.UseUrls(url);
             var app = builder.Build();
+            app.Use(async (ctx, next) =>
+            {
+                if (Unreachable)
+                    ctx.Abort();
+                else
+                    await next();
+            });
             foreach (var prefix in new[] { "dev_", "test_", "" })
             {
                 Map(app, "/" + prefix);

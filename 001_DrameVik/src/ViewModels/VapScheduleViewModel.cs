@@ -199,11 +199,12 @@ namespace DrameVik.ViewModels
 
         public VapScheduleViewModel(
            INavService navService,
+           IAnalyticsService analyticsService,
            IEventRepository eventRepository,
             ICustomerRepository customerRepository,
             IDefaultRepository defaultRepository,
             IVirtualCallRepository virtualCallRepository)
-            : base(navService)
+            : base(navService, analyticsService)
         {
             _eventRepository = eventRepository;
             _defaultRepository = defaultRepository;

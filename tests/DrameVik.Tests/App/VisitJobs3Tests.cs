@@ -130,5 +130,31 @@ namespace DrameVik.Tests.App
             Assert.False(report.Error);
             Assert.Equal(DrameVik.Services.Enum.VisitStatus.Scheduled, report.Status);
         }
+
+        // A virtual additional visit scheduled while the functions server can't be reached: the failure is logged and
+        // the visit saved locally.
+        [Fact]
+        public void VirtualVisitIsScheduledWithTheFunctionsServerUnreachable()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Visita adicional]");
+            s.Phone.Do("answer Agendar");
+            s.Phone.Do("tap " + (s.Line("Fecha") + 1));
+            s.Pick("Fecha:", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy"));
+            s.Pick("Hora:", "16:00");
+            s.Phone.Do("tap " + (s.Line("Virtual") - 1));
+            FunctionsServer.Server.Unreachable = true;
+            try
+            {
+                Assert.Contains("se agendó correctamente", s.Tap("[Agendar]"));
+            }
+            finally
+            {
+                FunctionsServer.Server.Unreachable = false;
+            }
+        }
     }
 }
