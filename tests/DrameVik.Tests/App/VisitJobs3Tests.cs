@@ -47,6 +47,7 @@ namespace DrameVik.Tests.App
             Assert.Equal("VAP", (string)done["EventType"]);
             Assert.Equal("PVIR", (string)done["EventObjectives"]);
             Assert.Equal("VCP-1", (string)s.Server.Table("EventVirtualCallDetail").Single()["PromotionalVirtualCallPlanId"]);
+            Assert.Equal(1, (int)s.Server.Table("EventProductArray").Single(p => (string)p["EventId"] == "E-VC")["ProductId"]);
         }
 
         // Express and additional visits from the customer detail: an express one with its comment, then an additional
@@ -78,6 +79,19 @@ namespace DrameVik.Tests.App
             Assert.Equal("Entrega de folletos", (string)visits.Single(e => (string)e["EventType"] == "EXPR")["EventComment2"]);
             var vap = visits.Single(e => (string)e["EventType"] == "VAP" && (string)e["Status"] == "DONE");
             Assert.Equal(3, (int)s.Server.Table("EventProductArray").Single(p => (string)p["EventId"] == (string)vap["EventId"])["ProductId"]);
+        }
+
+        // Express visit for a pharmacy: its form shows no inventory section, so its mandatory product isn't asked.
+        [Fact]
+        public void PharmacyExpressVisitIsSavedWithoutInventory()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Farmacias");
+            s.Tap("> Farmacia San Pablo");
+            s.Tap("[Visita express]");
+            s.Tap("[Guardar]");
+            Assert.Contains("registró correctamente", s.Phone.Do("answer Si"));
         }
 
         // Additional visit scheduled from the customer detail: refused with no type (and the time not yet later than now)
@@ -117,6 +131,32 @@ namespace DrameVik.Tests.App
             var report = new DrameVik.Services.VirtualCallService().GetStatus(new DrameVik.Models.VirtualCallRequest { EventId = (string)virt["EventId"], CustomerId = "C-DCTR-001" }).Result;
             Assert.False(report.Error);
             Assert.Equal(DrameVik.Services.Enum.VisitStatus.Scheduled, report.Status);
+        }
+
+        // A virtual additional visit scheduled while the functions server can't be reached: the failure is logged and
+        // the visit saved locally.
+        [Fact]
+        public void VirtualVisitIsScheduledWithTheFunctionsServerUnreachable()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Visita adicional]");
+            s.Phone.Do("answer Agendar");
+            s.Phone.Do("tap " + (s.Line("Fecha") + 1));
+            s.Pick("Fecha:", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy"));
+            s.Pick("Hora:", "16:00");
+            s.Phone.Do("tap " + (s.Line("Virtual") - 1));
+            FunctionsServer.Server.Unreachable = true;
+            try
+            {
+                Assert.Contains("se agendó correctamente", s.Tap("[Agendar]"));
+            }
+            finally
+            {
+                FunctionsServer.Server.Unreachable = false;
+            }
         }
     }
 }
