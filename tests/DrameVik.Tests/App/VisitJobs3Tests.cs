@@ -9,9 +9,9 @@ namespace DrameVik.Tests.App
     [Collection("App")]
     public class VisitJobs3Tests
     {
-        // Virtual call: each visit turned virtual is published to the functions stand-in. Today's is in progress, so its
-        // join address opens; one of two days ago is over (start + 24 h), so the report opens the completion form;
-        // saved, the sync uploads it to EventVirtual/Postvc.
+        // Virtual call: each visit turned virtual is published to the functions stand-in. E-001 (09:30, yesterday's before
+        // that hour) is in progress, so its join address opens; one of two days ago is over (start + 24 h), so the report
+        // opens the completion form; saved, the sync uploads it to EventVirtual/Postvc.
         [Fact]
         public void VirtualCallIsPublishedJoinedAndCompleted()
         {
@@ -19,6 +19,8 @@ namespace DrameVik.Tests.App
             var day = new DateTimeOffset(DateTime.Today.AddDays(-2).AddHours(10));
             s.Server.Save("EventeArray", JObject.FromObject(new { EventId = "E-VC", CustomerId = "C-DCTR-001", AddressId = "A-001", EmployeeId = 1001, TerritoryId = 101,
                 TerritoryId2 = 101, EventType = "VP", PlannedDate = day, UtcPlannedDate = day, Status = "PEND", PromotionSpecialty = "CARD", EventValue = 1, Uploaded = true }));
+            var started = new DateTimeOffset(DateTime.Today.AddHours(9.5).AddDays(DateTime.Now.TimeOfDay < TimeSpan.FromHours(9.5) ? -1 : 0));
+            s.Server.Save("EventeArray", JObject.FromObject(new { EventId = "E-001", PlannedDate = started, UtcPlannedDate = started }));
             s.SignIn(AppSession.Email);
             s.Login(AppSession.User, AppSession.Password);
             s.Tap("> Médicos");
