@@ -111,11 +111,7 @@ namespace DrameVik.Tests.App
             Assert.Contains("Selecciona si la visita es presencial o virtual", s.Tap("[Agendar]"));
             Func<string, string, string> schedule = (type, hour) =>
             {
-                if (s.Phone.Find("Fecha:") <= 0)
-                    s.Phone.Do("tap " + (s.Line("Fecha") + 1));
-                s.Pick("Fecha:", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy"));
-                s.Pick("Hora:", hour);
-                s.Phone.Do("tap " + (s.Line(type) - 1));
+                FillSchedule(s, type, hour);
                 return s.Tap("[Agendar]");
             };
             Assert.Contains("Ya tienes una visita agendada en ese horario", schedule("Presencial", "10:00"));
@@ -135,6 +131,16 @@ namespace DrameVik.Tests.App
             Assert.Equal(DrameVik.Services.Enum.VisitStatus.Scheduled, report.Status);
         }
 
+        // Tomorrow at the hour, in person or virtual (the check box left of the type), on the open VapSchedulePage.
+        static void FillSchedule(AppSession s, string type, string hour)
+        {
+            if (s.Phone.Find("Fecha:") <= 0)
+                s.Phone.Do("tap " + (s.Line("Fecha") + 1));
+            s.Pick("Fecha:", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy"));
+            s.Pick("Hora:", hour);
+            s.Phone.Do("tap " + (s.Line(type) - 1));
+        }
+
         // A virtual additional visit scheduled while the functions server can't be reached: the failure is logged and
         // the visit saved locally.
         [Fact]
@@ -146,10 +152,7 @@ namespace DrameVik.Tests.App
             s.Tap("> Juan Pérez");
             s.Tap("[Visita adicional]");
             s.Phone.Do("answer Agendar");
-            s.Phone.Do("tap " + (s.Line("Fecha") + 1));
-            s.Pick("Fecha:", DateTime.Today.AddDays(1).ToString("dd/MM/yyyy"));
-            s.Pick("Hora:", "16:00");
-            s.Phone.Do("tap " + (s.Line("Virtual") - 1));
+            FillSchedule(s, "Virtual", "16:00");
             FunctionsServer.Server.Unreachable = true;
             try
             {
