@@ -431,7 +431,7 @@ namespace DrameVik.Repositories
 						sAnswer = sAnswer.TrimEnd('|');
 						MyValue2 = options.Where(s => s.Description == sAnswer).SingleOrDefault();
 
-						MyValue2.Checked = true;
+						if (MyValue2 != null) MyValue2.Checked = true;
 						myProp2.SetValue(survey, MyValue2);
 						break;
 					case "CHECK":						

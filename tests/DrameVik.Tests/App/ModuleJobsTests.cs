@@ -130,13 +130,13 @@ namespace DrameVik.Tests.App
             s.Tap("[Agregar]");
             s.Tap("Satisfacción con el producto");
             s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Muy eficaz");
-            s.Tap("Sí");
             s.Tap("[Guardar]");
             Assert.Contains("La encuesta ya alcanzó el número de registros permitidos", s.Tap("Satisfacción con el producto"));
             s.Phone.Do("back");
             s.Tap("Satisfacción con el producto");
             Assert.Contains("«Muy eficaz»", s.Screen);
             s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Eficaz");
+            s.Tap("Sí");
             s.Tap("[Guardar]");
             s.Phone.Do("back");
             Sync(s);
