@@ -102,12 +102,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void AdditionalVisitIsScheduledInPersonAndVirtual()
         {
-            var s = AppSession.LoggedIn();
-            s.Tap("<Clientes>");
-            s.Tap("> Médicos");
-            s.Tap("> Juan Pérez");
-            s.Tap("[Visita adicional]");
-            s.Phone.Do("answer Agendar");
+            var s = OpenSchedule();
             Assert.Contains("Selecciona si la visita es presencial o virtual", s.Tap("[Agendar]"));
             Func<string, string, string> schedule = (type, hour) =>
             {
@@ -131,6 +126,18 @@ namespace DrameVik.Tests.App
             Assert.Equal(DrameVik.Services.Enum.VisitStatus.Scheduled, report.Status);
         }
 
+        // Juan Pérez's additional visit, answered Agendar: the VapSchedulePage, open.
+        static AppSession OpenSchedule()
+        {
+            var s = AppSession.LoggedIn();
+            s.Tap("<Clientes>");
+            s.Tap("> Médicos");
+            s.Tap("> Juan Pérez");
+            s.Tap("[Visita adicional]");
+            s.Phone.Do("answer Agendar");
+            return s;
+        }
+
         // Tomorrow at the hour, in person or virtual (the check box left of the type), on the open VapSchedulePage.
         static void FillSchedule(AppSession s, string type, string hour)
         {
@@ -146,12 +153,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void VirtualVisitIsScheduledWithTheFunctionsServerUnreachable()
         {
-            var s = AppSession.LoggedIn();
-            s.Tap("<Clientes>");
-            s.Tap("> Médicos");
-            s.Tap("> Juan Pérez");
-            s.Tap("[Visita adicional]");
-            s.Phone.Do("answer Agendar");
+            var s = OpenSchedule();
             FillSchedule(s, "Virtual", "16:00");
             FunctionsServer.Server.Unreachable = true;
             try
