@@ -55,6 +55,7 @@ namespace DrameVik.ViewModels
         {
             Customer = customer;
             LoadData();
+            Global.Default.isbusyAction = false;
             return Task.CompletedTask;
         }
 

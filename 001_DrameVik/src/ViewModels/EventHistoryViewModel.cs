@@ -25,6 +25,7 @@ namespace DrameVik.ViewModels
         {
             Items = parameter ?? new ObservableCollection<EventModel>();
             OnPropertyChanged(nameof(Items));
+            Global.Default.isbusyAction = false;
             return Task.CompletedTask;
         }
 

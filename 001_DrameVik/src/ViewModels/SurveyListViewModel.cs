@@ -35,6 +35,7 @@ namespace DrameVik.ViewModels
         {
             _customer = customer;
             LoadData();
+            Global.Default.isbusyAction = false;
         }
 
         public void LoadData()

@@ -42,7 +42,7 @@ namespace DrameVik.Tests.App
             Assert.Equal(((int)DateTime.Today.DayOfWeek + 6) % 7 + 1, (int)plan["CallDay"]);
         }
         // Juan Pérez's detail, reached as the user does: Clientes, Médicos, his row.
-        static AppSession JuanPerez()
+        internal static AppSession JuanPerez()
         {
             var s = AppSession.LoggedIn();
             s.Tap("<Clientes>");
@@ -51,7 +51,7 @@ namespace DrameVik.Tests.App
             return s;
         }
 
-        static void SyncFromHome(AppSession s)
+        internal static void SyncFromHome(AppSession s)
         {
             while (s.Phone.Find("<Visitas>") == 0)
             {
@@ -86,6 +86,8 @@ namespace DrameVik.Tests.App
             s.Pick("Puesto:", "Director médico");
             s.Tap("[Guardar]");
             Assert.Contains("> Carmen Ruiz | Director médico", s.Screen);
+            s.Phone.Do("back");
+            Assert.Contains("Historial de Visitas", s.Tap("(hv.png)"));
             SyncFromHome(s);
 
             var relation = s.Server.Table("CustomerRelationArray").Single(r => (string)r["ChildCustomerId"] == "C-PHAR-001");

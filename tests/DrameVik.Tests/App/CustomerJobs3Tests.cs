@@ -104,12 +104,14 @@ namespace DrameVik.Tests.App
             var s = Doctors(AppSession.LoggedIn());
             s.Tap("> Juan Pérez");
             Assert.Contains("| Realizada", s.Tap("(hv.png)"));
+            s.Tap("[Cerrar]");
+            Assert.Contains("| Pide estudios de Cardiovex en adultos mayores | General | CVX10", s.Tap("(hn.png)"));
+            s.Tap("[Cerrar]");
+            s.Tap("(hv.png)");
             s.Tap("| Pendiente");
             Assert.Contains("ID Visita:  E-001", s.Tap("[Id]"));
             Assert.Contains("[Abrir] mailto:soporte@support.example", s.Tap("[Enviar]"));
             s.Tap("[Cerrar]");
-            s.Phone.Do("back");
-            Assert.Contains("| Pide estudios de Cardiovex en adultos mayores | General | CVX10", s.Tap("(hn.png)"));
         }
     }
 }

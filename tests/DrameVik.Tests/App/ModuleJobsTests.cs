@@ -125,8 +125,8 @@ namespace DrameVik.Tests.App
         [Fact]
         public void SurveyFilledEditedAndUploadedWhileItsLimitRefusesASecondFilling()
         {
-            var s = AppSession.LoggedIn();
-            OpenSurveys(s);
+            var s = CustomerJobs2Tests.JuanPerez();
+            s.Tap("(Encuesta.png)");
             s.Tap("[Agregar]");
             s.Tap("Satisfacción con el producto");
             s.Phone.Do("type " + (s.Line("¿Qué opina") + 1) + " Muy eficaz");
@@ -139,16 +139,10 @@ namespace DrameVik.Tests.App
             s.Tap("Sí");
             s.Tap("[Guardar]");
             s.Phone.Do("back");
-            Sync(s);
+            Assert.Contains("Historial de Visitas", s.Tap("(hv.png)"));
+            CustomerJobs2Tests.SyncFromHome(s);
             Assert.Equal("Eficaz", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-001")["Answer"]);
             Assert.Equal("Sí|", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-002")["Answer"]);
-        }
-
-        // As the customer detail's survey action (CD05) opens them.
-        static void OpenSurveys(AppSession s)
-        {
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DrameVik.App.NavReference.NavigateTo<DrameVik.ViewModels.SurveyRegisteredListViewModel, DrameVik.Models.CustomerModel>(new DrameVik.Models.CustomerModel { ID = "C-DCTR-001" }));
-            s.Phone.Do("");
         }
     }
 }
