@@ -31,10 +31,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void EditedDoctorIsStoredAndItsChangeRequestsUploaded()
         {
-            var s = AppSession.LoggedIn();
-            s.Tap("<Clientes>");
-            s.Tap("Médicos |");
-            s.Tap("> Juan Pérez");
+            var s = CustomerJobs2Tests.JuanPerez();
             Assert.Contains("Cardiología", s.Screen);
             s.Phone.Do("tap " + (s.Line("Juan Pérez -") + 1));
             s.Type("«1234567»", "7777777");

@@ -57,10 +57,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void ExpressAndAdditionalVisitsAreRegisteredAndUploaded()
         {
-            var s = AppSession.LoggedIn();
-            s.Tap("<Clientes>");
-            s.Tap("> Médicos");
-            s.Tap("> Juan Pérez");
+            var s = CustomerJobs2Tests.JuanPerez();
             s.Tap("[Visita express]");
             s.Type("Comentario de la visita:", "Entrega de folletos");
             s.Tap("[Guardar]");
@@ -129,10 +126,7 @@ namespace DrameVik.Tests.App
         // Juan Pérez's additional visit, answered Agendar: the VapSchedulePage, open.
         static AppSession OpenSchedule()
         {
-            var s = AppSession.LoggedIn();
-            s.Tap("<Clientes>");
-            s.Tap("> Médicos");
-            s.Tap("> Juan Pérez");
+            var s = CustomerJobs2Tests.JuanPerez();
             s.Tap("[Visita adicional]");
             s.Phone.Do("answer Agendar");
             return s;
