@@ -97,7 +97,7 @@ namespace DrameVik.Tests.App
             Assert.EndsWith("| Email", s.Phone.Lines.Last());
         }
 
-        // Visit history with each visit's status; the pending one's preview and its id popup, sent by e-mail; notes history.
+        // Visit history with each visit's status; the pending one's preview and its id popup, sent by e-mail; notes history, tapped twice in a row.
         [Fact]
         public void VisitHistoryIdPopupAndNotesHistory()
         {
@@ -106,6 +106,8 @@ namespace DrameVik.Tests.App
             Assert.Contains("| Realizada", s.Tap("(hv.png)"));
             s.Tap("[Cerrar]");
             Assert.Contains("| Pide estudios de Cardiovex en adultos mayores | General | CVX10", s.Tap("(hn.png)"));
+            s.Tap("[Cerrar]");
+            Assert.Contains("| Pide estudios de Cardiovex", s.Tap("(hn.png)"));
             s.Tap("[Cerrar]");
             s.Tap("(hv.png)");
             s.Tap("| Pendiente");
