@@ -55,8 +55,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void CustomerIsDeactivatedThenReactivated()
         {
-            var s = Doctors(AppSession.LoggedIn());
-            s.Tap("> Juan Pérez");
+            var s = CustomerJobs2Tests.JuanPerez();
             s.Tap("[Inactivar]");
             Assert.Contains("Seleccione un motivo.", s.Tap("[Inactivar]"));
             s.Pick("Motivo de Inactivación:", "Jubilado");
@@ -101,8 +100,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void VisitHistoryIdPopupAndNotesHistory()
         {
-            var s = Doctors(AppSession.LoggedIn());
-            s.Tap("> Juan Pérez");
+            var s = CustomerJobs2Tests.JuanPerez();
             Assert.Contains("| Realizada", s.Tap("(hv.png)"));
             s.Tap("[Cerrar]");
             Assert.Contains("| Pide estudios de Cardiovex en adultos mayores | General | CVX10", s.Tap("(hn.png)"));
