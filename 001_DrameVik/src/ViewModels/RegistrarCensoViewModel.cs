@@ -76,6 +76,7 @@ namespace DrameVik.ViewModels
             OnPropertyChanged(nameof(SelectedItem));
             CrmConfig = _defaultRepository.GetCrmRules();
             IsLoaded = true;
+            Global.Default.isbusyAction = false;
             return Task.CompletedTask;
         }
 

@@ -108,6 +108,7 @@ namespace DrameVik.Tests.App
             s.Tap("[Firma]");
             s.Tap("[Firmar]");
             Assert.Contains("El consentimiento se registró correctamente.", s.Tap("[Guardar]"));
+            Assert.Contains("Historial de Visitas", s.Tap("(hv.png)"));
 
             // The e-mail consent and the accepted privacy notice (AVP) go up as two rows.
             var consents = s.Server.Table("CustomerPromotionalCensusArray");
