@@ -136,10 +136,10 @@ namespace DrameVik
                     return;
                 }
 
-                // Only the day of the month is compared; months and years are ignored.
-                var day = lw.Day;
-                var daynow = now.Day;
-                if (day != daynow)
+                // Only the calendar date is compared; the time of day is ignored.
+                var day = lw.Date;
+                var daynow = now.Date;
+                if (day == daynow)
                 {
                     return;
                 }
