@@ -75,7 +75,9 @@ namespace DrameVik
                 return;
             foreach (Object itemObject in target)
             {
-                view.Children.Add(view.ViewFor(itemObject));
+                View child = view.ViewFor(itemObject);
+                if (child != null)
+                    view.Children.Add(child);
             }
         }
     }
