@@ -44,10 +44,10 @@ namespace DrameVik.Repositories
                 }
             }
 
-            if (!String.IsNullOrEmpty(filter.ID))
+            if (!String.IsNullOrEmpty(filter.ID) && !String.IsNullOrEmpty(filter.Status))
             {
-                // This replaces the predicate chosen above, so with an ID a territory row must
-                // match both the ID and filter.Status exactly, whatever the Status branch picked.
+                // This replaces the predicate chosen above, so with both an ID and a status a
+                // territory row must match the ID and filter.Status exactly.
                 FilterAdvComp = q => q.CustomerId == filter.ID && q.Status == filter.Status;
             }
             
@@ -355,7 +355,7 @@ namespace DrameVik.Repositories
                         break;
                     case "INST":
                         var InstInfo = ins.Where(s => s.CustomerId == item.c.CustomerId).SingleOrDefault();
-                        var ty2 = cat2.Where(d => d.CatalogRole == "pharmacy_type")?.Take(1).SingleOrDefault();
+                        var ty2 = cat2.Where(d => d.CatalogRole == "customer_audiences")?.Take(1).SingleOrDefault();
                         if (ty2 != null)
                         {
                             strtpy1 = ty2.Description;
@@ -408,7 +408,7 @@ namespace DrameVik.Repositories
                         {
                             strtpy1 = string.Empty;
                         }
-                        var sp = cat3.Where(d => d.CatalogRole == "customer_specialties")?.Take(1).SingleOrDefault();
+                        var sp = cat3.Where(d => d.Code == item.c.Specialty1)?.Take(1).SingleOrDefault();
                         if (sp != null)
                         {
                             strtpy2 = sp.Description;

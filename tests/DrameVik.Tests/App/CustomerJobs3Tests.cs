@@ -50,6 +50,22 @@ namespace DrameVik.Tests.App
             Assert.Contains("Juan Pérez", Rows(s).Single());
         }
 
+        // With name suggestions on (rule 5fc5c968 = 0), the customers opened from the visits list by the title's image
+        // (no status) list the one whose suggested name is picked, with her own specialty.
+        [Fact]
+        public void CustomerPickedByItsSuggestedNameIsListed()
+        {
+            var s = AppSession.NewDevice();
+            s.Server.Save("RuleConfigArray", new JObject { ["RuleCofigId"] = 121, ["SystemRuleId"] = "5fc5c968-6744-415c-9878-af6920854e85", ["SalesForceId"] = 5, ["CustomerType"] = "ALL", ["Value"] = 0 });
+            s.SignIn(AppSession.Email);
+            s.Login(AppSession.User, AppSession.Password);
+            s.Tap("> Médicos");
+            s.Phone.Do("tap " + (s.Line("Médicos") + 1));
+            s.Type("Buscar complete:", "Mar");
+            s.Tap("  María Hernández");
+            Assert.Contains("María Hernández | Av. Coyoacán 1435 Piso 2 | Del Valle | Cardiología / Pediatría", Rows(s).Single());
+        }
+
         // Deactivation: refused without a reason, then requested (a pending INAC change request goes up with
         // CINA); once the server applies it the customer is inactive, and his reactivation request goes up too.
         [Fact]
