@@ -134,8 +134,10 @@ namespace DrameVik.Repositories
                     // A current exception replaces the configured value for the same customer type
                     // ("ALL" or the specific one). It applies only when a config row of that type
                     // exists.
-                    if (exRuleAll != null && cfgRuleAll != null) cfgRuleAll.Value = exRuleAll.Value;
-                    if (exRuleSpecific != null && cfgRuleSpecific != null) cfgRuleSpecific.Value = exRuleSpecific.Value;
+                    var cfgValueAll = cfgRuleAll?.Value;
+                    var cfgValueSpecific = cfgRuleSpecific?.Value;
+                    if (exRuleAll != null && cfgRuleAll != null) cfgValueAll = exRuleAll.Value;
+                    if (exRuleSpecific != null && cfgRuleSpecific != null) cfgValueSpecific = exRuleSpecific.Value;
 
                     int ruleValue = 0;
 
@@ -145,15 +147,15 @@ namespace DrameVik.Repositories
                     // is 0.
                     if (cfgRuleAll != null && cfgRuleSpecific != null)
                     {
-                        ruleValue = (int)cfgRuleSpecific.Value;
+                        ruleValue = (int)cfgValueSpecific;
                     }
                     else if (cfgRuleAll == null && cfgRuleSpecific != null)
                     {
-                        ruleValue = (int)cfgRuleSpecific.Value;
+                        ruleValue = (int)cfgValueSpecific;
                     }
                     else if (cfgRuleAll != null && cfgRuleSpecific == null)
                     {
-                        ruleValue = (int)cfgRuleAll.Value;
+                        ruleValue = (int)cfgValueAll;
                     }
 
                     return new BRuleModel {
