@@ -87,6 +87,10 @@ namespace DrameVik.Repositories
                 }
 
                 var cust = _realm.All<KCustomer>().Where(c => c.CustomerId == item.ChildCustomerId).SingleOrDefault();
+                if (cust == null)
+                {
+                    continue;
+                }
                 customer.Name1 = cust.Name1;
                 customer.Name2 = cust.Name2;
                 customer.Name3 = cust.Name3;
@@ -201,6 +205,10 @@ namespace DrameVik.Repositories
                 }
 
                 var cust = _realm.All<KCustomer>().Where(c => c.CustomerId == item.ParentCustomerId).SingleOrDefault();
+                if (cust == null)
+                {
+                    continue;
+                }
                 customer.Name1 = cust.Name1;
                 customer.Name2 = cust.Name2;
                 customer.Name3 = cust.Name3;
@@ -351,6 +359,7 @@ namespace DrameVik.Repositories
                 _realm.Add(entityLog);
 
                 transaction.Commit();
+                statusSaved = true;
             }
             return statusSaved;
         }
@@ -518,6 +527,7 @@ namespace DrameVik.Repositories
                 _realm.Add(entityLog);
 
                 transaction.Commit();
+                statusSaved = true;
             }
             return statusSaved;
         }
