@@ -40,6 +40,7 @@ namespace DrameVik.Repositories
             foreach (var e in list)
             {
                 var tmp = new EntitySyncLog();
+                text = "";
                 tmp.ID = e.EntityLogId;
                 tmp.CrmID = e.CrmEntityId;
                 tmp.IsUpload = e.IsUploaded;
