@@ -112,6 +112,27 @@ namespace DrameVik.Repositories
                     EventId = EventEntity.ID;
                     entity_id = "VP";
                 }
+                else
+                {
+                    // A VAP or Express visit already stored (one scheduled with Agendar) is found by
+                    // its id; one with no id gets a new one.
+                    EventId = string.IsNullOrEmpty(EventEntity.ID) ? Guid.NewGuid().ToString() : EventEntity.ID;
+                    kevent = _realm.All<KEvent>().Where(d => d.EventId == EventId).SingleOrDefault();
+                    entity_id = EventEntity.EventRegisterType == EventRegisterType.Express ? "EXPR" : "VAP";
+                }
+
+                if (kevent == null)
+                {
+                    // Not stored yet: a new row for the visit's customer, as SaveEvent in
+                    // RealmEventRepository.5.cs builds one. The caller uploads it by EventEntity.ID.
+                    kevent = new KEvent { EventId = EventId };
+                    kevent.CustomerId = EventEntity.CustomerID;
+                    kevent.AddressId = EventEntity.AddressId;
+                    kevent.CanRegister = "ALLW";
+                    kevent.PlannedDate = EventEntity.RegisterDate.Date.Add(EventEntity.RegisterTime);
+                    kevent.ReprogramDate = new DateTime(1900, 1, 1);
+                    EventEntity.ID = EventId;
+                }
 
                 // Only the date part of RegisterDate is kept and RegisterTime is added to it: a
                 // date carrying 17:05 plus a time of 09:30 gives that day at 09:30.
@@ -166,7 +187,7 @@ namespace DrameVik.Repositories
                     eventLog.EventLogId = Guid.NewGuid().ToString();
                     eventLog.TerritoryId = DrameVik.Global.Default.Sesion.TerritoryID;
                     eventLog.EmployeeId = DrameVik.Global.Default.Sesion.EmployeeID;
-                    // Links the log to the planned event's id set above.
+                    // Links the log to the event's id set above.
                     eventLog.EventId = EventId;
                     eventLog.StartDate = log.StartDate.ToTimeOffset();
                     eventLog.EndDate = log.EndDate.ToTimeOffset();

@@ -121,6 +121,19 @@ namespace DrameVik.Tests.App
             var report = new DrameVik.Services.VirtualCallService().GetStatus(new DrameVik.Models.VirtualCallRequest { EventId = (string)virt["EventId"], CustomerId = "C-DCTR-001" }).Result;
             Assert.False(report.Error);
             Assert.Equal(DrameVik.Services.Enum.VisitStatus.Scheduled, report.Status);
+
+            // The in-person one, not visited from its preview, is stored as such and goes up as NVIS.
+            s.Tap("<Visitas>");
+            s.Tap("> Médicos");
+            s.Tap("12:30 | / | A | F:2 | VAP | Pendiente");
+            s.Tap("> nvis.png");
+            s.Pick("Comentario No Visitado:", "Consultorio cerrado");
+            s.Type("Escriba su nota aquí:", "Cerrado hoy");
+            Assert.Contains("registró como no realizada", s.Tap("[Guardar]"));
+            s.Tap("[Sincronizar]");
+            var vap = s.Server.Table("EventeArray").Single(e => (string)e["EventId"] == (string)vaps.Single(v => v != virt)["EventId"]);
+            Assert.Equal("NVIS", (string)vap["Status"]);
+            Assert.Equal("C-DCTR-001", (string)vap["CustomerId"]);
         }
 
         // Juan Pérez's additional visit, answered Agendar: the VapSchedulePage, open.
