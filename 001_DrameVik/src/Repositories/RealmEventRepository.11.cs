@@ -69,11 +69,12 @@ namespace DrameVik.Repositories
                     };
                 }
 
-                // This check runs on eId as chosen above, before the Planned branch replaces it
-                // with EventEntity.ID. It also runs before this call adds its own log, so that log
-                // only affects later saves.
+                // This check runs on the id the visit log is stored under, which for Planned
+                // visits is EventEntity.ID. It also runs before this call adds its own log, so that
+                // log only affects later saves.
+                var logEventId = EventEntity.EventRegisterType == EventRegisterType.Planned ? EventEntity.ID : eId;
                 var logs = _realm.All<KEventLog>()
-                                .Where(s => s.EventId == eId)
+                                .Where(s => s.EventId == logEventId)
                                 .ToList();
                 if (logs == null || logs.Count <= 0)
                 {
@@ -674,7 +675,7 @@ namespace DrameVik.Repositories
                         else if (item.IsEdited)
                         {
                             var eventMultipleItem = eventMultipleCustomerDb.Where(s => s.EventMultipleId == item.ID).SingleOrDefault();
-                            if (eventMultipleItem.Uploaded != false)
+                            if (eventMultipleItem != null)
                             {
                                 eventMultipleItem.RelationId = item.CustomerId;
                                 eventMultipleItem.MultipleType = item.MultipleType;
@@ -689,12 +690,15 @@ namespace DrameVik.Repositories
                             var eventMultipleItem = eventMultipleCustomerDb.Where(s => s.EventMultipleId == item.ID).SingleOrDefault();
                             // Deletion here stamps Deleted and clears RelationId instead of using
                             // a -1 marker.
-                            eventMultipleItem.Deleted = createdDate.ToTimeOffset();
-                            eventMultipleItem.RelationId = null;
-                            eventMultipleItem.Uploaded = false;
-                            eventMultipleItem.ClientLastUpdated = createdDate.ToTimeOffset();
-                            eventMultipleItem.LastUpdated = createdDate.ToTimeOffset();
-                            _realm.Add<DrameVik.Models.KEventMultiple>(eventMultipleItem, true);
+                            if (eventMultipleItem != null)
+                            {
+                                eventMultipleItem.Deleted = createdDate.ToTimeOffset();
+                                eventMultipleItem.RelationId = null;
+                                eventMultipleItem.Uploaded = false;
+                                eventMultipleItem.ClientLastUpdated = createdDate.ToTimeOffset();
+                                eventMultipleItem.LastUpdated = createdDate.ToTimeOffset();
+                                _realm.Add<DrameVik.Models.KEventMultiple>(eventMultipleItem, true);
+                            }
                         }
                     }
                 }
@@ -720,7 +724,7 @@ namespace DrameVik.Repositories
                         else if (item.IsEdited)
                         {
                             var eventAccompaniedItem = eventAccompaniedDb.Where(s => s.EventAccompaniedById == item.ID).SingleOrDefault();
-                            if (eventAccompaniedItem.Uploaded != false)
+                            if (eventAccompaniedItem != null)
                             {
                                 eventAccompaniedItem.AccompaniedByValue = item.Code;
                                 eventAccompaniedItem.LastUpdated = createdDate.ToTimeOffset();
@@ -734,12 +738,15 @@ namespace DrameVik.Repositories
                             var eventAccompaniedItem = eventAccompaniedDb.Where(s => s.EventAccompaniedById == item.ID).SingleOrDefault();
                             // This is the same soft delete as for related contacts: Deleted is
                             // stamped and the value cleared.
-                            eventAccompaniedItem.Deleted = createdDate.ToTimeOffset();
-                            eventAccompaniedItem.AccompaniedByValue = null;
-                            eventAccompaniedItem.Uploaded = false;
-                            eventAccompaniedItem.ClientLastUpdated = createdDate.ToTimeOffset();
-                            eventAccompaniedItem.LastUpdated = createdDate.ToTimeOffset();
-                            _realm.Add<DrameVik.Models.KEventAccompaniedBy>(eventAccompaniedItem, true);
+                            if (eventAccompaniedItem != null)
+                            {
+                                eventAccompaniedItem.Deleted = createdDate.ToTimeOffset();
+                                eventAccompaniedItem.AccompaniedByValue = null;
+                                eventAccompaniedItem.Uploaded = false;
+                                eventAccompaniedItem.ClientLastUpdated = createdDate.ToTimeOffset();
+                                eventAccompaniedItem.LastUpdated = createdDate.ToTimeOffset();
+                                _realm.Add<DrameVik.Models.KEventAccompaniedBy>(eventAccompaniedItem, true);
+                            }
                         }
                     }
                 }
