@@ -52,7 +52,7 @@ namespace DrameVik.Repositories
                     // SingleOrDefault throws if the catalog holds two entries with the same code.
                     var tp = tipos != null ? tipos.Where(s => item.NoteType == s.Code).SingleOrDefault() : new UserCatalogInfo();
                     // A subtype belongs to a type through Extra, which holds the parent type code.
-                    var stp = subtipos != null ? subtipos.Where(s => item.NoteSubtype == s.Code && s.Extra == tp.Code).SingleOrDefault() : new UserCatalogInfo();
+                    var stp = subtipos != null ? subtipos.Where(s => item.NoteSubtype == s.Code && tp != null && s.Extra == tp.Code).SingleOrDefault() : new UserCatalogInfo();
                     var ime = new EventNoteClarificationModel
                     {
                         ID = item.EventNoteClarificationId,
@@ -258,6 +258,8 @@ namespace DrameVik.Repositories
                 var cust = _realm.All<KCustomer>().Where(c => c.CustomerId == item.RelationId).SingleOrDefault();
                 var CustVM = new CustomerModel();
                 var relatName = "";
+                if (cust != null)
+                {
                 CustVM.Name1 = cust.Name1;
                 CustVM.Name2 = cust.Name2;
                 CustVM.Name3 = cust.Name3;
@@ -273,6 +275,7 @@ namespace DrameVik.Repositories
                 else
                 {
                     relatName = CustVM.NameDescription4;
+                }
                 }
 
                 var cr = new CustomerRelationshipMultiple
@@ -296,7 +299,7 @@ namespace DrameVik.Repositories
             var eventInfo = _realm.All<KEvent>().Where(s => s.EventId == EventId).SingleOrDefault();
             var customer = _realm.All<KCustomer>().Where(s => s.CustomerId == CustEvent).SingleOrDefault();
 
-            var catalogs = GetEventAccompaniedByCatalog(customer.CustomerType);
+            var catalogs = GetEventAccompaniedByCatalog(customer != null ? customer.CustomerType : null);
 
             foreach (var item in ListaAcompanated)
             {
