@@ -301,6 +301,7 @@ namespace DrameVik.Repositories
 
             // Only EndDate is compared, so a census counts as active until its end date passes.
             DateTimeOffset dateoffsetHoy = DateTime.Now.ToTimeOffset();
+            Id = null;
 
 
             foreach (var censoItem in Censos)
@@ -349,6 +350,7 @@ namespace DrameVik.Repositories
 
             // Same active-census selection as CensoList; both write the shared Id field.
             DateTimeOffset dateoffsetHoy = DateTime.Now.ToTimeOffset();
+            Id = null;
 
 
             

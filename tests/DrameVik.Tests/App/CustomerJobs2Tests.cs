@@ -114,6 +114,15 @@ namespace DrameVik.Tests.App
             var consents = s.Server.Table("CustomerPromotionalCensusArray");
             Assert.Equal(new[] { "AVP", "MAIL" }, consents.Select(c => (string)c["ContactType"]).OrderBy(c => c));
             Assert.All(consents, c => Assert.Equal("C-DCTR-001", (string)c["CustomerId"]));
+
+            // A pharmacy, whose type has no census, is offered none of the doctor census's contact types.
+            s.Tap("[Cerrar]");
+            s.Phone.Do("back");
+            s.Phone.Do("back");
+            s.Tap("> Farmacias");
+            s.Tap("> Farmacia San Pablo");
+            s.Tap("(Censo.png)");
+            Assert.DoesNotContain("Correo electrónico", s.Tap("[Registrar Censo]"));
         }
     }
 }
