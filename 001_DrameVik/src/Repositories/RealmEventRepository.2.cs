@@ -301,13 +301,13 @@ namespace DrameVik.Repositories
                         DateTimeOffset ltd1 = (advanced.StartDate.Value.Date).ToTimeOffset();
                         DateTimeOffset ltd2 = (advanced.EndDate.Value.Date.AddDays(1)).ToTimeOffset();
                         DateTimeOffset? _d11 = ReportStartDate.ToTimeOffset();
-                        DateTimeOffset _d22 = (ReportEndDate.Value.Date.AddDays(1)).ToTimeOffset();
+                        DateTimeOffset? _d22 = ReportEndDate.HasValue ? (ReportEndDate.Value.Date.AddDays(1)).ToTimeOffset() : (DateTimeOffset?)null;
 
                         if (ltd1 < _d11)
                             ltd1 = _d11.Value;
 
                         if (ltd2 > _d22)
-                            ltd2 = _d22;
+                            ltd2 = _d22.Value;
 
 
                         _leventData = _lEvent.Where(s => (s.PlanDate >= ltd1 && s.PlanDate <= ltd2)).Select(s => s.s).ToList();
@@ -317,13 +317,13 @@ namespace DrameVik.Repositories
                         DateTimeOffset ltd11 = (advanced.StartDate.Value.Date).ToTimeOffset();
                         DateTimeOffset ltd22 = (advanced.EndDate.Value.Date.AddDays(1)).ToTimeOffset();
                         DateTimeOffset? _d11 = ReportStartDate.ToTimeOffset();
-                        DateTimeOffset _d22 = (ReportEndDate.Value.Date.AddDays(1)).ToTimeOffset();
+                        DateTimeOffset? _d22 = ReportEndDate.HasValue ? (ReportEndDate.Value.Date.AddDays(1)).ToTimeOffset() : (DateTimeOffset?)null;
 
                         if (ltd11 < _d11)
                             ltd11 = _d11.Value;
 
                         if (ltd22 > _d22)
-                            ltd22 = _d22;
+                            ltd22 = _d22.Value;
 
                         // Unlike the plan filter, the upper bound here is exclusive (<).
                         _leventData = _lEvent.Where(s => (s.RegisterDate >= ltd11 && s.RegisterDate < ltd22)).Select(s => s.s).ToList();
@@ -339,7 +339,7 @@ namespace DrameVik.Repositories
                     if (filter.StartSearchDate < ReportStartDate)
                         d1 = ReportStartDate.Value;
 
-                    if (d2 > ReportEndDate.Value)
+                    if (d2 > ReportEndDate)
                         d2 = ReportEndDate.Value;
 
                     _leventData = _lEvent.Where(s => (s.PlanDate >= d1 && s.PlanDate <= d2)).Select(s => s.s).ToList();
