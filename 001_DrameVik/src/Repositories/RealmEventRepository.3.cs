@@ -59,7 +59,7 @@ namespace DrameVik.Repositories
             if(eventInfo != null) 
             {
                 var customerInfo = _realm.All<KCustomer>().Where(s => s.CustomerId == eventInfo.CustomerId).SingleOrDefault();
-                var CustomerType = customerInfo.CustomerType;
+                var CustomerType = customerInfo?.CustomerType;
 
                 // At most one catalog entry may match, and entries for the customer's own type and
                 // ones marked "ALL" are both candidates, so one code under both would make

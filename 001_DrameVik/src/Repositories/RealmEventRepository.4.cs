@@ -69,7 +69,7 @@ namespace DrameVik.Repositories
 
                 string CustomerType = "";
 
-                CustomerType = _realm.All<KCustomer>().Where(c => c.CustomerId == CustomerId).SingleOrDefault().CustomerType;
+                CustomerType = _realm.All<KCustomer>().Where(c => c.CustomerId == CustomerId).SingleOrDefault()?.CustomerType;
 
                 var productInventory = _realm.All<KProduct>().Where(p => p.ProductType == "INVE").ToList();
 

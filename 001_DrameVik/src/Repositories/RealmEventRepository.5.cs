@@ -358,9 +358,9 @@ namespace DrameVik.Repositories
 
             if (eventInfo != null)
             {
-                // The visit's customer must exist. A missing KCustomer makes the next line throw.
+                // A missing KCustomer leaves the customer type null, so only "ALL" entries match.
                 var customer = _realm.All<KCustomer>().Where(s => s.CustomerId == eventInfo.CustomerId).SingleOrDefault();
-                var customerType = customer.CustomerType;
+                var customerType = customer?.CustomerType;
                 var catalogs = GetUserCatalogs("ESMX");
 
                 // A catalog entry matches the customer type or "ALL". If one code has both a
