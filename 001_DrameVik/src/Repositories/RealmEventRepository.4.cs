@@ -76,7 +76,7 @@ namespace DrameVik.Repositories
                 // Each configuration row is paired with its matching inventory products, sorted by
                 // code, so the sheet keeps the configuration's order. Product status is not
                 // checked here.
-                var items = eventInventoryList.SelectMany(ev => productInventory.Where(s => s.ProductId == ev.ProductId).DefaultIfEmpty().OrderBy(p => p.ProductCode), (ev, p) => new { ev, p });
+                var items = eventInventoryList.SelectMany(ev => productInventory.Where(s => s.ProductId == ev.ProductId).DefaultIfEmpty().OrderBy(p => p?.ProductCode), (ev, p) => new { ev, p }).Where(x => x.p != null);
 
                 // Recorded rows for the visit are loaded once, before the loop, rather than
                 // queried again for each product.
