@@ -195,11 +195,11 @@ namespace DrameVik.Repositories
             {
                 var productRealm = _realm.All<KProduct>().Where(p => p.ProductType == "INVE").ToList();
                 // DefaultIfEmpty makes this a left join, so p is null for an inventory row with no
-                // matching INVE product. Each row is expected to have one, since ProductCode and
-                // PricePerUnit are read from p below. OrderBy sorts only the matches for one row,
+                // matching INVE product. Such a row is kept with an empty description and a zero
+                // price per unit. OrderBy sorts only the matches for one row,
                 // so the output keeps the order of the inventory rows.
                 var eventsProducts = invetoryEventsRealm
-                    .SelectMany(eI => productRealm.Where(s => s.ProductId == eI.product_id).DefaultIfEmpty().OrderBy(p => p.ProductCode), (eI, p) => new { eI, p });
+                    .SelectMany(eI => productRealm.Where(s => s.ProductId == eI.product_id).DefaultIfEmpty().OrderBy(p => p?.ProductCode), (eI, p) => new { eI, p });
 
 
                 // Stays empty when CustomerId is null or empty, or when no customer matches it.
@@ -223,8 +223,8 @@ namespace DrameVik.Repositories
                         ID = item.eI.event_inventory_id,
                         EventId = EventId,
                         ProductId = item.eI.product_id,
-                        ProductDescription = item.p.ProductCode,
-                        PricePerUnit = item.p.PricePerUnit ?? 0,
+                        ProductDescription = item.p != null ? item.p.ProductCode : string.Empty,
+                        PricePerUnit = item.p?.PricePerUnit ?? 0,
                         SalesForceId = Default.Sesion.SalesForceId,
                         CustomerType = customerType,
                         Inventory = item.eI.inventory,
