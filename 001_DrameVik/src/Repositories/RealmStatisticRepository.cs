@@ -104,7 +104,7 @@ namespace DrameVik.Repositories
                 var objective = objectives.Where(s => s.CustomerType == item.CustomerType && s.TerritoryId == Global.Default.Sesion.TerritoryID).Take(1).SingleOrDefault();
                 if (objective != null)
                 {
-                    objetivo = objective.Objective.Value;
+                    objetivo = objective.Objective.GetValueOrDefault();
                 }
 
                 // Inner join: an assignment whose customer is missing from KCustomer is not
