@@ -49,7 +49,7 @@ namespace DrameVik.Services
             if (lastDate == null)
                 CustomerRelationsInfo = realm1.All<KCustomerRelation>().Where(s => s.CreatorTerritoryId == singleData.TerritoryId && s.ParentCustomerId == singleData.CustomerId && s.Uploaded == false).ToList();
             else
-                CustomerRelationsInfo = realm1.All<KCustomerRelation>().Where(s => s.CreatorTerritoryId == singleData.TerritoryId && s.ParentCustomerId == singleData.CustomerId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                CustomerRelationsInfo = realm1.All<KCustomerRelation>().Where(s => s.CreatorTerritoryId == singleData.TerritoryId && s.ParentCustomerId == singleData.CustomerId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
             // Only addresses referenced by the selected relations are sent, so the address list
             // follows the relation mode. A relation whose address is not stored locally is
@@ -119,31 +119,31 @@ namespace DrameVik.Services
             if (lastDate == null)
                 PhonesInfo = realm1.All<KPhone>().Where(s => s.CustomerId == singleData.CustomerId && s.Uploaded == false).ToList();
             else
-                PhonesInfo = realm1.All<KPhone>().Where(s => s.CustomerId == singleData.CustomerId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                PhonesInfo = realm1.All<KPhone>().Where(s => s.CustomerId == singleData.CustomerId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
             List<KCustomerCallPlan> CustomerCallPlansInfo = null;
             if (lastDate == null)
                 CustomerCallPlansInfo = realm1.All<KCustomerCallPlan>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.Uploaded == false).ToList();
             else
-                CustomerCallPlansInfo = realm1.All<KCustomerCallPlan>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                CustomerCallPlansInfo = realm1.All<KCustomerCallPlan>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
             List<KCustomerParameterValue> CustomerParameterValuesInfo = null;
             if (lastDate == null)
                 CustomerParameterValuesInfo = realm1.All<KCustomerParameterValue>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.Uploaded == false).ToList();
             else
-                CustomerParameterValuesInfo = realm1.All<KCustomerParameterValue>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                CustomerParameterValuesInfo = realm1.All<KCustomerParameterValue>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
             List<KCustomerSchedule> CustomerSchedulesInfo = null;
             if (lastDate == null)
                 CustomerSchedulesInfo = realm1.All<KCustomerSchedule>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.Uploaded == false).ToList();
             else
-                CustomerSchedulesInfo = realm1.All<KCustomerSchedule>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                CustomerSchedulesInfo = realm1.All<KCustomerSchedule>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
             List<KCustomerNote> CustomerNoteInfo = null;
             if (lastDate == null)
                 CustomerNoteInfo = realm1.All<KCustomerNote>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.Uploaded == false).ToList();
             else
-                CustomerNoteInfo = realm1.All<KCustomerNote>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                CustomerNoteInfo = realm1.All<KCustomerNote>().Where(s => s.CustomerId == singleData.CustomerId && s.TerritoryId == singleData.TerritoryId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
             List<KValidationEvent> ValidationInfo = null;
             if (lastDate == null)
@@ -165,7 +165,7 @@ namespace DrameVik.Services
                 }
             }
             else
-                ValidationInfo = realm1.All<KValidationEvent>().Where(s => s.CustomerId == singleData.CustomerId && s.CreatorTerritoryId == singleData.TerritoryId && s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate)).ToList();
+                ValidationInfo = realm1.All<KValidationEvent>().Where(s => s.CustomerId == singleData.CustomerId && s.CreatorTerritoryId == singleData.TerritoryId && (s.LastUpdated >= lastDate && s.LastUpdated <= singleData.endDate || (s.Deleted != null && s.Deleted >= lastDate))).ToList();
 
 
             return new CustomerEntry()
