@@ -28,7 +28,8 @@ namespace DrameVik.Services
                 // The window is a full 24 hours from startDate, both ends inclusive and not
                 // truncated to midnight. Example: 08:30 covers records saved up to 08:30 the next
                 // day.
-                data = thisRealm.All<KEntitySyncLog>().Where(s => s.SavedDate >= date && s.SavedDate <= date.AddDays(1)).ToList().OrderBy(o => o.SavedDate).ToList();
+                DateTimeOffset endDate = date.AddDays(1);
+                data = thisRealm.All<KEntitySyncLog>().Where(s => s.SavedDate >= date && s.SavedDate <= endDate).ToList().OrderBy(o => o.SavedDate).ToList();
             }
             List<EntitySynLogModel> list = new List<EntitySynLogModel>();
             foreach (var a in data) list.Add(a.ToEntitySyncLogModel());
