@@ -101,7 +101,7 @@ namespace DrameVik.Services
                 string audi = audiences == null ? "" : audiences;
                 // getProm, getSamp and getMate differ only in the ProductType code they filter on.
                 // All three are limited to the cycle of the current session.
-                return realm.All<KPromotionalPlanDefinition>().Where(s => s.CustomerType == ctype && s.PromotionSpecialty == audiences && s.CycleId == Default.Sesion.CycleID && s.ProductType == "PROM").ToList().ToList();
+                return realm.All<KPromotionalPlanDefinition>().Where(s => s.CustomerType == ctype && s.PromotionSpecialty == audi && s.CycleId == Default.Sesion.CycleID && s.ProductType == "PROM").ToList().ToList();
             }
             catch { return new List<KPromotionalPlanDefinition>(); }
         }
@@ -111,7 +111,7 @@ namespace DrameVik.Services
             {
                 string ctype = customertype == null ? "" : customertype;
                 string audi = audiences == null ? "" : audiences;
-                return realm.All<KPromotionalPlanDefinition>().Where(s => s.CustomerType == ctype && s.PromotionSpecialty == audiences && s.CycleId == Default.Sesion.CycleID && s.ProductType == "SAMP").ToList().ToList();
+                return realm.All<KPromotionalPlanDefinition>().Where(s => s.CustomerType == ctype && s.PromotionSpecialty == audi && s.CycleId == Default.Sesion.CycleID && s.ProductType == "SAMP").ToList().ToList();
             }
             catch { return new List<KPromotionalPlanDefinition>(); }
         }
@@ -121,7 +121,7 @@ namespace DrameVik.Services
             {
                 string ctype = customertype == null ? "" : customertype;
                 string audi = audiences == null ? "" : audiences;
-                return realm.All<KPromotionalPlanDefinition>().Where(s => s.CustomerType == ctype && s.PromotionSpecialty == audiences && s.CycleId == Default.Sesion.CycleID && s.ProductType == "MATE").ToList().ToList();
+                return realm.All<KPromotionalPlanDefinition>().Where(s => s.CustomerType == ctype && s.PromotionSpecialty == audi && s.CycleId == Default.Sesion.CycleID && s.ProductType == "MATE").ToList().ToList();
             }
             catch { return new List<KPromotionalPlanDefinition>(); }
         }
