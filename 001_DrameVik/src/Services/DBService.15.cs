@@ -155,11 +155,11 @@ namespace DrameVik.Services
                 realmAux = realm;
             }
 
-            using (var write = realm.BeginWrite())
+            using (var write = realmAux.BeginWrite())
             {
                 // Snapshot taken before the loop, so rows added in the loop are never seen by
                 // later id checks. An id repeated in the array takes the insert branch each time.
-                var EntityAll = realm.All<KCustomerRxTotal>().ToList();
+                var EntityAll = realmAux.All<KCustomerRxTotal>().ToList();
                 var EntityToDelete = new List<Realms.RealmObject>();
 
                 Write("CustomerRxTotal en la BD local: " + EntityAll.Count);
@@ -232,9 +232,9 @@ namespace DrameVik.Services
                 realmAux = realm;
             }
 
-            using (var write = realm.BeginWrite())
+            using (var write = realmAux.BeginWrite())
             {
-                var EntityAll = realm.All<KCustomerRxMarketProduct>().ToList();
+                var EntityAll = realmAux.All<KCustomerRxMarketProduct>().ToList();
                 var EntityToDelete = new List<Realms.RealmObject>();
 
                 Write("CustomerRxMarketProduct en la BD local: " + EntityAll.Count);
@@ -305,9 +305,9 @@ namespace DrameVik.Services
                 realmAux = realm;
             }
 
-            using (var write = realm.BeginWrite())
+            using (var write = realmAux.BeginWrite())
             {
-                var EntityAll = realm.All<KCustomerRxMarketShare>().ToList();
+                var EntityAll = realmAux.All<KCustomerRxMarketShare>().ToList();
                 var EntityToDelete = new List<Realms.RealmObject>();
 
                 Write("CustomerRxMarketShare en la BD local: " + EntityAll.Count);
