@@ -13,8 +13,10 @@ namespace DrameVik.Services
         public Models.BRuleModel GetSystemRuleById(string ID)
         {
             // SingleOrDefault throws if more than one rule shares this ID. An unknown ID gives
-            // null, and the next statement then throws.
+            // a model with default fields, as RealmBaseRepository.GetSystemRuleById gives.
             var val = realm.All<Models.KSystemRules>().Where(s => s.SystemRuleId == ID).SingleOrDefault();
+            if (val == null)
+                return new Models.BRuleModel();
             var rule = new Models.BRuleModel
             {
                 ID = val.SystemRuleId,
