@@ -49,9 +49,9 @@ namespace DrameVik.Services
             syncArray.Territory = TerritoryID;
             syncArray.Since = since;
             syncArray.SinceDateTime = lastSync;
-            // Only rows with positive inventory are pushed, so a row at zero stock is skipped even
-            // when it was updated or deleted since lastSync.
-            List<KEventInventory> kevents = (from x in realm.All<KEventInventory>() where ((x.inventory > 0) && ((x.LastUpdated >= lastSync) || ((x.Deleted != null) && (x.Deleted >= lastSync)))) select x).ToList();
+            // Rows are pushed whatever their inventory, so a row at zero stock is included when it
+            // was updated or deleted since lastSync.
+            List<KEventInventory> kevents = (from x in realm.All<KEventInventory>() where ((x.LastUpdated >= lastSync) || ((x.Deleted != null) && (x.Deleted >= lastSync))) select x).ToList();
             if (kevents.Count > 0)
             {
                 syncArray.EventInventoryArray = kevents.ToArray();

@@ -70,10 +70,9 @@ namespace DrameVik.Services
             }
             if (type.GetType().Equals(typeof(KEventInventory)))
             {
-                // Inventory rows need inventory > 0 in addition to the date window. This applies
-                // to deleted rows too, so a deleted row whose inventory is 0 or less is never
-                // sent.
-                List<KEventInventory> eventInventoryArray = realm.All<KEventInventory>().Where(x => x.inventory > 0 && ((x.LastUpdated >= lastSync && x.LastUpdated <= endDate) || (x.Deleted != null && x.Deleted >= lastSync))).ToList();
+                // Inventory rows are sent whatever their inventory, so a row at zero stock is
+                // included when it was updated or deleted in the date window.
+                List<KEventInventory> eventInventoryArray = realm.All<KEventInventory>().Where(x => (x.LastUpdated >= lastSync && x.LastUpdated <= endDate) || (x.Deleted != null && x.Deleted >= lastSync)).ToList();
                 if (!force)
                 {
                     eventInventoryArray = eventInventoryArray.Where(s => (!s.Uploaded.HasValue || s.Uploaded.Value == false)).ToList();
