@@ -70,6 +70,12 @@ namespace DrameVik.Services
                     realmAux.Add(inventory, update: true);
                 }
 
+                foreach (var note in materials)
+                {
+                    note.Uploaded = true;
+                    realmAux.Add(note, update: true);
+                }
+
                 foreach (var log in logs)
                 {
                     log.Uploaded = true;

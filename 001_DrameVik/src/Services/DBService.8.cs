@@ -199,6 +199,12 @@ namespace DrameVik.Services
                     currentRealm.Add(tmp, update: true);
                 }
 
+                foreach (var tmp in notes)
+                {
+                    tmp.Uploaded = true;
+                    currentRealm.Add(tmp, update: true);
+                }
+
                 foreach (var tmp in inventory)
                 {
                     tmp.Uploaded = true;
