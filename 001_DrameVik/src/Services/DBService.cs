@@ -39,6 +39,7 @@ namespace DrameVik.Services
                 SchemaVersion = 57
             };
             otherRealm = ShareRealm;
+            realm = ShareRealm;
         }
 
         #region Event
