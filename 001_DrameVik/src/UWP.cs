@@ -14,7 +14,7 @@ namespace DrameVik
       {
         try
         {
-          return (Windows.System.Profile.AnalyticsInfo.VersionInfo.DeviceFamily == "Windows.Universal");
+          return !string.IsNullOrEmpty(Windows.System.Profile.AnalyticsInfo.VersionInfo.DeviceFamily);
         }
         catch
         {
