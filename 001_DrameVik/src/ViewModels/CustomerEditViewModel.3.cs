@@ -292,6 +292,7 @@ namespace DrameVik.ViewModels
                     // count with ParameterSection.Count to detect unanswered parameters, so the
                     // collection must be empty before this loop for that comparison to hold. An
                     // IdValue of "-" is sent as an empty id.
+                    ParameterCollection.Clear();
                     foreach (var item in ParameterSection)
                     {
                         if (item.SelectedValue != null)
@@ -650,9 +651,9 @@ namespace DrameVik.ViewModels
 
             if (!save)
             {
-                // The first two characters of the combined text are dropped. Remove(0, 2) throws
-                // if the text is shorter than that, such as when no message rows were found.
-                Dialogs.Alert(notificationText.Remove(0, 2), "Aviso", "Continuar");
+                // The first two characters of the combined text are dropped. A text shorter than
+                // that, such as when no message rows were found, is shown as it is.
+                Dialogs.Alert(notificationText.Length >= 2 ? notificationText.Remove(0, 2) : notificationText, "Aviso", "Continuar");
             }
 
             // Kept for ValidateNoteG.
