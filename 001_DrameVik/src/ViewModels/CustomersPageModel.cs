@@ -205,9 +205,9 @@ namespace DrameVik.ViewModels
             CrmConfig = _defaultRepository.GetCrmRules();
 
             // Picks the audience label for this customer type. Both a type-specific or ALL rule
-            // and a rule for this sales force or for none are accepted. SingleOrDefault throws if
-            // more than one visible rule matches, and Label is read directly, so exactly one must
-            // match.
+            // and a rule for this sales force or for none are accepted. A type-specific rule is
+            // preferred over ALL, then a sales-force rule over a general one; with no match the
+            // placeholder label stays.
             var CrmCustomerDetailConfigord = CrmConfig.Where(r =>
              r.CrmType == "ORD" &&
              r.CrmSection == "CUSTORD" &&
@@ -215,9 +215,10 @@ namespace DrameVik.ViewModels
              (r.CustomerType == FilterSearchItem.CustomerType || r.CustomerType == "ALL") &&
              (r.SalesForceId == Default.Sesion.SalesForceId || r.SalesForceId == null) &&
              r.Visible
-         ).SingleOrDefault();
+         ).OrderBy(r => r.CustomerType == "ALL").ThenBy(r => r.SalesForceId == null).FirstOrDefault();
 
-            ordaud = CrmCustomerDetailConfigord.Label;
+            if (CrmCustomerDetailConfigord != null)
+                ordaud = CrmCustomerDetailConfigord.Label;
 
             LoadCustomerNameFilter(entry.Status);
 
@@ -1578,6 +1579,7 @@ namespace DrameVik.ViewModels
                 }
             }
             CustomerSearchAdvanced.Rx = SelectedRxItem;
+            CustomerSearchAdvanced.Status = SelectedStatusItem;
             CustomerSearchAdvanced.AddressType = SelectedAddressTypeItem;
             CustomerSearchAdvanced.CP = Cp;
             CustomerSearchAdvanced.Brick = Brick;
