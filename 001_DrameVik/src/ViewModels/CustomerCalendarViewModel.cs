@@ -549,12 +549,10 @@ namespace DrameVik.ViewModels
         public Command ReloadCommand => _testCommand ?? (_testCommand = new Command( async () =>
         {
             Dialogs.ShowLoading();
-            // LoadData runs on a background task. Both navigation flags are reset after the
-            // reload.
-            await Task.Run(() =>
-            {
-                LoadData();
-            });
+            // LoadData runs on the UI thread, as it fills the bound Meetings. Both navigation flags
+            // are reset after the reload.
+            await Task.Yield();
+            LoadData();
             Dialogs.HideLoading();
             Global.Default.RefreshToCalendar= false;
             Global.Default.ComeFromCalendar = false;

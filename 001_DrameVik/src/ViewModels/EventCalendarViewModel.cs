@@ -633,16 +633,16 @@ namespace DrameVik.ViewModels
             string str = m.Year.ToString() + "-" + m.Month.ToString() + "-" + m.Day.ToString() +
                 " " + m.Hour.ToString() + ":" + m.Minute.ToString();
 
-            // The meeting moves on screen before the save. If the save throws, the new time stays
-            // in memory, the error is only tracked, and the colour is not changed.
-            Ev.IsChanged = isChanged;
-            Ev.From = m;
-            Ev.To = m.AddHours(1);
-
+            // The meeting moves only after the save succeeds. If the save throws, the meeting keeps
+            // its time, the error is only tracked, and the colour is not changed.
             try
             {
                 _eventRepository.SaveNewPlanDate(Ev.EventId, Convert.ToDateTime(str)); //guardar datos nuevos
+                Ev.IsChanged = isChanged;
+                Ev.From = m;
+                Ev.To = m.AddHours(1);
                 Ev.color = ((Color)Xamarin.Forms.Application.Current.Resources["KangarooBaseColor2"]);
+                _value = true;
             }
             catch (Exception ex)
             {
@@ -840,7 +840,8 @@ namespace DrameVik.ViewModels
                 {
                     Dialogs.ShowLoading();
 
-                    await Task.Run(() => LoadData());
+                    await Task.Yield();
+                    LoadData();
                     // Both calendar flags are cleared after a manual reload.
                     Default.RefreshToCalendar = false;
                     Default.ComeFromCalendar = false;
