@@ -185,6 +185,7 @@ namespace DrameVik.ViewModels
                     await Dialogs.AlertAsync(message.Description + ex.Message);
                 }
                 AnalyticsService.TrackError(ex, GetKeyValuePairs(""));
+                IsBusy = false;
                 return;
             }
             Dialogs.HideLoading();
