@@ -1586,9 +1586,9 @@ namespace DrameVik.ViewModels
                                                     var msg3 = _defaultRepository.GetSystemMessage("ID0085");
                                                     foreach (var item3 in msg3)
                                                     {
-                                                        await Dialogs.AlertAsync(item3.Description.Replace("{0}", resp2.MessageError), "Excepción");
+                                                        await Dialogs.AlertAsync(item3.Description.Replace("{0}", resp2?.MessageError), "Excepción");
                                                     }
-                                                    AnalyticsService.TrackError(new Exception(resp2.MessageError), GetKeyValuePairs("generar vc"));
+                                                    AnalyticsService.TrackError(new Exception(resp2?.MessageError), GetKeyValuePairs("generar vc"));
                                                     DisplayPopup = false;
                                                 }
                                             }
@@ -2071,13 +2071,13 @@ namespace DrameVik.ViewModels
                                 CustomerId = SelectedItem.CustomerID,
                             };
                             var resp1 = await serv1.GetStatus(req1);
-                            // The times are forced so the call looks as if it started an hour ago
-                            // and lasted 15 minutes, with its status set to Completed.
-                            resp1.StartDateTime = DateTime.Now.AddHours(-1);
-                            resp1.EndDateTime = DateTime.Now.AddMinutes(-45);
-                            resp1.Status = Services.Enum.VisitStatus.Completed;
                             if (resp1 != null && !resp1.Error)
                             {
+                                // The times are forced so the call looks as if it started an hour ago
+                                // and lasted 15 minutes, with its status set to Completed.
+                                resp1.StartDateTime = DateTime.Now.AddHours(-1);
+                                resp1.EndDateTime = DateTime.Now.AddMinutes(-45);
+                                resp1.Status = Services.Enum.VisitStatus.Completed;
                                 var wrapper = new EventVirtualModel() { CurrentEvent = SelectedItem, Result = resp1 };
                                 CurrentVirtualStatus = resp1.Status;
                                 WriteVirtualEventLog();
