@@ -484,6 +484,8 @@ namespace DrameVik.ViewModels
                                 {
                                     Device.BeginInvokeOnMainThread(async () =>
                                     {
+                                        try
+                                        {
                                         using (UserDialogs.Instance.Loading("Bajando información de RX", null, null, true, MaskType.Black))
                                         {
                                             Dialogs.ShowLoading("Espere...", MaskType.Black);
@@ -508,6 +510,13 @@ namespace DrameVik.ViewModels
                                             System.Diagnostics.Debug.WriteLine($"{startDateTime} y {endDateTime}");
 
                                             Dialogs.HideLoading();
+                                        }
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            AnalyticsService.TrackError(ex, GetKeyValuePairs("Customer Rx"));
+                                            Dialogs.HideLoading();
+                                            await Dialogs.AlertAsync(ex.Message, "Aviso");
                                         }
                                     });
                                 }
