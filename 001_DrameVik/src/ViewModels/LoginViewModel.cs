@@ -180,7 +180,7 @@ namespace DrameVik.ViewModels
 
                         TimeSpan ti = new TimeSpan();
                         ti = System.DateTime.Now.TimeOfDay;
-                        if (vInfo.LastCheckInOnServerDate.HasValue)
+                        if (vInfo != null && vInfo.LastCheckInOnServerDate.HasValue)
                         {
                             ti = System.DateTime.Now.ToTimeOffset() - (DateTimeOffset)vInfo.LastCheckInOnServerDate;
                             if (ti.TotalMinutes <= 0)
@@ -382,7 +382,7 @@ namespace DrameVik.ViewModels
                     if (_session.EventRegister == EventRegisterType.Planned)
                     {
                         evModel = _eventRepository.GetEventModelById2(_session.EventId);
-                        if (evModel.Status != "DONE")
+                        if (evModel != null && evModel.Status != "DONE")
                         {
                             Mensaje = "";
                             var messages = _defaultRepository.GetSystemMessage("ID0263", "", 0);
@@ -464,6 +464,7 @@ namespace DrameVik.ViewModels
 
                             if (!await AskForSyncInfo())
                             {
+                                Dialogs.HideLoading();
                                 return;
                             }
 
@@ -480,6 +481,7 @@ namespace DrameVik.ViewModels
                                 evModel.EventEntry = new EventEntryModel() { ObjectiveDescription = "-----" };
                             }
 
+                            Dialogs.HideLoading();
                             Global.Default.EventSession = _session;
                             Global.Default.SleepSessionType = Constants.SESION_EDIT_EVENT;
                             await NavService.NavigateTo<EventEditViewModel, EventModel>(evModel);
