@@ -269,7 +269,7 @@ namespace DrameVik.ViewModels
             CrmConfig = _defaultRepository.GetCrmRules();
             // Rows for customer type "ALL" apply to every type. When several rows match, the last
             // visible one wins.
-            var ListElements = CrmConfig.Where(s => s.CrmField == "Titulo" && s.CrmSection == "EVNTVAP" && (s.CustomerType == entry.CustomerType || s.CustomerType == "ALL")).ToList();
+            var ListElements = CrmConfig.Where(s => (s.CrmField == "Titulo" || s.CrmField == "LblBoton") && s.CrmSection == "EVNTVAP" && (s.CustomerType == entry.CustomerType || s.CustomerType == "ALL")).ToList();
 
             foreach (var row in ListElements)
             {
@@ -509,7 +509,7 @@ namespace DrameVik.ViewModels
                     // further down.
                     EventSearchStatus _EventSearchStatus = EventSearchStatus.Pend;
                     SyncLogId = Guid.NewGuid().ToString();
-                    // ScheduleDateTime is assigned in Validate, inside the cycle branch.
+                    // ScheduleDateTime is assigned in Validate.
                     _Event.RegisterDate = ScheduleDateTime;
                     _Event.RegisterTime = ScheduleDateTime.TimeOfDay;
                     _eventRepository.SaveOrUpdateEvent(_EventSearchStatus,
@@ -664,6 +664,7 @@ namespace DrameVik.ViewModels
                 // Unparseable text throws here. The catch below handles it, and it also handles
                 // exceptions from the repository and dialog calls inside this block.
                 DateTime _starDate = Convert.ToDateTime(SelectedDate2);
+                ScheduleDateTime = _starDate;
 
                 if (ThereIsACycle)
                 {
