@@ -23,6 +23,9 @@ namespace DrameVik.Views
         CustomerCalendarViewModel _viewModel => BindingContext as CustomerCalendarViewModel;
 
         private IUserDialogs instance = UserDialogs.Instance;
+
+        private DateTime dropOriginalFrom;
+        private DateTime dropOriginalTo;
         #endregion
 
         #region Constructor
@@ -142,6 +145,8 @@ namespace DrameVik.Views
             e.Cancel = false;
             var appointment = e.Appointment as Meeting;
             var userDialogs = UserDialogs.Instance;
+            dropOriginalFrom = appointment.From;
+            dropOriginalTo = appointment.To;
 
             // The overlap check runs only when ToleranceInMinutes is positive, so with zero or
             // less every drop skips to the plain confirmation. The moved visit's own EventId is
@@ -156,6 +161,7 @@ namespace DrameVik.Views
                 var task = _viewModel.ObtenerMensajesView("ID0329");
                 Mensaje = task.Result;
                 userDialogs.Alert(Mensaje);
+                e.Cancel = true;
                 RepositioningAppointment(appointment);
                 return;
             }
@@ -273,11 +279,11 @@ namespace DrameVik.Views
         private void RepositioningAppointment(Meeting scheduleAppointment)
         {
             // Removing and re-adding the same Meeting in the bound collection makes the schedule
-            // redraw it from its stored times.
+            // redraw it from the times it had before the drop.
             var list = this.schedule.DataSource as ObservableCollection<Meeting>;
             list.Remove(scheduleAppointment);
-            scheduleAppointment.From = scheduleAppointment.From;
-            scheduleAppointment.To = scheduleAppointment.To;
+            scheduleAppointment.From = dropOriginalFrom;
+            scheduleAppointment.To = dropOriginalTo;
             list.Add(scheduleAppointment);
         }
 
