@@ -23,6 +23,16 @@ namespace DrameVik.Views
         }
 
         /// <summary>
+        /// Places each child of the grid in the row matching its position and returns the grid.
+        /// </summary>
+        private static Grid InRows(Grid grid)
+        {
+            for (int i = 0; i < grid.Children.Count; i++)
+                Grid.SetRow(grid.Children[i], i);
+            return grid;
+        }
+
+        /// <summary>
         /// Builds the page in code; this must run before any binding context is set.
         /// </summary>
         private void InitializeComponent()
@@ -116,7 +126,7 @@ namespace DrameVik.Views
                     {
                         Children =
                         {
-                            new Grid
+                            InRows(new Grid
                             {
                                 RowSpacing=10,
                                 Padding=new Thickness(20,5,20,0),
@@ -193,7 +203,7 @@ namespace DrameVik.Views
                                         }
                                     },
                                 }
-                            },
+                            }),
                         }
                     };
                 })
@@ -279,7 +289,7 @@ namespace DrameVik.Views
                     {
                         Children =
                         {
-                            new Grid
+                            InRows(new Grid
                             {
                                 RowSpacing=10,
                                 Padding=new Thickness(20,5,20,0),
@@ -356,7 +366,7 @@ namespace DrameVik.Views
                                         }
                                     },
                                 }
-                            },
+                            }),
                         }
                     };
                 })
@@ -440,7 +450,7 @@ namespace DrameVik.Views
                     {
                         Children =
                         {
-                            new Grid
+                            InRows(new Grid
                             {
                                 RowSpacing=10,
                                 Padding=new Thickness(20,5,20,0),
@@ -517,7 +527,7 @@ namespace DrameVik.Views
                                         }
                                     },
                                 }
-                            },
+                            }),
                         }
                     };
                 })
@@ -602,7 +612,7 @@ namespace DrameVik.Views
                     {
                         Children =
                         {
-                            new Grid
+                            InRows(new Grid
                             {
                                 RowSpacing=10,
                                 Padding=new Thickness(20,5,20,0),
@@ -679,7 +689,7 @@ namespace DrameVik.Views
                                         }
                                     },
                                 }
-                            },
+                            }),
                         }
                     };
                 })
@@ -765,7 +775,7 @@ namespace DrameVik.Views
                     {
                         Children =
                         {
-                            new Grid
+                            InRows(new Grid
                             {
                                 RowSpacing=10,
                                 Padding=new Thickness(20,5,20,0),
@@ -842,7 +852,7 @@ namespace DrameVik.Views
                                         }
                                     },
                                 }
-                            },
+                            }),
                         }
                     };
                 })
