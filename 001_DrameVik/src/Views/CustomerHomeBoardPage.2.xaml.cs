@@ -511,7 +511,7 @@ namespace DrameVik.Views
             if (popupLayout.IsOpen == true)
             {
                 popupLayout.IsOpen = !popupLayout.IsOpen;
-                return false;
+                return true;
             }
 
             else
