@@ -46,6 +46,8 @@ namespace DrameVik.Views
 
 		public string Mensaje { get; set; }
 		private int MeetingsCount { get; set; }
+		private DateTime dropOriginalFrom;
+		private DateTime dropOriginalTo;
 		public EventCalendarPage()
 		{
 			((App)Application.Current).MainPageReference.BarBackgroundColor = (Color)Application.Current.Resources["BackgroudHomeColor"];
@@ -127,6 +129,8 @@ namespace DrameVik.Views
 		{
 			e.Cancel = false;
 			var appointment = e.Appointment as Meeting;
+			dropOriginalFrom = appointment.From;
+			dropOriginalTo = appointment.To;
 
 			string format = "dd/MMM/yyy HH:mm";
 			// DONE and NVIS appointments are put back without any message.
@@ -198,6 +202,7 @@ namespace DrameVik.Views
 						Mensaje = Mensaje04;
 						diags.Alert(Mensaje);
 					}
+					e.Cancel = true;
 					RepositioningAppointment(appointment);
 					return;
 				}
@@ -330,14 +335,14 @@ namespace DrameVik.Views
 
 		/// <summary>
 		/// Removing and re-adding the item raises collection-change notifications. This makes the
-		/// schedule draw it again at its stored times. The remove has to come first.
+		/// schedule draw it again at the times it had before the drop. The remove has to come first.
 		/// </summary>
 		private void RepositioningAppointment(Meeting scheduleAppointment)
 		{
 			var appointmentCollection = schedule.DataSource as ObservableCollection<Meeting>;
 			appointmentCollection.Remove(scheduleAppointment);
-			scheduleAppointment.From = scheduleAppointment.From;
-			scheduleAppointment.To = scheduleAppointment.To;
+			scheduleAppointment.From = dropOriginalFrom;
+			scheduleAppointment.To = dropOriginalTo;
 			appointmentCollection.Add(scheduleAppointment);
 		}
 

@@ -74,13 +74,14 @@ namespace DrameVik.Tests.App
             Uploaded(s, "E-005", 1, 12, 0);
         }
 
-        // A visit can't be moved into the past: refused after the confirmation, nothing stored.
+        // A visit can't be moved into the past: refused after the confirmation, put back, nothing stored.
         [Fact]
         public void DragIntoThePastIsRefused()
         {
             var s = Calendar();
             s.Type(Day(0) + " 09:30", Day(0) + " 00:00");
             Assert.Contains("[Alerta] No puedes mover la visita a una fecha pasada.", s.Tap("[Aceptar]"));
+            Assert.Contains(Day(0) + " 09:30-10:30 Juan Pérez", s.Screen);
             s.Tap("(back.png)");
             Assert.Contains(Day(0) + " 09:30-10:30 Juan Pérez", s.Tap("[Calendario]"));
         }
