@@ -370,11 +370,11 @@ namespace DrameVik.Views
                 {
                     // Value goes through a string before decimal conversion, so parsing follows
                     // the current culture.
-                    calulate1.aux1 = Convert.ToDecimal(txt.Value.ToString());
+                    calulate1.aux1 = Convert.ToDecimal(txt.Value?.ToString());
                 }
                 if (idClass.ToUpper() == calulate1.data2.ToUpper())
                 {
-                    calulate1.aux2 = Convert.ToDecimal(txt.Value.ToString());
+                    calulate1.aux2 = Convert.ToDecimal(txt.Value?.ToString());
                 }
                 // The sign must be exactly "+", "-", "*" or "/". Any other text leaves the result
                 // unchanged. Example: inventory 10 with price 2.5 under "*" gives 25.
@@ -398,11 +398,11 @@ namespace DrameVik.Views
             {
                 if (idClass.ToUpper() == calulate2.data1.ToUpper())
                 {
-                    calulate2.aux1 = Convert.ToDecimal(txt.Value.ToString());
+                    calulate2.aux1 = Convert.ToDecimal(txt.Value?.ToString());
                 }
                 if (idClass.ToUpper() == calulate2.data2.ToUpper())
                 {
-                    calulate2.aux2 = Convert.ToDecimal(txt.Value.ToString());
+                    calulate2.aux2 = Convert.ToDecimal(txt.Value?.ToString());
                 }
                 // Calculated boxes have no ValueChanged handler, so chained results never raise
                 // this event. Calculate1 is read straight from the view model instead. It
@@ -434,11 +434,11 @@ namespace DrameVik.Views
             {
                 if (idClass.ToUpper() == calulate3.data1.ToUpper())
                 {
-                    calulate3.aux1 = Convert.ToDecimal(txt.Value.ToString());
+                    calulate3.aux1 = Convert.ToDecimal(txt.Value?.ToString());
                 }
                 if (idClass.ToUpper() == calulate3.data2.ToUpper())
                 {
-                    calulate3.aux2 = Convert.ToDecimal(txt.Value.ToString());
+                    calulate3.aux2 = Convert.ToDecimal(txt.Value?.ToString());
                 }
                 if ("Calculate1".ToUpper() == calulate3.data1.ToUpper())
                 {
