@@ -167,6 +167,7 @@ namespace DrameVik.Views
                 else
                 {
                     Search.Content = normalEntry;
+                    SearchBtn.GestureRecognizers.Clear();
                     SearchBtn.GestureRecognizers.Add(SearchCommand);
                 }
 

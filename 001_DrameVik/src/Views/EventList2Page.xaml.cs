@@ -160,6 +160,7 @@ namespace DrameVik.Views
                     Search.Content = kEntry;
                     // The tap command and the entry text bind by name to SearchCommand and
                     // SearchText, resolved against the inherited view model.
+                    SearchBtn.GestureRecognizers.Clear();
                     SearchBtn.GestureRecognizers.Add(tapsearch);
                 }
             }
