@@ -16,6 +16,8 @@ namespace DrameVik.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EventVirtualCallPage : ContentPage
     {
+        private double baseWidthMyImage = -1;
+        private double baseWidthMyImage2 = -1;
 
         /// <summary>
         /// Has no BindingContext of its own; the bindings in the XAML that point at SelectedItem,
@@ -84,7 +86,9 @@ namespace DrameVik.Views
             // the image's width and height requests reach zero, and they go negative beyond that.
             var posY = scrolevent.ScrollY;
 
-            var boundsMyImage = MyImage.Width;
+            if (baseWidthMyImage <= 0)
+                baseWidthMyImage = MyImage.Width;
+            var boundsMyImage = baseWidthMyImage;
             //convert your view bounds width to whatever you need, this is pixels
             this.MyImage.IsVisible = true;
             var converterMyImage = new Syncfusion.XForms.Badge.BadgeCountConverter();
@@ -92,7 +96,9 @@ namespace DrameVik.Views
             var strMyImage = newWidthMyImage.ToString();
             MyImage.WidthRequest = strMyImage.ToDouble() - posY;
 
-            var boundsMyImage2 = MyImage2.Width;
+            if (baseWidthMyImage2 <= 0)
+                baseWidthMyImage2 = MyImage2.Width;
+            var boundsMyImage2 = baseWidthMyImage2;
             //convert your view bounds width to whatever you need, this is pixels
             MyImage2.IsVisible = true;
             var converterMyImage2 = new Syncfusion.XForms.Badge.BadgeCountConverter();
