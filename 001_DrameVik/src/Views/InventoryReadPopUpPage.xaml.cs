@@ -147,6 +147,7 @@ namespace DrameVik.Views
                     if (gridNameLastInv.ColumnDefinitions.Count <= rulesCount + 1)
                     {
                         gridNameLastInv.ColumnDefinitions.Add(header);
+                        grid.ColumnDefinitions.Add(new ColumnDefinition { Width = 40 });
                     }
 
 
