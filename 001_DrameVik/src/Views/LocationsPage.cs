@@ -160,7 +160,7 @@ namespace DrameVik.Views
             segmentedControl.SelectedIndex = 0;
             segmentedControl.BackgroundColor = Color.Transparent;
             segmentedControl.VisibleSegmentsCount = 6;
-            segmentedControl.DisplayMode = SegmentDisplayMode.Image;
+            segmentedControl.DisplayMode = SegmentDisplayMode.Text;
             segmentedControl.ItemsSource = Seglist;
             segmentedControl.SelectionChanged += SegmentedControl_SelectionChanged;
 
@@ -181,7 +181,7 @@ namespace DrameVik.Views
             _viewModel.BACK();
         }
 
-        private void SegmentedControl_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
+        private async void SegmentedControl_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
         {
 
             // An index of -1 means no segment is selected.
@@ -209,7 +209,7 @@ namespace DrameVik.Views
                     FilterLocations();
                     DrawPins();
 
-                    System.Threading.Thread.Sleep(1000);
+                    await System.Threading.Tasks.Task.Delay(1000);
                     map.MoveToRegion(
                         MapSpan.FromCenterAndRadius(
                         new Position(myAddress.Latitude, myAddress.Longitude),
