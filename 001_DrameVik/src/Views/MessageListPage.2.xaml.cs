@@ -24,7 +24,7 @@ namespace DrameVik.Views
       #region referencias 
       MessageServices ms = new MessageServices();
       UserLoginDTO user = Helpers.Settings.UserData;
-      List<MessengerDTO> Conversations;
+      List<MessengerDTO> Conversations = new List<MessengerDTO>();
 
       #endregion
 
@@ -261,7 +261,8 @@ namespace DrameVik.Views
 						await Navigation.PushAsync(new MessengerPopUpPage());
 						// Writing the rows back by index replaces the items in the collection, so
 						// the list redraws them with the new state.
-						MessageListViewModel.Items2[index] = MessageListViewModel.Selecteditems2;
+						if (index >= 0)
+							MessageListViewModel.Items2[index] = MessageListViewModel.Selecteditems2;
 						MessageListViewModel.Items2[index2] = itemData;
 						MessageListViewModel.Selecteditems = MessageListViewModel.Selecteditems2;
 					}
@@ -280,7 +281,8 @@ namespace DrameVik.Views
 						ConversationTicketPopupViewModel.Id = itemData.Ticket.Id;
 						MasterMessagePopupPage.Open(this, itemData.Ticket.Type, itemData.Ticket.Id);
 
-						MessageListViewModel.Items2[index] = MessageListViewModel.Selecteditems2;
+						if (index >= 0)
+							MessageListViewModel.Items2[index] = MessageListViewModel.Selecteditems2;
 						MessageListViewModel.Items2[index2] = itemData;
 						MessageListViewModel.Selecteditems = MessageListViewModel.Selecteditems2;
 						
