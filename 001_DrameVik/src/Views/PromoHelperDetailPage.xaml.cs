@@ -186,6 +186,7 @@ namespace DrameVik.Views
 
                 var path = System.IO.Path.Combine(fileService.GetLocalDirectoryPath(items.ToArray()), fileName);
                 var memory = new MemoryStream(item.FileStream);
+                activityIndicator1.IsRunning = false;
                 return;
 
 
