@@ -373,11 +373,11 @@ namespace DrameVik.Views
                     ContactTypeDescription = (sender as SfCheckBox).Text
                 });
                 var Descripcion = (sender as SfCheckBox).Text;
-                // First throws if no entry in Insertar carries this description, and only one
-                // matching entry is removed per uncheck, so each tick must have added at least one
-                // entry with the same text.
+                // First throws if no entry in Insertar carries this description, so each tick must
+                // have added at least one entry with the same text; every matching entry is removed
+                // on uncheck.
                 EventCensoModelRegistro eve = (from c in Insertar where c.ContactTypeDescription == Descripcion select c).First();
-                Insertar.Remove(eve);
+                Insertar.RemoveAll(c => c.ContactTypeDescription == eve.ContactTypeDescription);
             }
 
 
