@@ -141,7 +141,7 @@ namespace DrameVik.Views
                 {
                     var ms = new MemoryStream((Byte[])item.FileStream);
                     Byte[] bArray = new byte[ms.Length];
-                    using (var fs = new FileStream(PathHelpFile, FileMode.OpenOrCreate))
+                    using (var fs = new FileStream(PathHelpFile, FileMode.Create))
                     {
                         using (ms)
                         {
