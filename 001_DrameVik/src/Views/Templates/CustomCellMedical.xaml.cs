@@ -199,10 +199,10 @@ namespace DrameVik.Views.Templates
 
             // The button text follows each row's own Estatus value.
             button_estatus_row.SetBinding(Button.TextProperty, new Binding("Estatus"));
-            // This path resolves against the page object passed as source, not the row item, so
+            // This path resolves against the enclosing EventList2Page, not the row item, so
             // the command comes from that page's BindingContext. No CommandParameter is set, so
             // the command receives null and cannot tell which row was tapped.
-            button_estatus_row.SetBinding(Button.CommandProperty, new Binding("BindingContext.TapCommand_img_sortby", source: new EventList2Page()));
+            button_estatus_row.SetBinding(Button.CommandProperty, new Binding("BindingContext.TapCommand_img_sortby", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(EventList2Page))));
 
             // Category first, then the four spacer lines, then the button last at the bottom of
             // the right column.
