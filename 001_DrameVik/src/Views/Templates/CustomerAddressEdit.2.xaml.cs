@@ -198,7 +198,7 @@ namespace DrameVik.Views.Templates
             {
                 MinimumHeightRequest = 30,
                 ItemSize = 75,
-                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None,
+                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Single,
                 SelectionGesture = Syncfusion.ListView.XForms.TouchGesture.DoubleTap,
                 AllowSwiping = true,
                 SwipeOffset = OnPhoneOrTablet(30, 120),
