@@ -13,6 +13,8 @@ namespace DrameVik.Views.Templates
     {
         private CustomerEditViewModel _viewModel => BindingContext as CustomerEditViewModel;
 
+        private Grid _form;
+
         /// <summary>
         /// The dropdowns are built from the view model, so they are built when the binding context
         /// is set.
@@ -36,8 +38,14 @@ namespace DrameVik.Views.Templates
 
         private void LoadControl()
         {
+            if (_form != null)
+            {
+                stckRC.Children.Remove(_form);
+                _form = null;
+            }
+
             // No form is added when the config is null or empty.
-            if (_viewModel.CrmConfig != null && _viewModel.CrmConfig.Count > 0)
+            if (_viewModel != null && _viewModel.CrmConfig != null && _viewModel.CrmConfig.Count > 0)
             {
                 // Keep only visible, editable field rows for this section. A row applies when its
                 // customer type matches the selected customer or is "ALL". Sort sets the
@@ -130,6 +138,7 @@ namespace DrameVik.Views.Templates
                 }
 
                 stckRC.Children.Add(form);
+                _form = form;
             }
         }
     }
