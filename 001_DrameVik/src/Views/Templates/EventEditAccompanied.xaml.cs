@@ -47,6 +47,7 @@ namespace DrameVik.Views.Templates
             if (_viewModel.AccompaniedByMultipleCollection.Count > 0)
             {
                 var stacklayout = (StackLayout)(expandableView4.SecondaryView).FindByName("stckContent");
+                stacklayout.Children.Clear();
 
                 // Saved entries tick the option with the same Code and lend it their ID; saved
                 // entries with no matching option are ignored.

@@ -54,6 +54,7 @@ namespace DrameVik.Views.Templates
             // stk1 sits inside a DataTemplate, so it gets no generated field and has to be looked
             // up on the view created from the template.
             var stack = (StackLayout)expandableViewinf.SecondaryView.FindByName("stk1");
+            stack.Children.Clear();
 
             foreach (var config in crmConfigOrder)
             {

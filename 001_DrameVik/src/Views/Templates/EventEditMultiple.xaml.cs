@@ -43,6 +43,7 @@ namespace DrameVik.Views.Templates
             {
 
                 var stack = (StackLayout)expandableView3.SecondaryView.FindByName("stckContent");
+                stack.Children.Clear();
                 
 
                 // Copies saved selections onto the relations before the checkboxes bind, so
