@@ -31,7 +31,7 @@ namespace DrameVik.Views.Templates
 				stck1.Children.Remove(_fieldsGrid);
 				_fieldsGrid = null;
 			}
-			if (_viewModel.CrmConfig != null && _viewModel.CrmConfig.Count > 0)
+			if (_viewModel != null && _viewModel.CrmConfig != null && _viewModel.CrmConfig.Count > 0)
 			{
 				// Only Name1 and Name3 of the general data section are kept, sorted by Sort so
 				// configuration decides which comes first.

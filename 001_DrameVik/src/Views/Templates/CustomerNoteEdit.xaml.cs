@@ -14,6 +14,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
             setNotes();
         }
         private int itemIndex4 = -1;

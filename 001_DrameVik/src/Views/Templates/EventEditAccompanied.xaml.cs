@@ -42,6 +42,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
             // Needs the binding context to be an EventEditViewModel with a non-null option
             // collection; with no options no checkboxes are built.
             if (_viewModel.AccompaniedByMultipleCollection.Count > 0)

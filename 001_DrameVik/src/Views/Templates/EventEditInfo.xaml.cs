@@ -46,6 +46,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
       
             // Only enabled fields of the visit register section are built, for the visit's
             // customer type or for "ALL", in ascending Sort order. Requires BindingContext to be

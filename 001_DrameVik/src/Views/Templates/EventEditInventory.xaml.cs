@@ -64,7 +64,9 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
-            // Needs a bound EventEditViewModel with a SelectedItem, or this throws. Matching
+            if (_viewModel == null)
+                return;
+            // Does nothing unless an EventEditViewModel is bound; that model needs a SelectedItem. Matching
             // entries are applied in Sort order, so when several match, the last one sets the
             // label.
             _viewModel.WithoutInventoryIsVisble = true;

@@ -110,9 +110,10 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
 
-            // BindingContext must be an EventEditViewModel; otherwise _viewModel is null and this
-            // line throws.
+            // Nothing is built unless the BindingContext is an EventEditViewModel.
             int reg = _viewModel.EventMaterialCollection.Count();
             
             // The list is 105 tall per item, so 3 items give 315; an empty list gets 210.

@@ -36,6 +36,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
 
             // Checkboxes are only built when the customer has relations; otherwise the view stays
             // empty and the warning in OnStatusChanged applies.

@@ -120,6 +120,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
 
             // Requires the binding context to be an EventEditViewModel.
             int contador = _viewModel.EventProductCollection.Count();

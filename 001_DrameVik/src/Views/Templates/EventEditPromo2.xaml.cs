@@ -129,6 +129,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
             // Assumes the context is an EventEditViewModel with a non-null collection. Height is
             // 75 per item, so 4 items give 300; an empty list gets 150.
             var count = _viewModel.EventProductCollection.Count();

@@ -140,6 +140,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
             int cantidadRegistros = _viewModel.EventSampleCollection.Count();
             if (cantidadRegistros > 0)
             {

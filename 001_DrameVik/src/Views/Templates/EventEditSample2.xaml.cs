@@ -133,6 +133,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
 
             var cantidadmuestra =_viewModel.EventSampleCollection.Count();
             if (cantidadmuestra > 0)
