@@ -35,7 +35,7 @@ namespace DrameVik.Views.Templates
 
         private void ListView_SwipeStarted(object sender, SwipeStartedEventArgs e)
         {
-            itemIndex = 0;
+            itemIndex = -1;
         }
 
         private async Task GoToAction()
