@@ -106,6 +106,7 @@ namespace DrameVik.Views.Templates
                     {
                         _viewModel.EventSampleCollection.RemoveAt(itemIndex2);
                         listView2.ResetSwipe();
+                        _viewModel.SampleItWasEdited = true;
                     }
                     else
                     {

@@ -103,6 +103,7 @@ namespace DrameVik.Views.Templates
                     {
                         _viewModel.EventSampleCollection.RemoveAt(itemIndex2);
                         listView2.ResetSwipe(false);
+                        _viewModel.SampleItWasEdited = true;
                     }
                     else
                     {
