@@ -167,7 +167,6 @@ namespace DrameVik.Views.Templates
                 HorizontalOptions = LayoutOptions.Center
             };
             Reprogram.SetBinding(IsVisibleProperty, "ReprogramEventicon");
-            grid.Children.Add(Reprogram, 1, 2);
             // Places the reprogram icon right after the program date on row 4, 6 units apart.
             var stackLineDate = new StackLayout { Orientation = StackOrientation.Horizontal, Spacing = 6 };
             stackLineDate.Children.Add(lblFechaProg);
