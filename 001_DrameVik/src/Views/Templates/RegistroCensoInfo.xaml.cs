@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -10,10 +11,11 @@ namespace DrameVik.Views.Templates
     public partial class RegistroCensoInfo : ContentView
     {
         /// <summary>
-        /// Null whenever BindingContext is not a RegistrarCensoViewModel. Every member below reads
-        /// through it without a check.
+        /// Null whenever BindingContext is not a RegistrarCensoViewModel. Only OnBindingContextChanged
+        /// checks it before reading through it.
         /// </summary>
         private DrameVik.ViewModels.RegistrarCensoViewModel _viewModel => BindingContext as ViewModels.RegistrarCensoViewModel;
+        private readonly List<View> _addedViews = new List<View>();
         private Switch stch;
         private KPickerBorderless ddl1;
         public RegistroCensoInfo()
@@ -37,6 +39,8 @@ namespace DrameVik.Views.Templates
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            if (_viewModel == null)
+                return;
 
             
 
@@ -52,6 +56,9 @@ namespace DrameVik.Views.Templates
             // Names inside a DataTemplate do not become fields of this class, so the stack is
             // looked up by name on the view the template produced.
             StackLayout stkinf = (StackLayout)expandableViewinf.SecondaryView.FindByName("stk1");
+            foreach (var added in _addedViews)
+                stkinf.Children.Remove(added);
+            _addedViews.Clear();
 
             foreach (var item in secondaryList)
             {
@@ -62,6 +69,7 @@ namespace DrameVik.Views.Templates
 
                   
                     stkinf.Children.Add(crmControl);
+                    _addedViews.Add(crmControl);
 
 
                     // Each field is followed by a separator that follows the same visibility rule
@@ -86,6 +94,7 @@ namespace DrameVik.Views.Templates
                     dtd.Setters.Add(new Setter { Property = IsVisibleProperty, Value = true });
                     ev.Triggers.Add(dtd);
                     stkinf.Children.Add(ev);
+                    _addedViews.Add(ev);
                 }
             }
 
