@@ -101,10 +101,11 @@ namespace DrameVik.Views
             {
                 isbusy = true;
 
-                // Clears Status only when accepted is the sole active flag. Starting with all
-                // flags false, a first tap sets "ACPT" and DoneCom to true; a second tap sets ""
-                // and DoneCom back to false.
-                _viewModel.FilterSearchItem.Status = DoneCom && !PendCom && !RjctCom ? "" : "ACPT";
+                // Deselecting accepted falls back to another active flag (pending, then rejected),
+                // or clears Status when accepted was the only one. Starting with all flags false, a
+                // first tap sets "ACPT" and DoneCom to true; a second tap sets "" and DoneCom back
+                // to false.
+                _viewModel.FilterSearchItem.Status = DoneCom ? (PendCom ? "PEND" : RjctCom ? "RJCT" : "") : "ACPT";
 
                 DoneCom = !DoneCom;
 
@@ -119,9 +120,9 @@ namespace DrameVik.Views
             {
                 isbusy = true;
 
-                // Clears Status only when pending is the sole active flag. The flag flips after
-                // the reload.
-                _viewModel.FilterSearchItem.Status = !DoneCom && PendCom && !RjctCom ? "" : "PEND";
+                // Deselecting pending falls back to another active flag (accepted, then rejected),
+                // or clears Status when pending was the only one. The flag flips after the reload.
+                _viewModel.FilterSearchItem.Status = PendCom ? (DoneCom ? "ACPT" : RjctCom ? "RJCT" : "") : "PEND";
 
                 _viewModel.LoadData();
                 PendCom = !PendCom;
@@ -135,8 +136,9 @@ namespace DrameVik.Views
             {
                 isbusy = true;
 
-                // Clears Status only when rejected is the sole active flag.
-                _viewModel.FilterSearchItem.Status = !DoneCom && !PendCom && RjctCom ? "" : "RJCT";
+                // Deselecting rejected falls back to another active flag (accepted, then pending),
+                // or clears Status when rejected was the only one.
+                _viewModel.FilterSearchItem.Status = RjctCom ? (DoneCom ? "ACPT" : PendCom ? "PEND" : "") : "RJCT";
 
                 _viewModel.LoadData();
                 RjctCom = !RjctCom;
