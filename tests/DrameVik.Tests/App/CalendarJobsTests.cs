@@ -4,7 +4,7 @@ using Xunit;
 
 namespace DrameVik.Tests.App
 {
-    // The visit calendar: open, drag, move and swap days, and the reschedule rules (issue 11).
+    // The visit calendar: open, drag, move and swap days, and the reschedule rules.
     [Collection("App")]
     public class CalendarJobsTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace DrameVik.Tests.App
 {
-    // Virtual call, express and additional visits, typed as a user would after login (issue 11).
+    // Virtual call, express and additional visits, typed as a user would after login.
     [Collection("App")]
     public class VisitJobs3Tests
     {

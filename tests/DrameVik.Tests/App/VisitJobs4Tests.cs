@@ -4,7 +4,7 @@ using Xunit;
 
 namespace DrameVik.Tests.App
 {
-    // Register sections beyond the defaults, the completed-visit viewers and the visual aids (issue 11).
+    // Register sections beyond the defaults, the completed-visit viewers and the visual aids.
     [Collection("App")]
     public class VisitJobs4Tests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace DrameVik.Tests.App
 {
-    // The visit jobs, typed as a user would after login, on the seeded plan (issue 11).
+    // The visit jobs, typed as a user would after login, on the seeded plan.
     [Collection("App")]
     public class VisitJobsTests
     {
