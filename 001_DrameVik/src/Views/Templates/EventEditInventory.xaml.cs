@@ -66,9 +66,9 @@ namespace DrameVik.Views.Templates
             base.OnBindingContextChanged();
             if (_viewModel == null)
                 return;
-            // Does nothing unless an EventEditViewModel is bound; that model needs a SelectedItem. Matching
-            // entries are applied in Sort order, so when several match, the last one sets the
-            // label.
+            // Does nothing unless an EventEditViewModel is bound; that model needs a SelectedItem.
+            // Matching entries are applied in Sort order, so when several match, the last one sets
+            // the label.
             _viewModel.WithoutInventoryIsVisble = true;
             foreach (var item in _viewModel.CrmConfig.Where(s => s.CrmType == Constants.CRM_BUTTON && s.CrmSection == Constants.CRM_INVENTORY_SECTION && s.Visible && (s.CustomerType == _viewModel.SelectedItem.CustomerType || s.CustomerType == "ALL")).OrderBy(o => o.Sort).ToList())
             {
