@@ -5,8 +5,8 @@ using Syncfusion.XForms.Buttons;
 namespace DrameVik
 {
     /// <summary>
-    /// The application resources (there is no App.xaml): moved here from App.3.xaml.cs, which is
-    /// left out of the build.
+    /// The application resources (there is no App.xaml): moved here from
+    /// App.CustomShellVariant.xaml.cs, which is left out of the build.
     /// </summary>
     public partial class App
     {

@@ -128,7 +128,7 @@ namespace Ninject.Modules
 
 namespace Ninject.Parameters
 {
-    // Stand-in: App.2.xaml.cs imports this namespace and uses nothing from it.
+    // Stand-in: App.RemindersAndLinks.xaml.cs imports this namespace and uses nothing from it.
     public interface IParameter
     {
     }

@@ -918,7 +918,8 @@ namespace DrameVik.Views
             };
             tabView.Items.Add(tab5);
 
-            // The rows show the change request's own members (the layout of .6), not a voucher's number and amount.
+            // The rows show the change request's own members (the layout of CreateHistoryItemView),
+            // not a voucher's number and amount.
             foreach (var list in new[] { listview1, listview2, listview3, listview4, listview5 })
                 list.ItemTemplate = new DataTemplate(CreateHistoryItemView);
 
