@@ -33,9 +33,9 @@ namespace DrameVik.Services
                                 where d.EventId == EventId
                                 select d).ToList();
 
-                var materials = (from d in realmAux.All<KEventNote>()
-                                 where d.EventId == EventId
-                                 select d).ToList();
+                var notes = (from d in realmAux.All<KEventNote>()
+                             where d.EventId == EventId
+                             select d).ToList();
 
                 var inventories = (from d in realmAux.All<KEventInventory>()
                                    where d.event_id == EventId
@@ -43,9 +43,9 @@ namespace DrameVik.Services
 
                 var logs = realmAux.All<KEventLog>().Where(e => e.EventId == EventId).ToList();
 
-                var notes = (from d in realmAux.All<KEventVirtualSuvey>()
-                             where d.EventId == EventId
-                             select d).ToList();
+                var virtualSurveys = (from d in realmAux.All<KEventVirtualSuvey>()
+                                      where d.EventId == EventId
+                                      select d).ToList();
 
                 var eventVirtuals = (from s in realmAux.All<KEventVirtualCallMedia>()
                                      where s.EventId == EventId
@@ -70,7 +70,7 @@ namespace DrameVik.Services
                     realmAux.Add(inventory, update: true);
                 }
 
-                foreach (var note in materials)
+                foreach (var note in notes)
                 {
                     note.Uploaded = true;
                     realmAux.Add(note, update: true);
@@ -82,7 +82,7 @@ namespace DrameVik.Services
                     realmAux.Add(log, update: true);
                 }
 
-                foreach (var virtualSuvey in notes)
+                foreach (var virtualSuvey in virtualSurveys)
                 {
                     virtualSuvey.Uploaded = true;
                     realmAux.Add(virtualSuvey, update: true);
