@@ -10,7 +10,6 @@ namespace DrameVik.Views.Templates
 	public partial class CustomerNewList : ContentView
 	{
 		private CustomerNewViewModel _viewModel => BindingContext as CustomerNewViewModel;
-		private Grid _fieldsGrid;
 		public CustomerNewList()
 		{
 			InitializeComponent();
@@ -26,11 +25,7 @@ namespace DrameVik.Views.Templates
 
 		private void LoadControl()
 		{
-			if (_fieldsGrid != null)
-			{
-				stck1.Children.Remove(_fieldsGrid);
-				_fieldsGrid = null;
-			}
+			stck1.Children.Clear();
 			if (_viewModel != null && _viewModel.CrmConfig != null && _viewModel.CrmConfig.Count > 0)
 			{
 				// Only Name1 and Name3 of the general data section are kept, sorted by Sort so
@@ -78,7 +73,6 @@ namespace DrameVik.Views.Templates
 					row++;
 				}
 				stck1.Children.Add(grid);
-				_fieldsGrid = grid;
 			}
 
 		}

@@ -13,8 +13,6 @@ namespace DrameVik.Views.Templates
     {
         private CustomerEditViewModel _viewModel => BindingContext as CustomerEditViewModel;
 
-        private Grid _form;
-
         /// <summary>
         /// The dropdowns are built from the view model, so they are built when the binding context
         /// is set.
@@ -38,11 +36,7 @@ namespace DrameVik.Views.Templates
 
         private void LoadControl()
         {
-            if (_form != null)
-            {
-                stckRC.Children.Remove(_form);
-                _form = null;
-            }
+            stckRC.Children.Clear();
 
             // No form is added when the config is null or empty.
             if (_viewModel != null && _viewModel.CrmConfig != null && _viewModel.CrmConfig.Count > 0)
@@ -138,7 +132,6 @@ namespace DrameVik.Views.Templates
                 }
 
                 stckRC.Children.Add(form);
-                _form = form;
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -15,7 +14,6 @@ namespace DrameVik.Views.Templates
         /// checks it before reading through it.
         /// </summary>
         private DrameVik.ViewModels.RegistrarCensoViewModel _viewModel => BindingContext as ViewModels.RegistrarCensoViewModel;
-        private readonly List<View> _addedViews = new List<View>();
         private Switch stch;
         private KPickerBorderless ddl1;
         public RegistroCensoInfo()
@@ -56,9 +54,7 @@ namespace DrameVik.Views.Templates
             // Names inside a DataTemplate do not become fields of this class, so the stack is
             // looked up by name on the view the template produced.
             StackLayout stkinf = (StackLayout)expandableViewinf.SecondaryView.FindByName("stk1");
-            foreach (var added in _addedViews)
-                stkinf.Children.Remove(added);
-            _addedViews.Clear();
+            stkinf.Children.Clear();
 
             foreach (var item in secondaryList)
             {
@@ -69,7 +65,6 @@ namespace DrameVik.Views.Templates
 
                   
                     stkinf.Children.Add(crmControl);
-                    _addedViews.Add(crmControl);
 
 
                     // Each field is followed by a separator that follows the same visibility rule
@@ -94,7 +89,6 @@ namespace DrameVik.Views.Templates
                     dtd.Setters.Add(new Setter { Property = IsVisibleProperty, Value = true });
                     ev.Triggers.Add(dtd);
                     stkinf.Children.Add(ev);
-                    _addedViews.Add(ev);
                 }
             }
 
