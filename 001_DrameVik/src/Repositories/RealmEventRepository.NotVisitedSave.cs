@@ -124,7 +124,8 @@ namespace DrameVik.Repositories
                 if (kevent == null)
                 {
                     // Not stored yet: a new row for the visit's customer, as SaveEvent in
-                    // RealmEventRepository.FinishedVisitSave.cs builds one. The caller uploads it by EventEntity.ID.
+                    // RealmEventRepository.FinishedVisitSave.cs builds one. The caller uploads it
+                    // by EventEntity.ID.
                     kevent = new KEvent { EventId = EventId };
                     kevent.CustomerId = EventEntity.CustomerID;
                     kevent.AddressId = EventEntity.AddressId;
