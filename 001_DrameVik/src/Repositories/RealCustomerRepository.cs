@@ -237,7 +237,7 @@ namespace DrameVik.Repositories
                 {
                     case "PHAR":
                         var phInfo = item.phar;
-                        var pharmType = phCatalog.Where(w => w.CatalogRole == "doctors_pharmacy_type" && w.Code == phInfo.PharmacyType).Take(1).SingleOrDefault();
+                        var pharmType = phCatalog.Where(w => w.CatalogRole == "pharmacy_type" && w.Code == phInfo.PharmacyType).Take(1).SingleOrDefault();
                         if (pharmType != null)
                         {
                             prescriberCatalogIDName = pharmType.Description;
@@ -246,7 +246,7 @@ namespace DrameVik.Repositories
                         {
                             prescriberCatalogIDName = string.Empty;
                         }
-                        var pharmSubType = instCatalog.Where(w => w.Code == phInfo.PharmacyType).Take(1).SingleOrDefault();
+                        var pharmSubType = instCatalog.Where(w => w.Code == phInfo.PharmacySubtype).Take(1).SingleOrDefault();
                         if (pharmSubType != null)
                         {
                             prescriberSubTypeCatalogIDName = pharmSubType.Description;
@@ -258,7 +258,7 @@ namespace DrameVik.Repositories
                         break;
                     case "INST":
                         var InstInfo = item.inst;
-                        var instType = phCatalog.Where(w => w.CatalogRole == "doctors_institution_type" && w.Code == InstInfo.InstitutionType).Take(1).SingleOrDefault();
+                        var instType = phCatalog.Where(w => w.CatalogRole == "institution_type" && w.Code == InstInfo.InstitutionType).Take(1).SingleOrDefault();
                         if (instType != null)
                         {
                             prescriberCatalogIDName = instType.Description;
@@ -267,7 +267,7 @@ namespace DrameVik.Repositories
                         {
                             prescriberCatalogIDName = string.Empty;
                         }
-                        var instSubType = instCatalog.Where(w => w.Code == InstInfo.InstitutionType).Take(1).SingleOrDefault();
+                        var instSubType = instCatalog.Where(w => w.Code == InstInfo.InstitutionSubtype).Take(1).SingleOrDefault();
                         if (instSubType != null)
                         {
                             prescriberSubTypeCatalogIDName = instSubType.Description;
@@ -279,7 +279,7 @@ namespace DrameVik.Repositories
                         break;
                     case "DIST":
                         var DistInfo = item.dist;
-                        var distType = phCatalog.Where(w => w.CatalogRole == "doctors_distributor_type" && w.Code == DistInfo.DistributorType).Take(1).SingleOrDefault();
+                        var distType = phCatalog.Where(w => w.CatalogRole == "distributor_type" && w.Code == DistInfo.DistributorType).Take(1).SingleOrDefault();
                         if (distType != null)
                         {
                             prescriberCatalogIDName = distType.Description;
@@ -288,7 +288,7 @@ namespace DrameVik.Repositories
                         {
                             prescriberCatalogIDName = string.Empty;
                         }
-                        var distSubType = instCatalog.Where(w => w.Code == DistInfo.DistributorType).Take(1).SingleOrDefault();
+                        var distSubType = instCatalog.Where(w => w.Code == DistInfo.DistributorSubtype).Take(1).SingleOrDefault();
                         if (distSubType != null)
                         {
                             prescriberSubTypeCatalogIDName = distSubType.Description;
