@@ -138,8 +138,7 @@ namespace DrameVik.Repositories
         }
 
         /// <summary>
-        /// Flips IsUploaded rather than assigning it, so two calls restore the original state.
-        /// Returns true even when no entry has that id.
+        /// Sets IsUploaded to the given value. Returns true even when no entry has that id.
         /// </summary>
         public bool SaveEntitySync(string id, bool uploaded)
         {
@@ -150,7 +149,7 @@ namespace DrameVik.Repositories
                 var Log = _realm.All<KEntitySyncLog>().Where(s => s.EntityLogId == id).SingleOrDefault();
                 if (Log != null)
                 {
-                    Log.IsUploaded = !Log.IsUploaded;
+                    Log.IsUploaded = uploaded;
                 }
             });
             return true;

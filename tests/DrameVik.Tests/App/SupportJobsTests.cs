@@ -124,6 +124,12 @@ namespace DrameVik.Tests.App
             s.Tap("Herramientas de Soporte");
             string log = s.Tap("Historial Sync");
             Assert.Contains("> Edición datos de usuario | No | F.Registro | " + DateTime.Now.ToString(DrameVik.Global.Default.DateFormat), log);
+            // Marked as sent from its row, it stays sent when marked again.
+            for (int i = 0; i < 2; i++)
+            {
+                s.Tap("> Edición datos de usuario");
+                Assert.Contains("> Edición datos de usuario | Si |", s.Tap("[Aceptar]"));
+            }
         }
 
         [Fact]
