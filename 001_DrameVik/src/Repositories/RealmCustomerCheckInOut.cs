@@ -155,6 +155,7 @@ namespace DrameVik.Repositories
                 _realm.Add(log);
 
                 trans.Commit();
+                res = true;
             }
 
 

@@ -241,6 +241,7 @@ namespace DrameVik.Repositories
                 _realm.Add(entitySyncLog, false);
 
                 trans.Commit();
+                bResult = true;
 
             }
 
@@ -403,11 +404,12 @@ namespace DrameVik.Repositories
 
 
 
-				// Expects exactly one result row per question in this filling.
+				// Expects at most one result row per question in this filling. A question added
+				// after the filling was saved has none, and reads as an empty answer.
 				var result = Results.Where(s => s.SurveyQuestionId == foundItem.SurveyQuestionId).SingleOrDefault();
 
 
-				string sAnswer = result.Answer;
+				string sAnswer = result?.Answer ?? string.Empty;
 
 				switch (foundItem.Type)
 				{
@@ -555,6 +557,7 @@ namespace DrameVik.Repositories
                 _realm.Add(entitySyncLog, false);
 
                 trans.Commit();
+                bResult = true;
 
             }
             return bResult;
