@@ -122,7 +122,7 @@ namespace DrameVik.Repositories
                                 productSelected.OrderSos = evinv.order_sos;
                                 productSelected.Sales = evinv.sales;
                                 productSelected.MatPop = evinv.mat_pop;
-                                productSelected.PriceShown = evinv.promo_shown;
+                                productSelected.PriceShown = evinv.price_shown;
                                 productSelected.Promo = evinv.promo;
                                 productSelected.PromoShown = evinv.promo_shown;
                                 productSelected.Disccount = evinv.disccount;
