@@ -70,7 +70,7 @@ namespace DrameVik.Views.Templates
             // Matching entries are applied in Sort order, so when several match, the last one sets
             // the label.
             _viewModel.WithoutInventoryIsVisble = true;
-            foreach (var item in _viewModel.CrmConfig.Where(s => s.CrmType == Constants.CRM_BUTTON && s.CrmSection == Constants.CRM_INVENTORY_SECTION && s.Visible && (s.CustomerType == _viewModel.SelectedItem.CustomerType || s.CustomerType == "ALL")).OrderBy(o => o.Sort).ToList())
+            foreach (var item in _viewModel.CrmConfig.Where(s => s.CrmType == Constants.CRM_BUTTON && s.CrmSection == Constants.CRM_INVENTORY_SECTION && (s.CustomerType == _viewModel.SelectedItem.CustomerType || s.CustomerType == "ALL")).OrderBy(o => o.Sort).ToList())
             {
                 if (item.CrmField == Constants.CRM_INVENTORY_WITHOUT)
                 {
