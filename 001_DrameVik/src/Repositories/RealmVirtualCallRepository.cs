@@ -573,7 +573,7 @@ namespace DrameVik.Repositories
 
                 foreach (var item in PollAnswerArray)
                 {
-                    var dataPoll = QEvVsVc.Where(s => s.EventVirtualSuveyId == item.questionId).SingleOrDefault();
+                    var dataPoll = QEvVsVc.Where(s => s.SurveyVirtualCallId == item.questionId).SingleOrDefault();
 
                     if (dataPoll != null)
                     {
