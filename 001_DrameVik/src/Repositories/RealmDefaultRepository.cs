@@ -737,6 +737,8 @@ namespace DrameVik.Repositories
                 else
                 {
                     var tmp1 = allCylcDays.Where(s => s.ColumnAASafe <= date).OrderByDescending(s => s.ColumnAASafe).Take(1).SingleOrDefault();
+                    if (tmp1 == null)
+                        return null;
                     int iCycle = tmp1.s.CycleId;
                     var cycle = this._realm.All<KCycle>().Where(s => s.CycleId == iCycle).SingleOrDefault();
                     return new CycleInfoModel()
