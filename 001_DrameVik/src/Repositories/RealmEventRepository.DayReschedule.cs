@@ -173,7 +173,9 @@ namespace DrameVik.Repositories
             }
             catch (Exception e)
             {
-
+                // Rethrown so that the caller tracks it and reports false, even when save was
+                // already set for a visit that the rolled-back write did not move.
+                throw;
             }
 
             return save;
