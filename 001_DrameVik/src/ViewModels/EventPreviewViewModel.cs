@@ -104,11 +104,9 @@ namespace DrameVik.ViewModels
             get => _IsProces;
             set
             {
-                // The setter stores the negation of the assigned value, so reads return the
-                // opposite of what was set. The constructor assigns true, which reads back false.
-                // Init assigns Status == "PROG", so IsProces reads true only when the event is not
+                // Init assigns Status == "PROG", so IsProces reads true only when the event is
                 // PROG.
-                _IsProces = !value;
+                _IsProces = value;
                 OnPropertyChanged("IsProces");
             }
         }
