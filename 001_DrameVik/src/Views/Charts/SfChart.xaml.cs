@@ -6,7 +6,7 @@ namespace DrameVik.Views.Charts
     internal class SfChart
     {
         public SfChart(){
-           new SfChart();
+           new Syncfusion.SfChart.XForms.SfChart();
         }
     }
 }
