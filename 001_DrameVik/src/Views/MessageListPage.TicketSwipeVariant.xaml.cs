@@ -330,20 +330,18 @@ namespace DrameVik.Views
 
 		#region Click desvio
       /// <summary>
-      /// Applies the selected item's InternalFlag and TicketId to every "001-T" form ticket.
-      /// Selecteditems must be set, because OnAppearing clears it to null. postReview is not
-      /// awaited.
+      /// Applies the selected item's InternalFlag to every "001-T" form ticket. Does nothing
+      /// while Selecteditems is null, as OnAppearing leaves it. postReview is not awaited.
       /// </summary>
       void SaveALL(object sender, EventArgs e)
       {
          // Takes a snapshot with ToList so the loop does not iterate the bound collection while
          // rows are being changed.
-         if (MessageListViewModel.Items.Where(c => c.TicketId != null && c.Ticket.FormType == "001-T").ToList().Count() > 0)
+         if (MessageListViewModel.Selecteditems != null && MessageListViewModel.Items.Where(c => c.TicketId != null && c.Ticket.FormType == "001-T").ToList().Count() > 0)
          {
             foreach (var item in MessageListViewModel.Items.Where(c => c.TicketId != null && c.Ticket.FormType == "001-T").ToList())
             {
                item.InternalFlag = MessageListViewModel.Selecteditems.InternalFlag;
-               item.TicketId = MessageListViewModel.Selecteditems.TicketId;
                item.readerscountinternal = true;
             }
             ms.syn = true;
@@ -362,7 +360,6 @@ namespace DrameVik.Views
             foreach (var item in MessageListViewModel.Items.Where(c => c.TicketId != null && c.Ticket.FormType == "001-T").ToList())
             {
                item.InternalFlag = "0";
-               item.TicketId = MessageListViewModel.Selecteditems.TicketId;
                item.readerscountinternal = false;
             }
             ms.syn = true;
