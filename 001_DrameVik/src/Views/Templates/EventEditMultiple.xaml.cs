@@ -79,8 +79,8 @@ namespace DrameVik.Views.Templates
                             Path = nameof(relation.Description),
                             Mode = BindingMode.OneWay
                         });
-                        // OneWay: a Checked value set on the relation shows in the box, but this
-                        // binding does not write the box's state back.
+                        // TwoWay: a Checked value set on the relation shows in the box, and the
+                        // box's state is written back to the relation.
                         checkbox.SetBinding(SfCheckBox.IsCheckedProperty, new Binding
                         {
                             Source = relation,
