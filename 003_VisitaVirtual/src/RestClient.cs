@@ -123,8 +123,8 @@ namespace VisitaVirtual {
 			tokenClient.Settings.DefaultTimeout = TimeSpan.FromSeconds(15);
 
 			var req = new GetTokenRequest() {
-				username = "YOUR_USERNAME",
-				password = "YOUR_PASSWORD"
+				username = System.Environment.GetEnvironmentVariable("VISITAVIRTUAL_USERNAME") ?? "YOUR_USERNAME",
+				password = System.Environment.GetEnvironmentVariable("VISITAVIRTUAL_PASSWORD") ?? "YOUR_PASSWORD"
 			};
 
 			var resp = await tokenClient.PostRequest(_prefix + "getToken").AddContent(req).ExecuteAsync<Wrapper<GetTokenResponse>>();
