@@ -86,6 +86,23 @@ namespace DrameVik.Tests.App
             Assert.Contains(Day(0) + " 09:30-10:30 Juan Pérez", s.Tap("[Calendario]"));
         }
 
+        // A day before every planned day of the cycle is not available: refused after the confirmation and put back.
+        [Fact]
+        public void DragBeforeThePlannedDaysIsRefused()
+        {
+            var s = AppSession.NewDevice();
+            foreach (var day in s.Server.Table("CycleDayPlanningArray").Where(d => (int)d["DayNo"] < 17))
+            {
+                s.Server.Save("CycleDayPlanningArray", new Newtonsoft.Json.Linq.JObject { ["Date"] = day["Date"], ["CycleId"] = 11 });
+            }
+            s.SignIn(AppSession.Email);
+            s.Login(AppSession.User, AppSession.Password);
+            s.Tap("[Calendario]");
+            s.Type("Distribuidora Médica", Day(1) + " 18:00");
+            Assert.Contains("[Alerta] No puedes mover la visita fuera del horario del calendario.", s.Tap("[Aceptar]"));
+            Assert.Contains(Day(2) + " 12:00-13:00 Distribuidora Médica", s.Screen);
+        }
+
         // Within the tolerance (30 min) of another pending visit the drop is denied (rule SCHEDULE_ASK 1).
         [Fact]
         public void DragOntoAnotherVisitIsRefused()
