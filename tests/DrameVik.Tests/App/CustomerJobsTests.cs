@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DrameVik.Tests.App
@@ -53,10 +54,16 @@ namespace DrameVik.Tests.App
         public void DetailShowsSectionsAndLogsContactGpsAndCheckInOut()
         {
             var s = AppSession.LoggedIn();
+            // A note whose type is not in the note type catalog, while its subtype is in the subtype catalog.
+            s.Server.Save("UserCatalogArray", new JObject { ["UserCatalogId"] = 9002, ["CatalogRole"] = "customer_note_subtype", ["Code"] = "LLAM", ["CustomerType"] = "ALL", ["SalesForceId"] = 5, ["SortOrder"] = 1, ["Status"] = "ACTV", ["Extra"] = "SEG" });
+            s.Server.Save("UserCatalogDescriptionArray", new JObject { ["UserCatalogId"] = 9002, ["Description"] = "Llamada", ["LanguageCode"] = "ESMX" });
+            s.Server.Save("CustomerNoteArray", new JObject { ["CustomerNoteId"] = "CN-001", ["CustomerId"] = "C-DCTR-001", ["Note"] = "Prefiere citas por la tarde", ["NoteType"] = "SEG", ["NoteSubtype"] = "LLAM", ["Status"] = "ACTV" });
+            s.Tap("[Sincronizar]");
             s.Tap("<Clientes>");
             s.Tap("Médicos |");
             s.Tap("Juan Pérez");
             Assert.Contains("Datos generales", s.Screen);
+            Assert.Contains("Prefiere citas por la tarde", s.Screen);
             Assert.Contains("1234567", s.Screen);
             Assert.Contains("5556611000(302)", s.Screen);
             s.Tap("[Llamar]");

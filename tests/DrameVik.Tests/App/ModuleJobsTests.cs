@@ -143,6 +143,17 @@ namespace DrameVik.Tests.App
             CustomerJobs2Tests.SyncFromHome(s);
             Assert.Equal("Eficaz", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-001")["Answer"]);
             Assert.Equal("Sí|", (string)Row(s, "SurveyResultsArray", "SurveyQuestionId", "SQ-002")["Answer"]);
+
+            // A question added to the survey afterwards: the registered filling still opens, with its answer.
+            s.Server.Save("SurveyQuestionArray", new JObject { ["SurveyQuestionId"] = "SQ-003", ["SurveyId"] = "SV-001", ["Type"] = "TEXTO", ["QuestionText"] = "¿Qué dosis indica?", ["Sequence"] = 3 });
+            Sync(s);
+            s.Tap("<Clientes>");
+            s.Tap("Médicos |");
+            s.Tap("> Juan Pérez");
+            s.Tap("(Encuesta.png)");
+            s.Tap("Satisfacción con el producto");
+            Assert.Contains("«Eficaz»", s.Screen);
+            Assert.Contains("¿Qué dosis indica?", s.Screen);
         }
     }
 }
