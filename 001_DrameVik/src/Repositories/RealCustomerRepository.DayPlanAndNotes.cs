@@ -164,7 +164,7 @@ namespace DrameVik.Repositories
                     if (item.Status != "INAC")
                     {
                         var t = typeColletion != null ? typeColletion.Where(s => item.NoteType == s.Code).SingleOrDefault() : new UserCatalogInfo();
-                        var st = subTypeColletion != null ? subTypeColletion.Where(s => item.NoteSubtype == s.Code && s.Extra == t?.Code).SingleOrDefault() : new UserCatalogInfo();
+                        var st = subTypeColletion != null ? subTypeColletion.Where(s => item.NoteSubtype == s.Code && t != null && s.Extra == t.Code).SingleOrDefault() : new UserCatalogInfo();
                         var note = new CustomerNoteModel
                         {
                             ID = item.CustomerNoteId,
