@@ -40,6 +40,8 @@ namespace DrameVik.Tests.App
         public static AppSession NewDevice()
         {
             var session = new AppSession();
+            // And a new app process: the CRM config the app keeps while it runs is read again, from this device.
+            DrameVik.Global.Default.CrmConfigModel = null;
             session.Phone = Start.App(session.Url);
             return session;
         }

@@ -119,15 +119,12 @@ namespace DrameVik.Tests.App
             var s = AppSession.NewDevice();
             s.Server.Save("CrmConfigArray", new JObject { ["CrmConfigId"] = 901, ["CrmSection"] = "CUST", ["CrmField"] = "CSRCI", ["CustomerType"] = "PHAR", ["Label"] = "RC", ["Sort"] = 9, ["CrmType"] = "SECT", ["SalesForceId"] = 5, ["Visible"] = true });
             s.Server.Save("CrmConfigArray", new JObject { ["CrmConfigId"] = 902, ["CrmSection"] = "CSRCI", ["CrmField"] = "CPROMSP", ["CustomerType"] = "PHAR", ["Label"] = "Tipo de farmacia", ["Sort"] = 1, ["CrmType"] = "FILD", ["SalesForceId"] = 5, ["Visible"] = true });
-            // The app keeps the CRM rules it read first for the life of its process, which the tests share: read these.
-            DrameVik.Global.Default.CrmConfigModel = null;
             s.SignIn(AppSession.Email);
             s.Login(AppSession.User, AppSession.Password);
             s.Tap("<Clientes>");
             s.Tap("Farmacias |");
             s.Tap("> Farmacia San Pablo");
             Assert.EndsWith(". Cadena", s.Phone.Lines[s.Line("Tipo de farmacia")]);
-            DrameVik.Global.Default.CrmConfigModel = null;
         }
 
         // Visit history with each visit's status; the pending one's preview and its id popup, sent by e-mail; notes history, tapped twice in a row.

@@ -19,10 +19,12 @@ namespace DrameVik.Tests.App
             return from + n + 1;
         }
 
-        // Juan Pérez's planned visit opened on the register page, after a sync that brings the sample stock.
-        static AppSession Register(string customer = "> Médicos", string visit = "> Juan Pérez")
+        // Juan Pérez's planned visit opened on the register page, after a sync that brings the sample stock and
+        // whatever atServer first stores at the server.
+        static AppSession Register(string customer = "> Médicos", string visit = "> Juan Pérez", System.Action<AppSession> atServer = null)
         {
             var s = AppSession.LoggedIn();
+            atServer?.Invoke(s);
             s.Tap("[Sincronizar]");
             s.Tap(customer);
             s.Tap(visit);
@@ -202,6 +204,30 @@ namespace DrameVik.Tests.App
             s.Tap("> Farmacia");
             s.Tap("Realizada");
             Assert.Contains("CVX10C | 12 |", TapIn(s, "Inventario", "(btnmas.png)"));
+        }
+
+        // Inventory already recorded for the pharmacy's visit (at the server): its product opens with the recorded price shown picked.
+        [Fact]
+        public void RecordedPriceShownIsPickedAgain()
+        {
+            var s = Register("> Farmacia", "> Farmacia San Pablo", a =>
+            {
+                a.Server.Save("InventoryRulesArray", new Newtonsoft.Json.Linq.JObject { ["InventoryRulesId"] = 3227, ["Description"] = "Precio señalado", ["FielName"] = "price_shown", ["Visible"] = true, ["Sequence"] = 3, ["CustomerType"] = "PHAR" });
+                a.Server.Save("UserCatalogArray", new Newtonsoft.Json.Linq.JObject { ["UserCatalogId"] = 3230, ["CatalogRole"] = "inventory_precioseñal", ["Code"] = "SI", ["CustomerType"] = "PHAR", ["SalesForceId"] = 5, ["SortOrder"] = 1, ["Status"] = "ACTV" });
+                a.Server.Save("UserCatalogDescriptionArray", new Newtonsoft.Json.Linq.JObject { ["UserCatalogId"] = 3230, ["Description"] = "Sí", ["LanguageCode"] = "ESMX" });
+                a.Server.Save("EventInventoryArray", new Newtonsoft.Json.Linq.JObject { ["event_inventory_id"] = "EI-003", ["event_id"] = "E-003", ["product_id"] = 3220, ["price_shown"] = "SI", ["Uploaded"] = true });
+            });
+            TapIn(s, "Inventario", "(btnmas.png)");
+            Assert.Contains("Seleccione: Sí (", s.Tap("> Producto | CVX10C"));
+        }
+
+        // Without-inventory button hidden by the server (its BTN row not visible): the pharmacy's visit is saved with no inventory.
+        [Fact]
+        public void HiddenWithoutInventoryButtonLetsTheVisitBeSaved()
+        {
+            var s = Register("> Farmacia", "> Farmacia San Pablo", a => a.Server.Save("CrmConfigArray", new Newtonsoft.Json.Linq.JObject { ["CrmConfigId"] = 3610, ["CrmSection"] = "EVINV", ["CrmField"] = "WithoutI", ["CustomerType"] = "PHAR", ["SalesForceId"] = 5, ["Label"] = "Sin inventario", ["Visible"] = false, ["Sort"] = 1, ["CrmType"] = "BTN" }));
+            Assert.DoesNotContain("[Sin inventario]", s.Screen);
+            Assert.Contains("registró correctamente", Save(s));
         }
     }
 }
