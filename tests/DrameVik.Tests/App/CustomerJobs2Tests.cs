@@ -41,10 +41,10 @@ namespace DrameVik.Tests.App
             Assert.Equal("1000", (string)plan["CallHour"]);
             Assert.Equal(((int)DateTime.Today.DayOfWeek + 6) % 7 + 1, (int)plan["CallDay"]);
         }
-        // Juan Pérez's detail, reached as the user does: Clientes, Médicos, his row.
-        internal static AppSession JuanPerez()
+        // Juan Pérez's detail, reached as the user does: Clientes, Médicos, his row (on a new logged-in session unless one is given).
+        internal static AppSession JuanPerez(AppSession s = null)
         {
-            var s = AppSession.LoggedIn();
+            s = s ?? AppSession.LoggedIn();
             s.Tap("<Clientes>");
             s.Tap("Médicos |");
             s.Tap("> Juan Pérez");

@@ -59,9 +59,7 @@ namespace DrameVik.Tests.App
             s.Server.Save("UserCatalogDescriptionArray", new JObject { ["UserCatalogId"] = 9002, ["Description"] = "Llamada", ["LanguageCode"] = "ESMX" });
             s.Server.Save("CustomerNoteArray", new JObject { ["CustomerNoteId"] = "CN-001", ["CustomerId"] = "C-DCTR-001", ["Note"] = "Prefiere citas por la tarde", ["NoteType"] = "SEG", ["NoteSubtype"] = "LLAM", ["Status"] = "ACTV" });
             s.Tap("[Sincronizar]");
-            s.Tap("<Clientes>");
-            s.Tap("Médicos |");
-            s.Tap("Juan Pérez");
+            CustomerJobs2Tests.JuanPerez(s);
             Assert.Contains("Datos generales", s.Screen);
             Assert.Contains("Prefiere citas por la tarde", s.Screen);
             Assert.Contains("1234567", s.Screen);

@@ -147,9 +147,7 @@ namespace DrameVik.Tests.App
             // A question added to the survey afterwards: the registered filling still opens, with its answer.
             s.Server.Save("SurveyQuestionArray", new JObject { ["SurveyQuestionId"] = "SQ-003", ["SurveyId"] = "SV-001", ["Type"] = "TEXTO", ["QuestionText"] = "¿Qué dosis indica?", ["Sequence"] = 3 });
             Sync(s);
-            s.Tap("<Clientes>");
-            s.Tap("Médicos |");
-            s.Tap("> Juan Pérez");
+            CustomerJobs2Tests.JuanPerez(s);
             s.Tap("(Encuesta.png)");
             s.Tap("Satisfacción con el producto");
             Assert.Contains("«Eficaz»", s.Screen);
