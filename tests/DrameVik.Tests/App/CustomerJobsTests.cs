@@ -15,7 +15,7 @@ namespace DrameVik.Tests.App
             s.Tap("<Clientes>");
             Assert.Contains("Médicos | 2", s.Screen);
             Assert.Contains("Farmacias | 1", s.Screen);
-            s.Server.Save("CustomerTerritoryArray", new Newtonsoft.Json.Linq.JObject { ["CustomerTerritoryId"] = "CT-003", ["Status"] = "INAC" });
+            s.Server.Save("CustomerTerritoryArray", new JObject { ["CustomerTerritoryId"] = "CT-003", ["Status"] = "INAC" });
             s.Tap("(sync.png)");
             s.Tap("[Inactivos]");
             Assert.Contains("Farmacias | 1", s.Screen);

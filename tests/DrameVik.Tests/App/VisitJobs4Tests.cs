@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DrameVik.Tests.App
@@ -164,7 +165,7 @@ namespace DrameVik.Tests.App
         public void StoredVisitOpensWithItsGeneralInformation()
         {
             var s = AppSession.LoggedIn();
-            s.Server.Save("EventeArray", new Newtonsoft.Json.Linq.JObject { ["EventId"] = "E-001", ["EventObjectives"] = "PRES", ["EventComments"] = "INT", ["AccompaniedBy"] = "GTE", ["AccompaniedByManager"] = true });
+            s.Server.Save("EventeArray", new JObject { ["EventId"] = "E-001", ["EventObjectives"] = "PRES", ["EventComments"] = "INT", ["AccompaniedBy"] = "GTE", ["AccompaniedByManager"] = true });
             s.Tap("[Sincronizar]");
             s.Tap("> Médicos");
             s.Tap("> Juan Pérez");
@@ -212,10 +213,10 @@ namespace DrameVik.Tests.App
         {
             var s = Register("> Farmacia", "> Farmacia San Pablo", a =>
             {
-                a.Server.Save("InventoryRulesArray", new Newtonsoft.Json.Linq.JObject { ["InventoryRulesId"] = 3227, ["Description"] = "Precio señalado", ["FielName"] = "price_shown", ["Visible"] = true, ["Sequence"] = 3, ["CustomerType"] = "PHAR" });
-                a.Server.Save("UserCatalogArray", new Newtonsoft.Json.Linq.JObject { ["UserCatalogId"] = 3230, ["CatalogRole"] = "inventory_precioseñal", ["Code"] = "SI", ["CustomerType"] = "PHAR", ["SalesForceId"] = 5, ["SortOrder"] = 1, ["Status"] = "ACTV" });
-                a.Server.Save("UserCatalogDescriptionArray", new Newtonsoft.Json.Linq.JObject { ["UserCatalogId"] = 3230, ["Description"] = "Sí", ["LanguageCode"] = "ESMX" });
-                a.Server.Save("EventInventoryArray", new Newtonsoft.Json.Linq.JObject { ["event_inventory_id"] = "EI-003", ["event_id"] = "E-003", ["product_id"] = 3220, ["price_shown"] = "SI", ["Uploaded"] = true });
+                a.Server.Save("InventoryRulesArray", new JObject { ["InventoryRulesId"] = 3227, ["Description"] = "Precio señalado", ["FielName"] = "price_shown", ["Visible"] = true, ["Sequence"] = 3, ["CustomerType"] = "PHAR" });
+                a.Server.Save("UserCatalogArray", new JObject { ["UserCatalogId"] = 3230, ["CatalogRole"] = "inventory_precioseñal", ["Code"] = "SI", ["CustomerType"] = "PHAR", ["SalesForceId"] = 5, ["SortOrder"] = 1, ["Status"] = "ACTV" });
+                a.Server.Save("UserCatalogDescriptionArray", new JObject { ["UserCatalogId"] = 3230, ["Description"] = "Sí", ["LanguageCode"] = "ESMX" });
+                a.Server.Save("EventInventoryArray", new JObject { ["event_inventory_id"] = "EI-003", ["event_id"] = "E-003", ["product_id"] = 3220, ["price_shown"] = "SI", ["Uploaded"] = true });
             });
             TapIn(s, "Inventario", "(btnmas.png)");
             Assert.Contains("Seleccione: Sí (", s.Tap("> Producto | CVX10C"));
@@ -225,7 +226,7 @@ namespace DrameVik.Tests.App
         [Fact]
         public void HiddenWithoutInventoryButtonLetsTheVisitBeSaved()
         {
-            var s = Register("> Farmacia", "> Farmacia San Pablo", a => a.Server.Save("CrmConfigArray", new Newtonsoft.Json.Linq.JObject { ["CrmConfigId"] = 3610, ["CrmSection"] = "EVINV", ["CrmField"] = "WithoutI", ["CustomerType"] = "PHAR", ["SalesForceId"] = 5, ["Label"] = "Sin inventario", ["Visible"] = false, ["Sort"] = 1, ["CrmType"] = "BTN" }));
+            var s = Register("> Farmacia", "> Farmacia San Pablo", a => a.Server.Save("CrmConfigArray", new JObject { ["CrmConfigId"] = 3610, ["CrmSection"] = "EVINV", ["CrmField"] = "WithoutI", ["CustomerType"] = "PHAR", ["SalesForceId"] = 5, ["Label"] = "Sin inventario", ["Visible"] = false, ["Sort"] = 1, ["CrmType"] = "BTN" }));
             Assert.DoesNotContain("[Sin inventario]", s.Screen);
             Assert.Contains("registró correctamente", Save(s));
         }
